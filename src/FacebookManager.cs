@@ -1,0 +1,10 @@
+using UnityEngine;
+using Facebook.Unity;
+using Facebook.MiniJSON;
+
+public class FacebookManager : MonoBehaviour 
+{
+    
+    
+    
+}
