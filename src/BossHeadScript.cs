@@ -1,5 +1,5 @@
 using UnityEngine;
-using CustomDataTypes;
+using static CustomDataTypes;
 
 /// <summary>
 /// Forwards hits on the boss head to one assigned sensor instead of searching parents.

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CustomDataTypes;
+using static CustomDataTypes;
 
 /// <summary>
 /// Forwards hits and status effects to components on the parent enemy, looked up at each call.

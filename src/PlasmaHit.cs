@@ -1,0 +1,6 @@
+/// <summary>
+/// Pooled hit effect; it switches itself off when its LifeTime runs out.
+/// </summary>
+public class PlasmaHit : Explosion 
+{
+}
