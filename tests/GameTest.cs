@@ -16,7 +16,7 @@ public abstract class GameTest : IDisposable
         EngineLoop.Reset();
     }
 
-    public void Dispose()
+    public virtual void Dispose()
     {
         EngineLoop.Reset();
         File.Delete(PrefsFile);

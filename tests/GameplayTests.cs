@@ -1,0 +1,117 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using Xunit;
+
+public class GameplayTests : GameTest
+{
+    readonly List<int> _joeHealthChanges = new List<int>();
+
+    void Record(int change) { _joeHealthChanges.Add(change); }
+
+    MainGameScene Level1()
+    {
+        var scene = MainGameScene.Build(0, new List<EnemyScript> { MainGameScene.Monster(typeof(CarlEnemy)) }, MainGameScene.Rock());
+        PlayerPrefs.SetInt("tutorial_done", 1);
+        EventHub.OnJoeAffectHealth += Record;
+        scene.Root.SetActive(true);
+        return scene;
+    }
+
+    public override void Dispose()
+    {
+        EventHub.OnJoeAffectHealth -= Record;
+        Assert.Empty(EngineLoop.Exceptions);
+        base.Dispose();
+    }
+
+    [Fact]
+    public void ShotsHurtHarderOnTheHeadAndKillingAWaveBringsTheNext()
+    {
+        var scene = MainGameScene.Build(2, new List<EnemyScript> { MainGameScene.Monster(typeof(CarlEnemy)), MainGameScene.Monster(typeof(PoodingEnemy)) }, MainGameScene.Rock());
+        scene.Root.SetActive(true);
+        RunUntil(() => Object.FindObjectOfType<PoodingEnemy>() != null && Object.FindObjectOfType<PoodingEnemy>().transform.position.x < 4f);
+        PoodingEnemy pooding = Object.FindObjectOfType<PoodingEnemy>();
+        scene.Shoot(pooding.transform, 0.3f);
+        Assert.Equal(1, scene.Weapons.WeaponIndex);
+        RunUntil(() => MainGameScene.Health(pooding) < 1f, 3f);
+        float body = 1f - MainGameScene.Health(pooding);
+        EngineLoop.Run(0.5f);
+        scene.Shoot(pooding.transform, 0.3f, 1.2f);
+        Assert.Equal(2, scene.Weapons.WeaponIndex);
+        RunUntil(() => 1f - MainGameScene.Health(pooding) > body + 0.01f, 3f);
+        Assert.True(1f - MainGameScene.Health(pooding) - body > body * 1.5f, "a head shot hurts about twice as much");
+        while (MainGameScene.Health(pooding) > 0)
+        {
+            EngineLoop.Run(0.5f);
+            scene.Shoot(pooding.transform, 0.3f);
+            EngineLoop.Run(1f);
+        }
+        RunUntil(() => Object.FindObjectOfType<PoodingEnemy>() != null && Object.FindObjectOfType<PoodingEnemy>() != pooding, 10f);
+    }
+
+    [Fact]
+    public void WinningPaysStoresAndOpensTheNextLevel()
+    {
+        MainGameScene scene = Level1();
+        Save.Factor = 2;
+        scene.ShootDownMonsters(4);
+        RunUntil(() => EngineLoop.LoadedScene == "LevelsScene_v2", 15f);
+        Assert.Equal(6000, Save.Coins);
+        Assert.Equal(3, Save.Levels[0].StarsCount);
+        Assert.False(Save.Levels[1].Locked);
+        Assert.True(Save.Levels[2].Locked);
+        // The stored save holds the win.
+        EngineLoop.Reset();
+        Assert.False(DataStorage.Instance.persistentObject.Levels[1].Locked);
+    }
+
+    [Fact]
+    public void LosingPaysAnEighthAndUnlocksNothing()
+    {
+        MainGameScene scene = Level1();
+        scene.Joe.MaxHealth = 10;
+        RunUntil(() => EngineLoop.LoadedScene == "LevelsScene_v2", 60f);
+        Assert.Equal(370, Save.Coins);
+        Assert.True(Save.Levels[1].Locked);
+        Assert.Equal(0, Save.Levels[0].StarsCount);
+    }
+
+    [Fact]
+    public void Level2UnlocksTheBoomerangOnce()
+    {
+        var announced = new List<List<string>>();
+        EventHub.StringListTransmitter listen = keys => announced.Add(keys);
+        EventHub.OnUnlockElements += listen;
+        try
+        {
+            for (int play = 0; play < 2; play++)
+            {
+                var scene = MainGameScene.Build(1, new List<EnemyScript> { MainGameScene.Monster(typeof(CarlEnemy)) }, MainGameScene.Rock());
+                PlayerPrefs.SetInt("crit_tutorial_done", 1);
+                scene.Root.SetActive(true);
+                EngineLoop.Run(0.5f);
+                Object.Destroy(scene.Root);
+                EngineLoop.Step();
+            }
+        }
+        finally { EventHub.OnUnlockElements -= listen; }
+        Assert.Equal(new[] { "w_1" }, announced[0]);
+        Assert.Empty(announced[1]);
+        Assert.False(Save.Weapons[1].Locked);
+        Assert.Equal(1, PlayerPrefs.GetInt("w_1"));
+    }
+
+    [Fact]
+    public void Level1WavesComeWalkAndAttack()
+    {
+        MainGameScene scene = Level1();
+        RunUntil(() => Object.FindObjectOfType<CarlEnemy>() != null, 10f);
+        EnemyScript carl = Object.FindObjectOfType<CarlEnemy>();
+        float x = carl.transform.position.x;
+        EngineLoop.Run(1f);
+        Assert.True(carl.transform.position.x < x, "walks towards the player");
+        RunUntil(() => _joeHealthChanges.Count > 0, 20f);
+        Assert.True(_joeHealthChanges[0] < 0);
+    }
+}
