@@ -103,6 +103,70 @@ public class GameplayTests : GameTest
     }
 
     [Fact]
+    public void AWinOpeningLevel10AsksForARatingAndTheFirstWorldsLastLevelLeadsToTheEnding()
+    {
+        foreach (int level in new[] { 8, 24 })
+        {
+            EngineLoop.Reset();
+            Save.CurrentLevel = level;
+            GameObject root = Editor.InactiveRoot("GUI");
+            Editor.Transition(root.transform);
+            Editor.Obj("EventHub", root.transform, typeof(EventHub));
+            Editor.Obj("_GameGUIManager", root.transform, typeof(MainGameGUIManager));
+            root.SetActive(true);
+            EngineLoop.Step();
+            StoryBoardScript.AfterLastLevel = false;
+            new LevelEventDirector().FinishedGame();
+            RunUntil(() => EngineLoop.LoadedScene != "", 5f);
+            Assert.False(Save.Levels[level + 1].Locked);
+            Assert.Equal(1, PlayerPrefs.GetInt("unlocked_level_10"));
+            Assert.Equal(level == 24, StoryBoardScript.AfterLastLevel);
+            Assert.Equal(level == 24 ? "StoryBoardScene" : "LevelsScene_v2", EngineLoop.LoadedScene);
+        }
+        StoryBoardScript.AfterLastLevel = false;
+    }
+
+    [Fact]
+    public void ALockedPlayerDoesNotShootAndDiesOnceUntilSaved()
+    {
+        MainGameScene scene = Level1();
+        int deaths = 0;
+        EventHub.SimpleTransmitter died = () => deaths++;
+        EventHub.OnJoeDeath += died;
+        try
+        {
+            EngineLoop.Run(3f);
+            scene.Joe.Lock();
+            scene.Shoot(scene.Joe.transform, 0.3f);
+            Assert.Equal(0, scene.Weapons.WeaponIndex);
+            scene.Joe.ApplyDamage(60f);
+            scene.Joe.SendMessage("ApplyDamage", 60);
+            scene.Joe.ApplyDamage(60f);
+            Assert.Equal(1, deaths);
+            scene.SaveMe.SaveCaveman();
+            scene.Joe.ApplyDamage(99f);
+            Assert.Equal(new[] { -60, -60, 100, -99 }, _joeHealthChanges.Skip(_joeHealthChanges.Count - 4));
+            Assert.Equal(1, deaths);
+        }
+        finally { EventHub.OnJoeDeath -= died; }
+    }
+
+    [Fact]
+    public void APoolWithAllItsCopiesOutMakesAnother()
+    {
+        var pool = new GameObject("Pool").AddComponent<ObjectPooler>();
+        pool.InsertPool(MainGameScene.Effect(typeof(SimplePoof)), 1);
+        GameObject first = pool.GetPooledObject(typeof(SimplePoof));
+        Assert.Same(first, pool.GetPooledObject(typeof(SimplePoof)));
+        first.SetActive(true);
+        GameObject second = pool.GetPooledObject(typeof(SimplePoof));
+        Assert.NotSame(first, second);
+        Assert.False(second.activeSelf);
+        Assert.Equal(2, pool.GetReferencesToElements().Count);
+        Assert.Null(pool.GetPooledObject(typeof(Radusplosion)));
+    }
+
+    [Fact]
     public void Level1WavesComeWalkAndAttack()
     {
         MainGameScene scene = Level1();
