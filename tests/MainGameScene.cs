@@ -6,7 +6,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using static Editor;
 
-public class MainGameScene
+public partial class MainGameScene
 {
     public GameObject Root;
     public God God;
