@@ -19,11 +19,11 @@ public partial class MainGameScene
 
     /// <summary>A monster prefab of the given script: body tagged Enemy, head tagged EnemyWeakspot,
     /// brain, sensor and every part its script reads.</summary>
-    public static EnemyScript Monster(Type script)
+    public static EnemyScript Monster(Type script, Type sensor = null)
     {
         using (EngineLoop.AssetScope())
         {
-            GameObject go = Obj(script.Name, null, typeof(MonsterBrain), typeof(MonsterSensorModule), script, typeof(Rigidbody2D), typeof(BoxCollider2D));
+            GameObject go = Obj(script.Name, null, typeof(MonsterBrain), sensor ?? typeof(MonsterSensorModule), script, typeof(Rigidbody2D), typeof(BoxCollider2D));
             go.tag = "Enemy";
             go.GetComponent<BoxCollider2D>().size = new Vector2(1f, 1.5f);
             GameObject head = Obj("Head", go.transform, 0, 1.2f, typeof(MonsterHeadScript), typeof(BoxCollider2D));
@@ -186,14 +186,15 @@ public partial class MainGameScene
     }
 
     /// <summary>Presses on a monster, holds for the given seconds, and releases aiming where it
-    /// will be when the shot gets there (power 1 after a second's hold), higher by the given height.</summary>
-    public void Shoot(Transform monster, float hold, float height = 0f)
+    /// will be when the shot gets there (power 1 after a second's hold), higher by the given height
+    /// (it walks at the given speed).</summary>
+    public void Shoot(Transform monster, float hold, float height = 0f, float walk = 2f)
     {
         Input.PressMouse(Camera.WorldToScreenPoint(monster.position));
         EngineLoop.Run(hold);
         Vector3 from = Weapons.WeaponOffset.position, at = monster.position + new Vector3(0, height, 0);
         float speed = Mathf.Lerp(500f, 1000f, Mathf.Clamp01(hold)) * Time.fixedDeltaTime;
-        at.x -= 2f * ((Vector2)at - (Vector2)from).magnitude / speed;
+        at.x -= walk * ((Vector2)at - (Vector2)from).magnitude / speed;
         Input.MoveMouse(Camera.WorldToScreenPoint(at));
         Input.ReleaseMouse();
         EngineLoop.Step();
