@@ -228,6 +228,7 @@ namespace UnityEngine
                     _coroutines.RemoveAll(co => co.owner == mb);
                     if (mb.awoken && mb.enabledValue) Call(mb, "OnDisable", null, false);
                 }
+                else if (c is Rigidbody2D body) body.LeaveSimulation();
             foreach (Transform child in go.transform.children.ToArray()) Deactivating(child.gameObject);
         }
 

@@ -33,6 +33,16 @@ namespace UnityEngine
             if (!isKinematic) _torque += torque;
         }
 
+        /// <summary>An object that goes inactive takes its body out of the simulation, which drops
+        /// its motion: it comes back at rest.</summary>
+        internal void LeaveSimulation()
+        {
+            velocity = Vector2.zero;
+            angularVelocity = 0;
+            _force = Vector2.zero;
+            _torque = 0;
+        }
+
         internal void Step(float dt)
         {
             if (!isKinematic)
