@@ -98,7 +98,7 @@ public class BossTests : GameTest
         Assert.Equal(new[] { "rage 100", "rage 150" }, _hub);
         // Its battle cry buffs the monsters on the field.
         RunUntil(() => Plays(boss.AnimatorController, "BossAttackStart"), 10f);
-        EnemyScript carl = scene.LiveMonsters()[0];
+        EnemyScript carl = scene.Standing()[0];
         Assert.Same(carl.BuffSprites[0], carl.BuffStat.sprite);
         Assert.True(carl.SpeedBuffParticle.activeSelf);
         // Full of rage it opens; it charges and fires its ray at the player, then closes.
@@ -111,7 +111,7 @@ public class BossTests : GameTest
         Assert.True(float.Parse(_hub[_hub.Count - 5].Substring(4)) > 2.9f, "charged to its full three seconds");
         Assert.True(Plays(boss.AnimatorController, "BossClose"));
         int ray = _joe.Count;
-        RunUntil(() => _joe.Count > ray && _joe.Last() == -boss.RayGunDamage, 6f);
+        RunUntil(() => _joe.Skip(ray).Contains(-boss.RayGunDamage), 6f);
         // Open again, it hides once its chump has taken 40 percent of its health.
         RunUntil(() => Plays(boss.AnimatorController, "BossIdle"), 4f);
         _hub.Clear();
@@ -136,13 +136,13 @@ public class BossTests : GameTest
         // Its event summons it three seconds in: it walks up to the player and waits.
         RunUntil(() => Plays(buffer.Ani, "BossIdle"), 6f);
         Assert.True(Vector3.Distance(buffer.transform.position, scene.Joe.transform.position) < 20f);
-        Assert.DoesNotContain(scene.LiveMonsters(), m => m.SpeedBuffParticle.activeSelf);
+        Assert.DoesNotContain(scene.Standing(), m => m.SpeedBuffParticle.activeSelf);
         float y = buffer.transform.position.y;
         RunUntil(() => Plays(buffer.Ani, "BossAttackStart"), 6f);
         Assert.True(buffer.transform.position.y > y, "it rises before it screams");
         // Its scream speeds up every monster on the field: they wear the speed sprite and walk
         // half again as fast.
-        List<EnemyScript> field = scene.LiveMonsters();
+        List<EnemyScript> field = scene.Standing();
         Assert.All(field, m => Assert.Same(m.BuffSprites[0], m.BuffStat.sprite));
         Assert.All(field, m => Assert.True(m.SpeedBuffParticle.activeSelf));
         EnemyScript walker = field.OrderBy(m => m.transform.position.x).Last();
@@ -175,7 +175,7 @@ public class BossTests : GameTest
         var director = new LevelEventDirector();
         director.BuffMonsters(1);
         RunUntil(() => Plays(guy.Ani, "DinoBossBattleCry"), 8f);
-        EnemyScript spiky = scene.LiveMonsters()[0];
+        EnemyScript spiky = scene.Standing()[0];
         Assert.Same(spiky.BuffSprites[1], spiky.BuffStat.sprite);
         Assert.True(spiky.DamageBuffParticle.activeSelf);
         int hits = _joe.Count;

@@ -139,6 +139,14 @@ public partial class MainGameScene
         return this;
     }
 
+    /// <summary>The wave's monsters that are out and not yet killed (a monster that the pool hands
+    /// out again shows its last health on its bar until it is hit).</summary>
+    public List<EnemyScript> Standing()
+    {
+        return God.GetComponent<ObjectPooler>().GetReferencesToElements().Where(go => go.activeSelf)
+            .Select(go => go.GetComponent<EnemyScript>()).Where(m => m.OnKilled != null).ToList();
+    }
+
     public static bool Plays(Animator animator, string state)
     {
         return animator.GetCurrentAnimatorStateInfo(0).IsName(state);
@@ -149,7 +157,7 @@ public partial class MainGameScene
     public void ShootPast(Transform target, float height = 0f)
     {
         Vector3 from = Weapons.WeaponOffset.position, at = target.position + new Vector3(0, height, 0);
-        foreach (EnemyScript m in LiveMonsters().OrderBy(m => m.transform.position.x))
+        foreach (EnemyScript m in Standing().OrderBy(m => m.transform.position.x))
             for (float t = 0; t < 1f; t += 0.02f)
             {
                 Vector3 p = from + (at - from) * t - m.transform.position;
