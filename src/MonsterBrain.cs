@@ -180,8 +180,8 @@ public class MonsterBrain : MonoBehaviour
                 _armor -= value - (int)(value * DamageReduction);
                 if (_armor < 0)
                 {
-                    // Armour 3, hit 10, no reduction: armour becomes -7, health loses 10 - 7 = 3.
-                    _health -= (value + _armor) - (int)(value*DamageReduction); // armor is negative! so adding it means subtracting
+                    // Armour 3, hit 10, no reduction: armour becomes -7, health loses the other 7.
+                    _health += _armor; // armor is negative! so adding it means subtracting
                     _armor = 0;
                 }
             }
@@ -266,7 +266,7 @@ public class MonsterBrain : MonoBehaviour
                 _armor -= value - (int)(value * DamageReduction);
                 if (_armor < 0)
                 {
-                    _health -= (value + _armor) - (int)(value * DamageReduction); // armor is negative! so adding it means subtracting
+                    _health += _armor; // armor is negative! so adding it means subtracting
                     _armor = 0;
                 }
             }
