@@ -23,8 +23,8 @@ public partial class MainGameScene
         var hopper = (Hoposaurus)Walker(typeof(Hoposaurus));
         hopper.HopSpeed = hopper.DownWardHopSpeed = 80f;
         var boss = Walker(typeof(Bossosaurus), typeof(DinoBossSensorModule));
-        boss.AttackRangeMin = 6f;
-        boss.AttackRangeMax = 6.5f;
+        boss.AttackRangeMin = 8f;
+        boss.AttackRangeMax = 8.5f;
         boss.BaseAttackTime = 2f;
         EnemyScript eggs = Flyer(typeof(Eggosaurus), false);
         eggs.MaxHealth = 180;
