@@ -87,4 +87,70 @@ public class DinoTests : GameTest
         }
         finally { EventHub.OnAffectDinoBossHealth -= relay; }
     }
+
+    /// <summary>The scene with no level events: the test releases its own waves through God.</summary>
+    static MainGameScene Field(List<EnemyScript> monsters, bool dinos)
+    {
+        MainGameScene scene = Level(30, monsters, dinos);
+        scene.Builder.enabled = false;
+        scene.Root.SetActive(true);
+        EngineLoop.Step();
+        return scene;
+    }
+
+    /// <summary>A wave of the given monsters (indices in LevelBuilder's list), one every gap seconds.</summary>
+    static void Release(MainGameScene scene, int index, float gap, params int[] monsters)
+    {
+        var wave = new MonsterWave(index);
+        for (int i = 0; i < monsters.Length; i++) wave.AddMonster(scene.Builder.Monsters[monsters[i]], gap * i);
+        scene.Builder.ReleaseWave(wave);
+    }
+
+    [Fact]
+    public void TheChargerChargesAndBlowsUpInFrontOfThePlayerAndTheHopperHopsUntilCloseThenWalks()
+    {
+        var cleared = new List<int>();
+        God.SimpleIntTransmitter clear = cleared.Add;
+        God.OnWaveCleared += clear;
+        try
+        {
+            MainGameScene scene = Field(Dinosaurs(), true);
+            Release(scene, 0, 6f, 0, 2);
+            RunUntil(() => scene.Standing().Count == 2, 7f);
+            EngineLoop.Step();
+            EnemyScript spiky = scene.Standing()[0], charger = scene.Standing()[1];
+            // It charges four times as fast as the others walk, with its smoke trail.
+            Assert.True(Plays(charger.Ani, "BlueCharge"));
+            Assert.True(((Chargeosaurus)charger).SmokeTrailEffect.gameObject.activeSelf);
+            float x = charger.transform.position.x;
+            EngineLoop.Run(0.25f);
+            Assert.Equal(4f * 2f * 0.25f, x - charger.transform.position.x, 2);
+            // In range of the player it blows up: he takes five times its damage, its blast kills
+            // the dinosaur standing beside it, and both count as killed from their wave.
+            RunUntil(() => !charger.gameObject.activeSelf, 5f);
+            Assert.Equal(-50, _joe.Last());
+            Assert.Contains(scene.God.AlienAmmoObjectPool.GetReferencesToElements(), g => g.activeSelf && g.GetComponent<Chargesplosion>());
+            RunUntil(() => cleared.Contains(0), 1f);
+            Assert.Equal(0f, Health(spiky));
+            // The hopper rises off its lane and lands back on it, hop after hop, until it is
+            // close enough; then it walks up and bites.
+            Release(scene, 1, 0f, 3);
+            RunUntil(() => scene.Standing().Count == 1, 3f);
+            EngineLoop.Step();
+            EnemyScript hopper = scene.Standing()[0];
+            float lane = hopper.transform.position.y, top = lane;
+            while (!Plays(hopper.Ani, "GreenWalk"))
+            {
+                Assert.True(hopper.transform.position.y >= lane && Time.time < 30f);
+                top = Mathf.Max(top, hopper.transform.position.y);
+                EngineLoop.Step();
+            }
+            Assert.True(top > lane + 1f, "it hops");
+            Assert.Equal(lane, hopper.transform.position.y);
+            int bites = _joe.Count;
+            RunUntil(() => Plays(hopper.Ani, "GreenAttackLoop") && _joe.Count > bites, 10f);
+            Assert.Equal(lane, hopper.transform.position.y);
+        }
+        finally { God.OnWaveCleared -= clear; }
+    }
 }
