@@ -153,4 +153,51 @@ public class DinoTests : GameTest
         }
         finally { God.OnWaveCleared -= clear; }
     }
+
+    static List<Rigidbody2D> Eggs(MainGameScene scene)
+    {
+        return scene.God.AlienAmmoObjectPool.GetReferencesToElements().Where(g => g.activeSelf && g.GetComponent<EggProjectile>())
+            .Select(g => g.GetComponent<Rigidbody2D>()).ToList();
+    }
+
+    [Fact]
+    public void TheEggosaurusThrowsItsEggAtThePlayerOrDropsItWhenHurtAndFliesAwayInShame()
+    {
+        MainGameScene scene = Field(Dinosaurs(), true);
+        Release(scene, 0, 0f, 4);
+        RunUntil(() => scene.Standing().Count == 1, 1f);
+        EnemyScript thrower = scene.Standing()[0];
+        // In range it winds up, throws its egg at the player and flies on, its egg gone.
+        RunUntil(() => Eggs(scene).Count == 1, 10f);
+        EngineLoop.Run(0.05f);
+        Assert.True(Eggs(scene)[0].velocity.x < 0);
+        int hits = _joe.Count;
+        RunUntil(() => _joe.Count > hits, 2f);
+        Assert.Equal(-10, _joe.Last());
+        float x = thrower.transform.position.x;
+        EngineLoop.Run(2f);
+        Assert.Equal(x - 4f, thrower.transform.position.x, 1);
+        Assert.Empty(Eggs(scene));
+        // Another one, hit on the head while it holds its egg, flinches and flies on; hurt down
+        // to a quarter of its health, it drops its egg and flies away upwards.
+        Release(scene, 1, 0f, 4);
+        RunUntil(() => scene.Standing().Count == 2, 1f);
+        EnemyScript dropper = scene.Standing().Single(m => m != thrower);
+        EngineLoop.Run(1.2f);
+        dropper.transform.Find("Head").gameObject.SendMessage("ApplyDamageToHead", 20);
+        Assert.True(Plays(dropper.Ani, "OrangeHit"));
+        EngineLoop.Run(0.3f);
+        Assert.True(Plays(dropper.Ani, "OrangeThrow"));
+        dropper.gameObject.SendMessage("ApplyDamage", 70);
+        Assert.Empty(Eggs(scene));
+        float at = dropper.transform.position.x;
+        dropper.gameObject.SendMessage("ApplyDamage", 30);
+        Rigidbody2D egg = Eggs(scene).Single();
+        Assert.Equal(at, egg.transform.position.x, 2);
+        Vector3 from = dropper.transform.position;
+        EngineLoop.Run(0.5f);
+        Assert.Equal(0f, egg.velocity.x);
+        Assert.True(egg.velocity.y < 0, "the egg falls");
+        Assert.True(dropper.transform.position.y > from.y + 1f && dropper.transform.position.x < from.x, "it flies away upwards");
+    }
 }

@@ -125,7 +125,7 @@ public partial class MainGameScene
     public MainGameScene WithBosses(OverDorkEnemy boss = null, bool dinos = false)
     {
         God.Boss = boss;
-        God.EnemyBullets.AddRange(new EnemyBullet[] { Ammo<ZitWurstAmmo>(), Ammo<EggProjectile>(1f, 5f) });
+        God.EnemyBullets.AddRange(new EnemyBullet[] { Ammo<ZitWurstAmmo>(), Ammo<EggProjectile>(0.1f) });
         foreach (Type t in new[] { typeof(Chargesplosion), typeof(AkhbarExplosion), typeof(ExplosionScript) })
             God.Explosions.Add(Effect(t));
         God.Explosions[God.Explosions.Count - 3].Radius = 2f;
