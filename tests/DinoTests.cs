@@ -154,10 +154,15 @@ public class DinoTests : GameTest
         finally { God.OnWaveCleared -= clear; }
     }
 
-    static List<Rigidbody2D> Eggs(MainGameScene scene)
+    /// <summary>The enemies' shots and blasts of the type that are out.</summary>
+    static List<GameObject> Out<T>(MainGameScene scene) where T : Component
     {
-        return scene.God.AlienAmmoObjectPool.GetReferencesToElements().Where(g => g.activeSelf && g.GetComponent<EggProjectile>())
-            .Select(g => g.GetComponent<Rigidbody2D>()).ToList();
+        return scene.God.AlienAmmoObjectPool.GetReferencesToElements().Where(g => g.activeSelf && g.GetComponent<T>()).ToList();
+    }
+
+    static bool Near(GameObject go, Vector2 at)
+    {
+        return ((Vector2)go.transform.position - at).magnitude < 2.5f;
     }
 
     [Fact]
@@ -168,16 +173,16 @@ public class DinoTests : GameTest
         RunUntil(() => scene.Standing().Count == 1, 1f);
         EnemyScript thrower = scene.Standing()[0];
         // In range it winds up, throws its egg at the player and flies on, its egg gone.
-        RunUntil(() => Eggs(scene).Count == 1, 10f);
+        RunUntil(() => Out<EggProjectile>(scene).Count == 1, 10f);
         EngineLoop.Run(0.05f);
-        Assert.True(Eggs(scene)[0].velocity.x < 0);
+        Assert.True(Out<EggProjectile>(scene)[0].GetComponent<Rigidbody2D>().velocity.x < 0);
         int hits = _joe.Count;
         RunUntil(() => _joe.Count > hits, 2f);
         Assert.Equal(-10, _joe.Last());
         float x = thrower.transform.position.x;
         EngineLoop.Run(2f);
         Assert.Equal(x - 4f, thrower.transform.position.x, 1);
-        Assert.Empty(Eggs(scene));
+        Assert.Empty(Out<EggProjectile>(scene));
         // Another one, hit on the head while it holds its egg, flinches and flies on; hurt down
         // to a quarter of its health, it drops its egg and flies away upwards.
         Release(scene, 1, 0f, 4);
@@ -189,15 +194,60 @@ public class DinoTests : GameTest
         EngineLoop.Run(0.3f);
         Assert.True(Plays(dropper.Ani, "OrangeThrow"));
         dropper.gameObject.SendMessage("ApplyDamage", 70);
-        Assert.Empty(Eggs(scene));
+        Assert.Empty(Out<EggProjectile>(scene));
         float at = dropper.transform.position.x;
         dropper.gameObject.SendMessage("ApplyDamage", 30);
-        Rigidbody2D egg = Eggs(scene).Single();
+        Rigidbody2D egg = Out<EggProjectile>(scene).Single().GetComponent<Rigidbody2D>();
         Assert.Equal(at, egg.transform.position.x, 2);
         Vector3 from = dropper.transform.position;
         EngineLoop.Run(0.5f);
         Assert.Equal(0f, egg.velocity.x);
         Assert.True(egg.velocity.y < 0, "the egg falls");
         Assert.True(dropper.transform.position.y > from.y + 1f && dropper.transform.position.x < from.x, "it flies away upwards");
+    }
+
+    [Theory]
+    [InlineData(false)]
+    [InlineData(true)]
+    public void ShootersFireTheirAmmoAtThePlayerAndDiversStrikeHim(bool dinos)
+    {
+        var cleared = new List<int>();
+        God.SimpleIntTransmitter clear = cleared.Add;
+        God.OnWaveCleared += clear;
+        try
+        {
+            MainGameScene scene = Field(dinos ? Dinosaurs() : FirstWorld(), dinos);
+            Vector2 joe = scene.Joe.transform.position;
+            // The shooter flies up into range and fires (the Mosquitosaurus through the relay that
+            // its attack clip calls); the shot hits the player.
+            Release(scene, 0, 0f, dinos ? 6 : 4);
+            RunUntil(() => scene.Standing().Count == 1, 1f);
+            EnemyScript gunner = scene.Standing()[0];
+            RunUntil(() => ((Vector2)gunner.transform.position - joe).magnitude < 8.5f, 10f);
+            EngineLoop.Run(0.5f);
+            if (dinos) gunner.GetComponentInChildren<MosquitoSyncScript>().Fire();
+            RunUntil(() => Out<ZitWurstAmmo>(scene).Count > 0, 2f);
+            GameObject shot = Out<ZitWurstAmmo>(scene)[0];
+            int hits = _joe.Count;
+            RunUntil(() => _joe.Count > hits, 3f);
+            Assert.Equal(-10, _joe.Last());
+            Assert.True(Near(shot, joe));
+            gunner.gameObject.SendMessage("ApplyDamage", 1000);
+            RunUntil(() => Out<ZitWurstAmmo>(scene).Count == 0, 3f);
+            // The diver dives at the player and strikes him: the Akhbar blows up on him, the
+            // Pterodactylosaurus slashes him; it is gone two seconds after its dive at the latest.
+            scene.Joe.Slash.SetActive(false);
+            Release(scene, 1, 0f, dinos ? 5 : 3);
+            RunUntil(() => scene.Standing().Count == 1, 1f);
+            EnemyScript diver = scene.Standing()[0];
+            hits = _joe.Count;
+            RunUntil(() => _joe.Count > hits, 10f);
+            Assert.Equal(-10, _joe.Last());
+            Assert.Equal(dinos, scene.Joe.Slash.activeSelf);
+            Assert.Equal(dinos ? 0 : 1, Out<AkhbarExplosion>(scene).Count(b => Near(b, joe)));
+            RunUntil(() => !diver.gameObject.activeSelf, 2f);
+            Assert.Equal(new[] { 0, 1 }, cleared);
+        }
+        finally { God.OnWaveCleared -= clear; }
     }
 }
