@@ -8,14 +8,23 @@ using static MainGameScene;
 /// and divers.</summary>
 public class DinoTests : GameTest
 {
-    readonly List<int> _joe = new List<int>();
+    readonly List<int> _joe = new List<int>(), _cleared = new List<int>(), _boss = new List<int>();
     void Joe(int change) { _joe.Add(change); }
+    void Cleared(int wave) { _cleared.Add(wave); }
+    void Boss(int health, int max) { _boss.Add(health); }
 
-    public DinoTests() { EventHub.OnJoeAffectHealth += Joe; }
+    public DinoTests()
+    {
+        EventHub.OnJoeAffectHealth += Joe;
+        God.OnWaveCleared += Cleared;
+        EventHub.OnAffectDinoBossHealth += Boss;
+    }
 
     public override void Dispose()
     {
         EventHub.OnJoeAffectHealth -= Joe;
+        God.OnWaveCleared -= Cleared;
+        EventHub.OnAffectDinoBossHealth -= Boss;
         Assert.Empty(EngineLoop.Exceptions);
         base.Dispose();
     }
@@ -53,39 +62,32 @@ public class DinoTests : GameTest
     public void Level50sBossosaurusScreamsBuffsTheFieldIsHurtOnlyAfterItsAttackAndItsDeathWinsTheLevel()
     {
         MainGameScene scene = Level(49, Dinosaurs());
-        var health = new List<int>();
-        EventHub.DoubleIntTransmitter relay = (left, max) => health.Add(left);
-        EventHub.OnAffectDinoBossHealth += relay;
-        try
+        scene.Root.SetActive(true);
+        RunUntil(() => Time.time > 4.9f, 8f);
+        Assert.Null(Object.FindObjectOfType<Bossosaurus>());
+        RunUntil(() => Object.FindObjectOfType<Bossosaurus>() != null, 1f);
+        Bossosaurus boss = Object.FindObjectOfType<Bossosaurus>();
+        // Walking in it cannot be hurt; the rock's hits on it are lost.
+        EngineLoop.Run(1.5f);
+        boss.gameObject.SendMessage("ApplyDamage", 70);
+        Assert.Empty(_boss);
+        // Its attack is a scream that speeds up every monster of the waves.
+        RunUntil(() => Plays(boss.Ani, "DinoBossBattleCry"), 15f);
+        List<EnemyScript> field = scene.Standing();
+        Assert.NotEmpty(field);
+        Assert.All(field, m => Assert.Same(m.BuffSprites[0], m.BuffStat.sprite));
+        // Then it can be hurt: every hit takes its full damage, the one that breaks its
+        // armor too, and the health that it passes on shows it.
+        for (int left = 300; left > 0; left = _boss.Last())
         {
-            scene.Root.SetActive(true);
-            RunUntil(() => Time.time > 4.9f, 8f);
-            Assert.Null(Object.FindObjectOfType<Bossosaurus>());
-            RunUntil(() => Object.FindObjectOfType<Bossosaurus>() != null, 1f);
-            Bossosaurus boss = Object.FindObjectOfType<Bossosaurus>();
-            // Walking in it cannot be hurt; the rock's hits on it are lost.
-            EngineLoop.Run(1.5f);
             boss.gameObject.SendMessage("ApplyDamage", 70);
-            Assert.Empty(health);
-            // Its attack is a scream that speeds up every monster of the waves.
-            RunUntil(() => Plays(boss.Ani, "DinoBossBattleCry"), 15f);
-            List<EnemyScript> field = scene.Standing();
-            Assert.NotEmpty(field);
-            Assert.All(field, m => Assert.Same(m.BuffSprites[0], m.BuffStat.sprite));
-            // Then it can be hurt: every hit takes its full damage, the one that breaks its
-            // armor too, and the health that it passes on shows it.
-            for (int left = 300; left > 0; left = health.Last())
-            {
-                boss.gameObject.SendMessage("ApplyDamage", 70);
-                Assert.Equal(left - 70, health.Last());
-                EngineLoop.Run(0.3f);
-            }
-            Assert.True(Plays(boss.Ani, "DinoBossDead"));
-            RunUntil(() => EngineLoop.LoadedScene != "", 4f);
-            Assert.Equal("LevelsScene_v2", EngineLoop.LoadedScene);
-            Assert.Equal(3, Save.Levels[49].StarsCount);
+            Assert.Equal(left - 70, _boss.Last());
+            EngineLoop.Run(0.3f);
         }
-        finally { EventHub.OnAffectDinoBossHealth -= relay; }
+        Assert.True(Plays(boss.Ani, "DinoBossDead"));
+        RunUntil(() => EngineLoop.LoadedScene != "", 4f);
+        Assert.Equal("LevelsScene_v2", EngineLoop.LoadedScene);
+        Assert.Equal(3, Save.Levels[49].StarsCount);
     }
 
     /// <summary>The scene with no level events: the test releases its own waves through God.</summary>
@@ -109,49 +111,42 @@ public class DinoTests : GameTest
     [Fact]
     public void TheChargerChargesAndBlowsUpInFrontOfThePlayerAndTheHopperHopsUntilCloseThenWalks()
     {
-        var cleared = new List<int>();
-        God.SimpleIntTransmitter clear = cleared.Add;
-        God.OnWaveCleared += clear;
-        try
+        MainGameScene scene = Field(Dinosaurs(), true);
+        Release(scene, 0, 6f, 0, 2);
+        RunUntil(() => scene.Standing().Count == 2, 7f);
+        EngineLoop.Step();
+        EnemyScript spiky = scene.Standing()[0], charger = scene.Standing()[1];
+        // It charges four times as fast as the others walk, with its smoke trail.
+        Assert.True(Plays(charger.Ani, "BlueCharge"));
+        Assert.True(((Chargeosaurus)charger).SmokeTrailEffect.gameObject.activeSelf);
+        float x = charger.transform.position.x;
+        EngineLoop.Run(0.25f);
+        Assert.Equal(4f * 2f * 0.25f, x - charger.transform.position.x, 2);
+        // In range of the player it blows up: he takes five times its damage, its blast kills
+        // the dinosaur standing beside it, and both count as killed from their wave.
+        RunUntil(() => !charger.gameObject.activeSelf, 5f);
+        Assert.Equal(-50, _joe.Last());
+        Assert.Contains(scene.God.AlienAmmoObjectPool.GetReferencesToElements(), g => g.activeSelf && g.GetComponent<Chargesplosion>());
+        RunUntil(() => _cleared.Contains(0), 1f);
+        Assert.Equal(0f, Health(spiky));
+        // The hopper rises off its lane and lands back on it, hop after hop, until it is
+        // close enough; then it walks up and bites.
+        Release(scene, 1, 0f, 3);
+        RunUntil(() => scene.Standing().Count == 1, 3f);
+        EngineLoop.Step();
+        EnemyScript hopper = scene.Standing()[0];
+        float lane = hopper.transform.position.y, top = lane;
+        while (!Plays(hopper.Ani, "GreenWalk"))
         {
-            MainGameScene scene = Field(Dinosaurs(), true);
-            Release(scene, 0, 6f, 0, 2);
-            RunUntil(() => scene.Standing().Count == 2, 7f);
+            Assert.True(hopper.transform.position.y >= lane && Time.time < 30f);
+            top = Mathf.Max(top, hopper.transform.position.y);
             EngineLoop.Step();
-            EnemyScript spiky = scene.Standing()[0], charger = scene.Standing()[1];
-            // It charges four times as fast as the others walk, with its smoke trail.
-            Assert.True(Plays(charger.Ani, "BlueCharge"));
-            Assert.True(((Chargeosaurus)charger).SmokeTrailEffect.gameObject.activeSelf);
-            float x = charger.transform.position.x;
-            EngineLoop.Run(0.25f);
-            Assert.Equal(4f * 2f * 0.25f, x - charger.transform.position.x, 2);
-            // In range of the player it blows up: he takes five times its damage, its blast kills
-            // the dinosaur standing beside it, and both count as killed from their wave.
-            RunUntil(() => !charger.gameObject.activeSelf, 5f);
-            Assert.Equal(-50, _joe.Last());
-            Assert.Contains(scene.God.AlienAmmoObjectPool.GetReferencesToElements(), g => g.activeSelf && g.GetComponent<Chargesplosion>());
-            RunUntil(() => cleared.Contains(0), 1f);
-            Assert.Equal(0f, Health(spiky));
-            // The hopper rises off its lane and lands back on it, hop after hop, until it is
-            // close enough; then it walks up and bites.
-            Release(scene, 1, 0f, 3);
-            RunUntil(() => scene.Standing().Count == 1, 3f);
-            EngineLoop.Step();
-            EnemyScript hopper = scene.Standing()[0];
-            float lane = hopper.transform.position.y, top = lane;
-            while (!Plays(hopper.Ani, "GreenWalk"))
-            {
-                Assert.True(hopper.transform.position.y >= lane && Time.time < 30f);
-                top = Mathf.Max(top, hopper.transform.position.y);
-                EngineLoop.Step();
-            }
-            Assert.True(top > lane + 1f, "it hops");
-            Assert.Equal(lane, hopper.transform.position.y);
-            int bites = _joe.Count;
-            RunUntil(() => Plays(hopper.Ani, "GreenAttackLoop") && _joe.Count > bites, 10f);
-            Assert.Equal(lane, hopper.transform.position.y);
         }
-        finally { God.OnWaveCleared -= clear; }
+        Assert.True(top > lane + 1f, "it hops");
+        Assert.Equal(lane, hopper.transform.position.y);
+        int bites = _joe.Count;
+        RunUntil(() => Plays(hopper.Ani, "GreenAttackLoop") && _joe.Count > bites, 10f);
+        Assert.Equal(lane, hopper.transform.position.y);
     }
 
     /// <summary>The enemies' shots and blasts of the type that are out.</summary>
@@ -211,43 +206,36 @@ public class DinoTests : GameTest
     [InlineData(true)]
     public void ShootersFireTheirAmmoAtThePlayerAndDiversStrikeHim(bool dinos)
     {
-        var cleared = new List<int>();
-        God.SimpleIntTransmitter clear = cleared.Add;
-        God.OnWaveCleared += clear;
-        try
-        {
-            MainGameScene scene = Field(dinos ? Dinosaurs() : FirstWorld(), dinos);
-            Vector2 joe = scene.Joe.transform.position;
-            // The shooter flies up into range and fires (the Mosquitosaurus through the relay that
-            // its attack clip calls); the shot hits the player.
-            Release(scene, 0, 0f, dinos ? 6 : 4);
-            RunUntil(() => scene.Standing().Count == 1, 1f);
-            EnemyScript gunner = scene.Standing()[0];
-            RunUntil(() => ((Vector2)gunner.transform.position - joe).magnitude < 8.5f, 10f);
-            EngineLoop.Run(0.5f);
-            if (dinos) gunner.GetComponentInChildren<MosquitoSyncScript>().Fire();
-            RunUntil(() => Out<ZitWurstAmmo>(scene).Count > 0, 2f);
-            GameObject shot = Out<ZitWurstAmmo>(scene)[0];
-            int hits = _joe.Count;
-            RunUntil(() => _joe.Count > hits, 3f);
-            Assert.Equal(-10, _joe.Last());
-            Assert.True(Near(shot, joe));
-            gunner.gameObject.SendMessage("ApplyDamage", 1000);
-            RunUntil(() => Out<ZitWurstAmmo>(scene).Count == 0, 3f);
-            // The diver dives at the player and strikes him: the Akhbar blows up on him, the
-            // Pterodactylosaurus slashes him; it is gone two seconds after its dive at the latest.
-            scene.Joe.Slash.SetActive(false);
-            Release(scene, 1, 0f, dinos ? 5 : 3);
-            RunUntil(() => scene.Standing().Count == 1, 1f);
-            EnemyScript diver = scene.Standing()[0];
-            hits = _joe.Count;
-            RunUntil(() => _joe.Count > hits, 10f);
-            Assert.Equal(-10, _joe.Last());
-            Assert.Equal(dinos, scene.Joe.Slash.activeSelf);
-            Assert.Equal(dinos ? 0 : 1, Out<AkhbarExplosion>(scene).Count(b => Near(b, joe)));
-            RunUntil(() => !diver.gameObject.activeSelf, 2f);
-            Assert.Equal(new[] { 0, 1 }, cleared);
-        }
-        finally { God.OnWaveCleared -= clear; }
+        MainGameScene scene = Field(dinos ? Dinosaurs() : FirstWorld(), dinos);
+        Vector2 joe = scene.Joe.transform.position;
+        // The shooter flies up into range and fires (the Mosquitosaurus through the relay that
+        // its attack clip calls); the shot hits the player.
+        Release(scene, 0, 0f, dinos ? 6 : 4);
+        RunUntil(() => scene.Standing().Count == 1, 1f);
+        EnemyScript gunner = scene.Standing()[0];
+        RunUntil(() => ((Vector2)gunner.transform.position - joe).magnitude < 8.5f, 10f);
+        EngineLoop.Run(0.5f);
+        if (dinos) gunner.GetComponentInChildren<MosquitoSyncScript>().Fire();
+        RunUntil(() => Out<ZitWurstAmmo>(scene).Count > 0, 2f);
+        GameObject shot = Out<ZitWurstAmmo>(scene)[0];
+        int hits = _joe.Count;
+        RunUntil(() => _joe.Count > hits, 3f);
+        Assert.Equal(-10, _joe.Last());
+        Assert.True(Near(shot, joe));
+        gunner.gameObject.SendMessage("ApplyDamage", 1000);
+        RunUntil(() => Out<ZitWurstAmmo>(scene).Count == 0, 3f);
+        // The diver dives at the player and strikes him: the Akhbar blows up on him, the
+        // Pterodactylosaurus slashes him; it is gone two seconds after its dive at the latest.
+        scene.Joe.Slash.SetActive(false);
+        Release(scene, 1, 0f, dinos ? 5 : 3);
+        RunUntil(() => scene.Standing().Count == 1, 1f);
+        EnemyScript diver = scene.Standing()[0];
+        hits = _joe.Count;
+        RunUntil(() => _joe.Count > hits, 10f);
+        Assert.Equal(-10, _joe.Last());
+        Assert.Equal(dinos, scene.Joe.Slash.activeSelf);
+        Assert.Equal(dinos ? 0 : 1, Out<AkhbarExplosion>(scene).Count(b => Near(b, joe)));
+        RunUntil(() => !diver.gameObject.activeSelf, 2f);
+        Assert.Equal(new[] { 0, 1 }, _cleared);
     }
 }

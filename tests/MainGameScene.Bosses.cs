@@ -1,6 +1,7 @@
 // Test helper, the bosses' part of the MainGame scene: the first world's monsters and the
-// dinosaurs as LevelBuilder lists them, their ammo and blasts, the boss that God spawns and the
-// buffing boss that stands in the scene (BuffingBoss in MainGame, DinoBuffGuy in MainGameDino).
+// dinosaurs as LevelBuilder lists them, their ammo and blasts, the power crystal and its
+// power-ups, the boss that God spawns and the buffing boss that stands in the scene (BuffingBoss
+// in MainGame, DinoBuffGuy in MainGameDino).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -121,14 +122,15 @@ public partial class MainGameScene
     }
 
     /// <summary>Adds the bosses' parts to a scene built for the first world (or the second): the
-    /// boss prefab, the enemies' ammo and blasts in God's pools, and the buffing boss off screen.</summary>
+    /// boss prefab, the enemies' ammo and blasts (a charger's blast reaching the monsters beside it)
+    /// in God's pools, the crystal that the power-up events use, and the buffing boss off screen.</summary>
     public MainGameScene WithBosses(OverDorkEnemy boss = null, bool dinos = false)
     {
         God.Boss = boss;
         God.EnemyBullets.AddRange(new EnemyBullet[] { Ammo<ZitWurstAmmo>(), Ammo<EggProjectile>(0.1f) });
         foreach (Type t in new[] { typeof(Chargesplosion), typeof(AkhbarExplosion), typeof(ExplosionScript) })
             God.Explosions.Add(Effect(t));
-        God.Explosions[God.Explosions.Count - 3].Radius = 2f;
+        God.Explosions.Find(e => e is Chargesplosion).Radius = 2f;
         God.PowerUps = Array.ConvertAll(new[] { typeof(PowerUpBomb), typeof(PowerUpHealth), typeof(PowerUpSteroids), typeof(PowerUpMines),
                                                 typeof(PowerUpCoins), typeof(PowerUpNickle) }, PowerUp);
         God.PowerCrystal = Wire(Obj("PowerCrystal", Root.transform, -5f, 0f, typeof(PowerCrystalScript), typeof(Animator)).GetComponent<PowerCrystalScript>());
