@@ -5,23 +5,20 @@ using Xunit;
 using static MainGameScene;
 
 /// <summary>The first world's boss, and the buffing bosses of both worlds.</summary>
-public class BossTests : GameTest
+public class BossTests : BattleTest
 {
     readonly List<string> _hub = new List<string>();
-    readonly List<int> _joe = new List<int>();
 
     void Rage(int rage, int max) { _hub.Add("rage " + rage); }
     void BossHealth(int health, int max) { _hub.Add("health " + health); }
     void Hatch(int state) { _hub.Add(state == 1 ? "open" : "closed"); }
     void Ray(float charge, float max) { _hub.Add("ray " + charge); }
-    void Joe(int change) { _joe.Add(change); }
 
     public BossTests()
     {
         EventHub.OnAffectBossRage += Rage;
         EventHub.OnAffectBossHealth += BossHealth;
         EventHub.OnChangeBossState += Hatch;
-        EventHub.OnJoeAffectHealth += Joe;
     }
 
     public override void Dispose()
@@ -30,9 +27,7 @@ public class BossTests : GameTest
         EventHub.OnAffectBossHealth -= BossHealth;
         EventHub.OnChangeBossState -= Hatch;
         EventHub.OnBossRayGunCharge -= Ray;
-        EventHub.OnJoeAffectHealth -= Joe;
         StoryBoardScript.AfterLastLevel = false;
-        Assert.Empty(EngineLoop.Exceptions);
         base.Dispose();
     }
 
@@ -110,8 +105,8 @@ public class BossTests : GameTest
         Assert.Equal("ray 0", _hub[_hub.Count - 4]);
         Assert.True(float.Parse(_hub[_hub.Count - 5].Substring(4)) > 2.9f, "charged to its full three seconds");
         Assert.True(Plays(boss.AnimatorController, "BossClose"));
-        int ray = _joe.Count;
-        RunUntil(() => _joe.Skip(ray).Contains(-boss.RayGunDamage), 6f);
+        int ray = JoeHealth.Count;
+        RunUntil(() => JoeHealth.Skip(ray).Contains(-boss.RayGunDamage), 6f);
         // Open again, it hides once its chump has taken 40 percent of its health.
         RunUntil(() => Plays(boss.AnimatorController, "BossIdle"), 4f);
         _hub.Clear();
@@ -178,9 +173,9 @@ public class BossTests : GameTest
         EnemyScript spiky = scene.Standing()[0];
         Assert.Same(spiky.BuffSprites[1], spiky.BuffStat.sprite);
         Assert.True(spiky.DamageBuffParticle.activeSelf);
-        int hits = _joe.Count;
-        RunUntil(() => _joe.Count > hits, 2f);
-        Assert.Equal(-15, _joe.Last());
+        int hits = JoeHealth.Count;
+        RunUntil(() => JoeHealth.Count > hits, 2f);
+        Assert.Equal(-15, JoeHealth.Last());
         // It walks off to the right and, six seconds later, is back home.
         RunUntil(() => Plays(guy.Ani, "DinoBossWalk2"), 3f);
         float x = guy.transform.position.x;

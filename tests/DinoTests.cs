@@ -6,26 +6,16 @@ using static MainGameScene;
 
 /// <summary>The second world's generated levels and its dinosaurs, and the first world's shooters
 /// and divers.</summary>
-public class DinoTests : GameTest
+public class DinoTests : BattleTest
 {
-    readonly List<int> _joe = new List<int>(), _cleared = new List<int>(), _boss = new List<int>();
-    void Joe(int change) { _joe.Add(change); }
-    void Cleared(int wave) { _cleared.Add(wave); }
+    readonly List<int> _boss = new List<int>();
     void Boss(int health, int max) { _boss.Add(health); }
 
-    public DinoTests()
-    {
-        EventHub.OnJoeAffectHealth += Joe;
-        God.OnWaveCleared += Cleared;
-        EventHub.OnAffectDinoBossHealth += Boss;
-    }
+    public DinoTests() { EventHub.OnAffectDinoBossHealth += Boss; }
 
     public override void Dispose()
     {
-        EventHub.OnJoeAffectHealth -= Joe;
-        God.OnWaveCleared -= Cleared;
         EventHub.OnAffectDinoBossHealth -= Boss;
-        Assert.Empty(EngineLoop.Exceptions);
         base.Dispose();
     }
 
@@ -53,7 +43,7 @@ public class DinoTests : GameTest
         }
         Assert.Equal("LevelsScene_v2", EngineLoop.LoadedScene);
         Assert.Equal(new[] { "Fatosaurus", "Spikeosaurus" }, seen.OrderBy(n => n));
-        Assert.Contains(-10, _joe);
+        Assert.Contains(-10, JoeHealth);
         Assert.Equal(3, Save.Levels[25].StarsCount);
         Assert.False(Save.Levels[26].Locked);
     }
@@ -125,9 +115,9 @@ public class DinoTests : GameTest
         // In range of the player it blows up: he takes five times its damage, its blast kills
         // the dinosaur standing beside it, and both count as killed from their wave.
         RunUntil(() => !charger.gameObject.activeSelf, 5f);
-        Assert.Equal(-50, _joe.Last());
+        Assert.Equal(-50, JoeHealth.Last());
         Assert.Contains(scene.God.AlienAmmoObjectPool.GetReferencesToElements(), g => g.activeSelf && g.GetComponent<Chargesplosion>());
-        RunUntil(() => _cleared.Contains(0), 1f);
+        RunUntil(() => ClearedWaves.Contains(0), 1f);
         Assert.Equal(0f, Health(spiky));
         // The hopper rises off its lane and lands back on it, hop after hop, until it is
         // close enough; then it walks up and bites.
@@ -144,8 +134,8 @@ public class DinoTests : GameTest
         }
         Assert.True(top > lane + 1f, "it hops");
         Assert.Equal(lane, hopper.transform.position.y);
-        int bites = _joe.Count;
-        RunUntil(() => Plays(hopper.Ani, "GreenAttackLoop") && _joe.Count > bites, 10f);
+        int bites = JoeHealth.Count;
+        RunUntil(() => Plays(hopper.Ani, "GreenAttackLoop") && JoeHealth.Count > bites, 10f);
         Assert.Equal(lane, hopper.transform.position.y);
     }
 
@@ -171,9 +161,9 @@ public class DinoTests : GameTest
         RunUntil(() => Out<EggProjectile>(scene).Count == 1, 10f);
         EngineLoop.Run(0.05f);
         Assert.True(Out<EggProjectile>(scene)[0].GetComponent<Rigidbody2D>().velocity.x < 0);
-        int hits = _joe.Count;
-        RunUntil(() => _joe.Count > hits, 2f);
-        Assert.Equal(-10, _joe.Last());
+        int hits = JoeHealth.Count;
+        RunUntil(() => JoeHealth.Count > hits, 2f);
+        Assert.Equal(-10, JoeHealth.Last());
         float x = thrower.transform.position.x;
         EngineLoop.Run(2f);
         Assert.Equal(x - 4f, thrower.transform.position.x, 1);
@@ -218,9 +208,9 @@ public class DinoTests : GameTest
         if (dinos) gunner.GetComponentInChildren<MosquitoSyncScript>().Fire();
         RunUntil(() => Out<ZitWurstAmmo>(scene).Count > 0, 2f);
         GameObject shot = Out<ZitWurstAmmo>(scene)[0];
-        int hits = _joe.Count;
-        RunUntil(() => _joe.Count > hits, 3f);
-        Assert.Equal(-10, _joe.Last());
+        int hits = JoeHealth.Count;
+        RunUntil(() => JoeHealth.Count > hits, 3f);
+        Assert.Equal(-10, JoeHealth.Last());
         Assert.True(Near(shot, joe));
         gunner.gameObject.SendMessage("ApplyDamage", 1000);
         RunUntil(() => Out<ZitWurstAmmo>(scene).Count == 0, 3f);
@@ -230,12 +220,12 @@ public class DinoTests : GameTest
         Release(scene, 1, 0f, dinos ? 5 : 3);
         RunUntil(() => scene.Standing().Count == 1, 1f);
         EnemyScript diver = scene.Standing()[0];
-        hits = _joe.Count;
-        RunUntil(() => _joe.Count > hits, 10f);
-        Assert.Equal(-10, _joe.Last());
+        hits = JoeHealth.Count;
+        RunUntil(() => JoeHealth.Count > hits, 10f);
+        Assert.Equal(-10, JoeHealth.Last());
         Assert.Equal(dinos, scene.Joe.Slash.activeSelf);
         Assert.Equal(dinos ? 0 : 1, Out<AkhbarExplosion>(scene).Count(b => Near(b, joe)));
         RunUntil(() => !diver.gameObject.activeSelf, 2f);
-        Assert.Equal(new[] { 0, 1 }, _cleared);
+        Assert.Equal(new[] { 0, 1 }, ClearedWaves);
     }
 }
