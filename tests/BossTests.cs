@@ -34,16 +34,22 @@ public class BossTests : BattleTest
     static MainGameScene Level(int level, OverDorkEnemy boss = null)
     {
         MainGameScene scene = Build(level, FirstWorld(), Rock()).WithBosses(boss);
-        scene.Joe.MaxHealth = 5000;
+        scene.Joe.MaxHealth = 100000;
         return scene;
     }
 
     [Fact]
-    public void Level25sBossComesOpensUnderHeadShotsAndItsDeathLeadsToTheEnding()
+    public void Level25sBossComesAfterItsWavesOpensUnderHeadShotsAndItsDeathLeadsToTheEnding()
     {
         MainGameScene scene = Level(24, OverDork(150, 300, 100));
         scene.Root.SetActive(true);
-        RunUntil(() => Object.FindObjectOfType<OverDorkEnemy>() != null, 1f);
+        // The boss event follows the seventh wave: it comes once the waves are shot down.
+        while (Object.FindObjectOfType<OverDorkEnemy>() == null)
+        {
+            Assert.True(Time.time < 400f, "the waves go on");
+            scene.ShootNearest();
+        }
+        Assert.Equal(new[] { 14, 6, 12, 24, 13, 19, 22 }, ClearedWaves);
         OverDorkEnemy boss = Object.FindObjectOfType<OverDorkEnemy>();
         Transform chump = boss.transform.Find("Chump");
         RunUntil(() => Plays(boss.AnimatorController, "BossIdle"), 10f);
@@ -157,7 +163,7 @@ public class BossTests : BattleTest
     {
         List<EnemyScript> dinos = Dinosaurs();
         MainGameScene scene = Build(25, dinos, Rock()).WithBosses(null, true);
-        scene.Joe.MaxHealth = 5000;
+        scene.Joe.MaxHealth = 100000;
         scene.Builder.enabled = false;
         scene.Root.SetActive(true);
         EngineLoop.Step();

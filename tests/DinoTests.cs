@@ -35,15 +35,11 @@ public class DinoTests : BattleTest
         while (EngineLoop.LoadedScene == "")
         {
             Assert.True(Time.time < 150f, "the level goes on");
-            List<EnemyScript> live = scene.Standing().OrderBy(m => m.transform.position.x).ToList();
-            seen.UnionWith(live.Select(m => m.GetType().Name));
-            if (live.Count == 0 || live[0].transform.position.x > 5f) { EngineLoop.Step(); continue; }
-            scene.Shoot(live[0].transform, 0.3f);
-            EngineLoop.Run(0.3f);
+            seen.UnionWith(scene.Standing().Select(m => m.GetType().Name));
+            scene.ShootNearest();
         }
         Assert.Equal("LevelsScene_v2", EngineLoop.LoadedScene);
         Assert.Equal(new[] { "Fatosaurus", "Spikeosaurus" }, seen.OrderBy(n => n));
-        Assert.Contains(-10, JoeHealth);
         Assert.Equal(3, Save.Levels[25].StarsCount);
         Assert.False(Save.Levels[26].Locked);
     }

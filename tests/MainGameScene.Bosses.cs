@@ -10,11 +10,14 @@ using static Editor;
 
 public partial class MainGameScene
 {
-    /// <summary>The first world's monsters in LevelBuilder's order (Monsters[0..4]).</summary>
+    /// <summary>The first world's monsters in LevelBuilder's order (Monsters[0..4]); a rock's body
+    /// shot kills one that wears no armor.</summary>
     public static List<EnemyScript> FirstWorld()
     {
-        return new List<EnemyScript> { Walker(typeof(CarlEnemy)), Walker(typeof(PoodingEnemy)), Walker(typeof(OctoPussyDestroyerEnemy)),
-                                       Flyer(typeof(AkhbarEnemy), true), Flyer(typeof(ZitWurstEnemy), false) };
+        var monsters = new List<EnemyScript> { Walker(typeof(CarlEnemy)), Walker(typeof(PoodingEnemy)), Walker(typeof(OctoPussyDestroyerEnemy)),
+                                               Flyer(typeof(AkhbarEnemy), true), Flyer(typeof(ZitWurstEnemy), false) };
+        monsters.ForEach(m => m.MaxHealth = 70);
+        return monsters;
     }
 
     /// <summary>The dinosaurs in LevelBuilder's order (the generated levels draw Monsters[0..5]),
@@ -152,6 +155,18 @@ public partial class MainGameScene
     public static bool Plays(Animator animator, string state)
     {
         return animator.GetCurrentAnimatorStateInfo(0).IsName(state);
+    }
+
+    /// <summary>Shoots once, as a player would, at the monster on the screen nearest the player,
+    /// aiming ahead of it if it walks; steps a frame when there is none.</summary>
+    public void ShootNearest()
+    {
+        EnemyScript m = Standing().Where(e => e.transform.position.x < 8f).OrderBy(e => e.transform.position.x).FirstOrDefault();
+        float x = m ? m.transform.position.x : 0f;
+        EngineLoop.Step();
+        if (!m) return;
+        Shoot(m.transform, 0.3f, 0f, m.transform.position.x < x ? 2f : 0f);
+        EngineLoop.Run(0.3f);
     }
 
     /// <summary>Shoots at a standing target, higher by the given height, as a player would: first
