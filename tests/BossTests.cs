@@ -57,7 +57,7 @@ public class BossTests : BattleTest
         {
             Assert.True(shot < 40, "the boss lives on");
             bool open = _hub.LastIndexOf("open") > _hub.LastIndexOf("closed");
-            scene.ShootPast(open ? chump : boss.transform, open ? 0f : 1.8f);
+            scene.Shoot(open ? chump : boss.transform, 0.3f, open ? 0f : 1.8f, 0f);
             EngineLoop.Run(0.5f);
         }
         // Each head hit raised the rage by twice its damage, and a full rage opened the hatch.

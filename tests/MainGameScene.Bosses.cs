@@ -168,22 +168,4 @@ public partial class MainGameScene
         Shoot(m.transform, 0.3f, 0f, m.transform.position.x < x ? 2f : 0f);
         EngineLoop.Run(0.3f);
     }
-
-    /// <summary>Shoots at a standing target, higher by the given height, as a player would: first
-    /// at any monster that stands in the line of the shot.</summary>
-    public void ShootPast(Transform target, float height = 0f)
-    {
-        Vector3 from = Weapons.WeaponOffset.position, at = target.position + new Vector3(0, height, 0);
-        foreach (EnemyScript m in Standing().OrderBy(m => m.transform.position.x))
-            for (float t = 0; t < 1f; t += 0.02f)
-            {
-                Vector3 p = from + (at - from) * t - m.transform.position;
-                if (Mathf.Abs(p.x) < 1f && p.y > -1f && p.y < 1.8f)
-                {
-                    Shoot(m.transform, 0.3f);
-                    return;
-                }
-            }
-        Shoot(target, 0.3f, height, 0f);
-    }
 }
