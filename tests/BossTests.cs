@@ -75,17 +75,12 @@ public class BossTests : BattleTest
     [Fact]
     public void TheBossTakesRageClosedAndDamageOpenFiresItsRayAndHidesPastItsThreshold()
     {
-        MainGameScene scene = Level(24, OverDork(300, 280));
-        scene.Builder.enabled = false;
-        scene.Root.SetActive(true);
-        EngineLoop.Step();
+        MainGameScene scene = Level(24, OverDork(300, 280)).WithoutEvents();
         EventHub.OnBossRayGunCharge += Ray;
         scene.God.SpawnBoss();
         OverDorkEnemy boss = Object.FindObjectOfType<OverDorkEnemy>();
         GameObject head = boss.transform.Find("Head").gameObject, chump = boss.transform.Find("Chump").gameObject;
-        var wave = new MonsterWave(0);
-        wave.AddMonster(scene.God.Enemies[0], 0f);
-        scene.Builder.ReleaseWave(wave);
+        scene.Release(0, 0f, 0);
         EngineLoop.Step();
         // Rolling in it shrugs hits off; standing, its body and head build rage (the head twice,
         // with a flinch) and its chump takes nothing while closed.
@@ -161,15 +156,9 @@ public class BossTests : BattleTest
     [Fact]
     public void TheDinoBuffGuyBuffsDamageOrArmorAsSummonedThenWalksOffAndComesBackHome()
     {
-        List<EnemyScript> dinos = Dinosaurs();
-        MainGameScene scene = Build(25, dinos, Rock()).WithBosses(null, true);
+        MainGameScene scene = Build(25, Dinosaurs(), Rock()).WithBosses(null, true);
         scene.Joe.MaxHealth = 100000;
-        scene.Builder.enabled = false;
-        scene.Root.SetActive(true);
-        EngineLoop.Step();
-        var wave = new MonsterWave(0);
-        wave.AddMonster(dinos[0], 0f);
-        scene.Builder.ReleaseWave(wave);
+        scene.WithoutEvents().Release(0, 0f, 0);
         DinoBuffGuy guy = Object.FindObjectOfType<DinoBuffGuy>();
         Vector3 home = guy.transform.position;
         // The level's buff event: a damage buff.

@@ -76,29 +76,11 @@ public class DinoTests : BattleTest
         Assert.Equal(3, Save.Levels[49].StarsCount);
     }
 
-    /// <summary>The scene with no level events: the test releases its own waves through God.</summary>
-    static MainGameScene Field(List<EnemyScript> monsters, bool dinos)
-    {
-        MainGameScene scene = Level(30, monsters, dinos);
-        scene.Builder.enabled = false;
-        scene.Root.SetActive(true);
-        EngineLoop.Step();
-        return scene;
-    }
-
-    /// <summary>A wave of the given monsters (indices in LevelBuilder's list), one every gap seconds.</summary>
-    static void Release(MainGameScene scene, int index, float gap, params int[] monsters)
-    {
-        var wave = new MonsterWave(index);
-        for (int i = 0; i < monsters.Length; i++) wave.AddMonster(scene.Builder.Monsters[monsters[i]], gap * i);
-        scene.Builder.ReleaseWave(wave);
-    }
-
     [Fact]
     public void TheChargerChargesAndBlowsUpInFrontOfThePlayerAndTheHopperHopsUntilCloseThenWalks()
     {
-        MainGameScene scene = Field(Dinosaurs(), true);
-        Release(scene, 0, 6f, 0, 2);
+        MainGameScene scene = Level(30, Dinosaurs()).WithoutEvents();
+        scene.Release(0, 6f, 0, 2);
         RunUntil(() => scene.Standing().Count == 2, 7f);
         EngineLoop.Step();
         EnemyScript spiky = scene.Standing()[0], charger = scene.Standing()[1];
@@ -117,7 +99,7 @@ public class DinoTests : BattleTest
         Assert.Equal(0f, Health(spiky));
         // The hopper rises off its lane and lands back on it, hop after hop, until it is
         // close enough; then it walks up and bites.
-        Release(scene, 1, 0f, 3);
+        scene.Release(1, 0f, 3);
         RunUntil(() => scene.Standing().Count == 1, 3f);
         EngineLoop.Step();
         EnemyScript hopper = scene.Standing()[0];
@@ -149,8 +131,8 @@ public class DinoTests : BattleTest
     [Fact]
     public void TheEggosaurusThrowsItsEggAtThePlayerOrDropsItWhenHurtAndFliesAwayInShame()
     {
-        MainGameScene scene = Field(Dinosaurs(), true);
-        Release(scene, 0, 0f, 4);
+        MainGameScene scene = Level(30, Dinosaurs()).WithoutEvents();
+        scene.Release(0, 0f, 4);
         RunUntil(() => scene.Standing().Count == 1, 1f);
         EnemyScript thrower = scene.Standing()[0];
         // In range it winds up, throws its egg at the player and flies on, its egg gone.
@@ -166,7 +148,7 @@ public class DinoTests : BattleTest
         Assert.Empty(Out<EggProjectile>(scene));
         // Another one, hit on the head while it holds its egg, flinches and flies on; hurt down
         // to a quarter of its health, it drops its egg and flies away upwards.
-        Release(scene, 1, 0f, 4);
+        scene.Release(1, 0f, 4);
         RunUntil(() => scene.Standing().Count == 2, 1f);
         EnemyScript dropper = scene.Standing().Single(m => m != thrower);
         EngineLoop.Run(1.2f);
@@ -192,11 +174,11 @@ public class DinoTests : BattleTest
     [InlineData(true)]
     public void ShootersFireTheirAmmoAtThePlayerAndDiversStrikeHim(bool dinos)
     {
-        MainGameScene scene = Field(dinos ? Dinosaurs() : FirstWorld(), dinos);
+        MainGameScene scene = Level(30, dinos ? Dinosaurs() : FirstWorld(), dinos).WithoutEvents();
         Vector2 joe = scene.Joe.transform.position;
         // The shooter flies up into range and fires (the Mosquitosaurus through the relay that
         // its attack clip calls); the shot hits the player.
-        Release(scene, 0, 0f, dinos ? 6 : 4);
+        scene.Release(0, 0f, dinos ? 6 : 4);
         RunUntil(() => scene.Standing().Count == 1, 1f);
         EnemyScript gunner = scene.Standing()[0];
         RunUntil(() => ((Vector2)gunner.transform.position - joe).magnitude < 8.5f, 10f);
@@ -213,7 +195,7 @@ public class DinoTests : BattleTest
         // The diver dives at the player and strikes him: the Akhbar blows up on him, the
         // Pterodactylosaurus slashes him; it is gone two seconds after its dive at the latest.
         scene.Joe.Slash.SetActive(false);
-        Release(scene, 1, 0f, dinos ? 5 : 3);
+        scene.Release(1, 0f, dinos ? 5 : 3);
         RunUntil(() => scene.Standing().Count == 1, 1f);
         EnemyScript diver = scene.Standing()[0];
         hits = JoeHealth.Count;

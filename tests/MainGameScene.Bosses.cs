@@ -168,4 +168,22 @@ public partial class MainGameScene
         Shoot(m.transform, 0.3f, 0f, m.transform.position.x < x ? 2f : 0f);
         EngineLoop.Run(0.3f);
     }
+
+    /// <summary>Loads the scene without its level's events, for a test that releases its own waves.</summary>
+    public MainGameScene WithoutEvents()
+    {
+        Builder.enabled = false;
+        Root.SetActive(true);
+        EngineLoop.Step();
+        return this;
+    }
+
+    /// <summary>Releases through God a wave of the given monsters (indices in LevelBuilder's list),
+    /// one every gap seconds.</summary>
+    public void Release(int index, float gap, params int[] monsters)
+    {
+        var wave = new MonsterWave(index);
+        for (int i = 0; i < monsters.Length; i++) wave.AddMonster(Builder.Monsters[monsters[i]], gap * i);
+        Builder.ReleaseWave(wave);
+    }
 }
