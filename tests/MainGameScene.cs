@@ -59,6 +59,38 @@ public partial class MainGameScene
         }
     }
 
+    /// <summary>A power-up prefab: a heavy body without gravity that the crystal throws slowly.</summary>
+    public static PowerUpScript PowerUp(Type script)
+    {
+        using (EngineLoop.AssetScope())
+        {
+            GameObject go = Obj(script.Name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D), script);
+            go.GetComponent<Rigidbody2D>().gravityScale = 0;
+            go.GetComponent<Rigidbody2D>().mass = 20;
+            go.GetComponent<CircleCollider2D>().radius = 0.5f;
+            go.GetComponent<CircleCollider2D>().isTrigger = true;
+            return Wire((PowerUpScript)go.GetComponent(script));
+        }
+    }
+
+    public static MineScript Mine()
+    {
+        MineScript mine = Bullet<MineScript>();
+        mine.GetComponent<Rigidbody2D>().mass = 20;
+        mine.BaseDamage = new Vector2(300, 300);
+        return mine;
+    }
+
+    static ArmaggeddonBulletScript SuperWeaponShot()
+    {
+        using (EngineLoop.AssetScope())
+        {
+            GameObject go = Obj("ArmaggeddonBullet", null, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(ArmaggeddonBulletScript));
+            go.GetComponent<ArmaggeddonBulletScript>().Explosion = Obj("Armaggeddonsplosion", null, typeof(Armaggeddonsplosion)).GetComponent<Armaggeddonsplosion>();
+            return go.GetComponent<ArmaggeddonBulletScript>();
+        }
+    }
+
     public static Explosion Effect(Type script)
     {
         using (EngineLoop.AssetScope())
@@ -91,7 +123,7 @@ public partial class MainGameScene
         s.Weapons.CurrentWeapon = weapons[0];
         s.Weapons.Explosions = new List<Explosion>();
         foreach (Type t in new[] { typeof(SimplePoof), typeof(Radusplosion), typeof(ExplosionScript), typeof(ShardExplosion), typeof(Painsplosion),
-                                   typeof(BoneHit), typeof(BoomerangHit), typeof(RailgunHit), typeof(PlasmaHit), typeof(Wheelsplosion) })
+                                   typeof(BoneHit), typeof(BoomerangHit), typeof(RailgunHit), typeof(PlasmaHit), typeof(Wheelsplosion), typeof(SpikyPoof) })
             s.Weapons.Explosions.Add(Effect(t));
         Wire(s.Weapons);
         s.Weapons.WeaponOffset.localPosition = new Vector3(0.5f, 0.5f, 0);
@@ -104,8 +136,18 @@ public partial class MainGameScene
         s.God.Enemies = monsters;
         s.God.EnemyBullets = new List<EnemyBullet>();
         s.God.Explosions = new List<Explosion>();
-        s.God.PowerUps = new PowerUpScript[0];
-        s.God.Mines = new MineScript[0];
+        s.God.Exploziones = new[] { Effect(typeof(Painsplosion)), Effect(typeof(Minesplosion)), Effect(typeof(Coinsposion)) };
+        s.God.PowerUps = new[] { PowerUp(typeof(PowerUpBomb)), PowerUp(typeof(PowerUpHealth)), PowerUp(typeof(PowerUpSteroids)),
+                                 PowerUp(typeof(PowerUpMines)), PowerUp(typeof(PowerUpCoins)), PowerUp(typeof(PowerUpNickle)) };
+        s.God.Mines = new[] { Mine() };
+        s.God.ABullet = SuperWeaponShot();
+        GameObject crystal = Obj("PowerCrystal", root, -5f, 0f, typeof(Animator), typeof(BoxCollider2D), typeof(PowerCrystalScript));
+        s.God.PowerCrystal = crystal.GetComponent<PowerCrystalScript>();
+        s.God.PowerCrystal.PowerUpPool = s.God.ObjPoolPowerUps;
+        Wire(s.God.PowerCrystal);
+        GameObject ground = Obj("Ground", root, 0f, -4.5f, typeof(BoxCollider2D));
+        ground.tag = "Ground";
+        ground.GetComponent<BoxCollider2D>().size = new Vector2(40f, 1f);
         s.God.AlienAmmoObjectPool = Obj("AlienAmmo", root, typeof(ObjectPooler)).GetComponent<ObjectPooler>();
         s.God.ObjPoolExplosions = Obj("Explosions", root, typeof(ObjectPooler)).GetComponent<ObjectPooler>();
         s.God.ObjPoolPowerUps = Obj("PowerUps", root, typeof(ObjectPooler)).GetComponent<ObjectPooler>();

@@ -1,0 +1,101 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using Xunit;
+
+public class WeaponTests : GameTest
+{
+    /// <summary>Level 1 (its tutorial done) with only the weapon of the slot unlocked, at the level given.</summary>
+    static MainGameScene Level1With(int slot, int level = 1)
+    {
+        var scene = MainGameScene.Build(0, new List<EnemyScript> { MainGameScene.Monster(typeof(CarlEnemy)) }, MainGameScene.WeaponOfSlot(slot));
+        PlayerPrefs.SetInt("tutorial_done", 1);
+        for (int i = 0; i < 7; i++) Save.Weapons[i].Locked = i != slot;
+        Save.Weapons[slot].CurrentWeaponlevel = level;
+        scene.Root.SetActive(true);
+        return scene;
+    }
+
+    static EnemyScript NextCarl(MainGameScene scene)
+    {
+        RunUntil(() => scene.LiveMonsters().Count > 0 && scene.LiveMonsters()[0].transform.position.x < 3f);
+        return scene.LiveMonsters()[0];
+    }
+
+    static UnityEngine.Object Find(Type type)
+    {
+        return (UnityEngine.Object)typeof(UnityEngine.Object).GetMethod("FindObjectOfType").MakeGenericMethod(type).Invoke(null, null);
+    }
+
+    public override void Dispose()
+    {
+        Assert.Empty(EngineLoop.Exceptions);
+        base.Dispose();
+    }
+
+    [Theory]
+    [InlineData(0, typeof(RockBullet), typeof(Radusplosion))]
+    [InlineData(1, typeof(Boomerang), typeof(BoomerangHit))]
+    [InlineData(2, typeof(BoneScript), typeof(BoneHit))]
+    [InlineData(3, typeof(StickyBomb), typeof(Painsplosion))]
+    [InlineData(4, typeof(SquareWheelGhost), typeof(Wheelsplosion))]
+    [InlineData(5, typeof(RailGunBulletv2), typeof(RailgunHit))]
+    [InlineData(6, typeof(PlasmaBall), typeof(PlasmaHit))]
+    public void EachWeaponThrowsItsBulletAtItsLevelAndHurtsWithItsEffect(int slot, Type bullet, Type effect)
+    {
+        MainGameScene scene = Level1With(slot, 3);
+        EnemyScript carl = NextCarl(scene);
+        Assert.Same(scene.Weapons.CurrentWeapon.BulletInstance.RankSprites[2], slot >= 5 ? scene.Weapons.LaserGun.sprite : scene.Weapons.EquippedWeapon.sprite);
+        scene.Shoot(carl.transform, 0.3f);
+        var thrown = (Bullet)Find(bullet);
+        Assert.Same(thrown.RankSprites[2], thrown.GetComponent<SpriteRenderer>().sprite);
+        RunUntil(() => MainGameScene.Health(carl) < 1f, 3f);
+        Assert.NotNull(Find(effect));
+    }
+
+    [Fact]
+    public void AFullChargeCritsBurstsFireExtraShotsAndAHardCritAlwaysCrits()
+    {
+        MainGameScene scene = Level1With(0);
+        var fired = new List<bool>();
+        EventHub.SimpleBoolTransmitter record = crit => fired.Add(crit);
+        EventHub.OnFire += record;
+        try
+        {
+            EnemyScript carl = NextCarl(scene);
+            scene.Shoot(carl.transform, 1.1f);
+            RunUntil(() => MainGameScene.Health(carl) < 1f, 3f);
+            // Full power, a crit: 80 * 1.2 at level 1, times 1.5 * 1.2.
+            Assert.Equal(1f - 172 / 400f, MainGameScene.Health(carl), 3);
+            scene.Weapons.CurrentWeapon.WeaponProps.IsBurstEnabled = true;
+            scene.Shoot(carl.transform, 0.3f);
+            EngineLoop.Run(0.5f);
+            scene.Weapons.CurrentWeapon.WeaponProps.IsBurstEnabled = false;
+            scene.Weapons.IsHardCrit = true;
+            scene.Weapons.HardCritCap = 0.5f;
+            scene.Shoot(carl.transform, 0.3f);
+        }
+        finally { EventHub.OnFire -= record; }
+        Assert.Equal(new[] { true, false, false, false, true }, fired);
+    }
+
+    [Fact]
+    public void TheBoomerangComesBackAndTheBoomberrySticksToWhatItHits()
+    {
+        MainGameScene scene = Level1With(1);
+        scene.Shoot(NextCarl(scene).transform, 0.3f);
+        Rigidbody2D boomerang = UnityEngine.Object.FindObjectOfType<Boomerang>().GetComponent<Rigidbody2D>();
+        RunUntil(() => boomerang.velocity.x < 0, 2f);
+
+        EngineLoop.Reset();
+        scene = Level1With(3);
+        EnemyScript carl = NextCarl(scene);
+        scene.Shoot(carl.transform, 0.3f);
+        var bomb = UnityEngine.Object.FindObjectOfType<StickyBomb>();
+        RunUntil(() => bomb.GetComponent<Rigidbody2D>().isKinematic, 2f);
+        Vector3 offset = bomb.transform.position - carl.transform.position;
+        EngineLoop.Run(0.3f);
+        Assert.True((offset - (bomb.transform.position - carl.transform.position)).magnitude < 1e-3f, "moves with the monster");
+        Assert.Equal("Sticky", bomb.tag);
+    }
+}
