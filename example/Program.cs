@@ -42,6 +42,7 @@ public static class Program
         integration.AddComponent<GameManager>();
         integration.AddComponent<MyGameCenter>();
         integration.AddComponent<MyGameThriveScript>();
+        integration.AddComponent<StoreManager>();
 
         var preloader = new GameObject("Preloader");
         preloader.transform.SetParent(scene.transform, false);

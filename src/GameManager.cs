@@ -68,7 +68,7 @@ public class GameManager : CustomUnitySingletonPersistent<GameManager> {
 	    print(" ===== CREEZ NOTIFICARI BITCHES ===== ");
 	    
 	    /* If the energy is not full, let the app recharge and then use a notification to announce it */
-	    if(CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Energy != EnergyManager.MaximumEnergy)
+	    if(CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Energy < EnergyManager.MaximumEnergy)
 	    {
 		//1. Calculez cat timp va dura pana cand energia va fi completa
 		float time_needed = ((float)EnergyManager.TimeToFillFullBar/(float)EnergyManager.MaximumEnergy) * (EnergyManager.MaximumEnergy - CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Energy);
