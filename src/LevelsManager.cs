@@ -132,7 +132,7 @@ public class LevelsManager : MonoBehaviour
 
 		// All buttons are disabled so no second level can be picked while the delayed scene load
 		// is pending.
-		for (int i = 0; i<DataStorage.Instance.persistentObject.Levels.Length;i++)
+		for (int i = 0; i<PersistentObject._levelCount;i++)
 		{
 			GameObject.Find("Level_" + i).GetComponent<Button>().interactable = false;
 		}
