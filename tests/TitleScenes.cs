@@ -113,20 +113,12 @@ public static class TitleScenes
     /// <summary>A scene's root, inactive, with the transition that each scene holds.</summary>
     static GameObject Scene(string name)
     {
-        var root = new GameObject(name);
-        root.SetActive(false);
-        GameObject transition = Add<Animator>(root, "Transition").gameObject;
-        Add<Text>(transition, "TipText");
-        Add<TransitionManager>(root, "_MainManager").TransitionClip = new AnimationClip { length = 1f };
+        GameObject root = Editor.InactiveRoot(name);
+        Editor.Transition(root.transform);
         return root;
     }
 
-    static GameObject Child(GameObject parent, string name)
-    {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
-    }
+    static GameObject Child(GameObject parent, string name) { return Editor.Obj(name, parent.transform); }
 
     static T Add<T>(GameObject parent, string name) where T : Component { return Child(parent, name).AddComponent<T>(); }
 
