@@ -141,10 +141,6 @@ public partial class MainGameScene
                                  PowerUp(typeof(PowerUpMines)), PowerUp(typeof(PowerUpCoins)), PowerUp(typeof(PowerUpNickle)) };
         s.God.Mines = new[] { Mine() };
         s.God.ABullet = SuperWeaponShot();
-        GameObject crystal = Obj("PowerCrystal", root, -5f, 0f, typeof(Animator), typeof(BoxCollider2D), typeof(PowerCrystalScript));
-        s.God.PowerCrystal = crystal.GetComponent<PowerCrystalScript>();
-        s.God.PowerCrystal.PowerUpPool = s.God.ObjPoolPowerUps;
-        Wire(s.God.PowerCrystal);
         GameObject ground = Obj("Ground", root, 0f, -4.5f, typeof(BoxCollider2D));
         ground.tag = "Ground";
         ground.GetComponent<BoxCollider2D>().size = new Vector2(40f, 1f);
@@ -152,6 +148,10 @@ public partial class MainGameScene
         s.God.ObjPoolExplosions = Obj("Explosions", root, typeof(ObjectPooler)).GetComponent<ObjectPooler>();
         s.God.ObjPoolPowerUps = Obj("PowerUps", root, typeof(ObjectPooler)).GetComponent<ObjectPooler>();
         s.God.ObjPoolMines = Obj("Mines", root, typeof(ObjectPooler)).GetComponent<ObjectPooler>();
+        GameObject crystal = Obj("PowerCrystal", root, -5f, 0f, typeof(Animator), typeof(BoxCollider2D), typeof(PowerCrystalScript));
+        s.God.PowerCrystal = crystal.GetComponent<PowerCrystalScript>();
+        s.God.PowerCrystal.PowerUpPool = s.God.ObjPoolPowerUps;
+        Wire(s.God.PowerCrystal);
         s.God.PurpleSpawnPosition = Obj("PurpleSpawn", root, 9f, -2f).transform;
         s.God.AerialSpawnPosition = Obj("AerialSpawn", root, 9f, 2f).transform;
         s.God.ArmaggeddonLeftBoundary = Obj("ArmaggeddonLeft", root, -4f, 6f).transform;

@@ -66,7 +66,7 @@ public class WeaponTests : GameTest
             scene.Shoot(carl.transform, 1.1f);
             RunUntil(() => MainGameScene.Health(carl) < 1f, 3f);
             // Full power, a crit: 80 * 1.2 at level 1, times 1.5 * 1.2.
-            Assert.Equal(1f - 172 / 400f, MainGameScene.Health(carl), 3);
+            Assert.Equal(1 - 172 / 400.0, MainGameScene.Health(carl), 1e-4);
             scene.Weapons.CurrentWeapon.WeaponProps.IsBurstEnabled = true;
             scene.Shoot(carl.transform, 0.3f);
             EngineLoop.Run(0.5f);

@@ -1,0 +1,62 @@
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class SaveMeTests : GameTest
+{
+    int _saved;
+
+    void Saved() { _saved++; }
+
+    /// <summary>Level 1, its tutorial done, with a player who dies at once, and the save's lives and coins.</summary>
+    MainGameScene DyingOnLevel1(int lives, int coins)
+    {
+        var scene = MainGameScene.Build(0, new List<EnemyScript> { MainGameScene.Monster(typeof(CarlEnemy)) }, MainGameScene.Rock());
+        PlayerPrefs.SetInt("tutorial_done", 1);
+        Save.Health = lives;
+        Save.Coins = coins;
+        EventHub.OnJoeGotSaved += Saved;
+        scene.Root.SetActive(true);
+        EngineLoop.Run(2.5f);
+        scene.Joe.ApplyDamage(1000f);
+        EngineLoop.Run(1f);
+        return scene;
+    }
+
+    public override void Dispose()
+    {
+        EventHub.OnJoeGotSaved -= Saved;
+        Assert.Empty(EngineLoop.Exceptions);
+        base.Dispose();
+    }
+
+    static void Tap(string button)
+    {
+        GameObject.Find(button).GetComponent<Button>().onClick.Invoke();
+        EngineLoop.Run(1f);
+    }
+
+    [Fact]
+    public void ALifeFromTheSaveBringsThePlayerBackAndTheLevelGoesOn()
+    {
+        DyingOnLevel1(2, 0);
+        Assert.Equal("2", GameObject.Find("CurrentSavesText").GetComponent<Text>().text);
+        Tap("SaveMeButton");
+        Assert.Equal(1, _saved);
+        Assert.Equal(1, Save.Health);
+        EngineLoop.Run(8f);
+        Assert.Equal("", EngineLoop.LoadedScene);
+    }
+
+    [Fact]
+    public void WithoutLivesTheCoinPriceBuysFiveMore()
+    {
+        DyingOnLevel1(0, 50000);
+        Assert.Equal("40000", GameObject.Find("BuyButton_Amount").GetComponent<Text>().text);
+        Tap("SaveMeButton");
+        Assert.Equal(1, _saved);
+        Assert.Equal(10000, Save.Coins);
+        Assert.Equal(4, Save.Health);
+    }
+}
