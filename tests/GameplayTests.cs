@@ -3,26 +3,13 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-public class GameplayTests : GameTest
+public class GameplayTests : LevelTest
 {
-    readonly List<int> _joeHealthChanges = new List<int>();
-
-    void Record(int change) { _joeHealthChanges.Add(change); }
-
-    MainGameScene Level1()
+    static MainGameScene PlayLevel1()
     {
-        var scene = MainGameScene.Build(0, new List<EnemyScript> { MainGameScene.Monster(typeof(CarlEnemy)) }, MainGameScene.Rock());
-        PlayerPrefs.SetInt("tutorial_done", 1);
-        EventHub.OnJoeAffectHealth += Record;
+        MainGameScene scene = Level1();
         scene.Root.SetActive(true);
         return scene;
-    }
-
-    public override void Dispose()
-    {
-        EventHub.OnJoeAffectHealth -= Record;
-        Assert.Empty(EngineLoop.Exceptions);
-        base.Dispose();
     }
 
     [Fact]
@@ -53,7 +40,7 @@ public class GameplayTests : GameTest
     [Fact]
     public void WinningPaysStoresAndOpensTheNextLevel()
     {
-        MainGameScene scene = Level1();
+        MainGameScene scene = PlayLevel1();
         Save.Factor = 2;
         scene.ShootDownMonsters(4);
         RunUntil(() => EngineLoop.LoadedScene == "LevelsScene_v2", 15f);
@@ -69,7 +56,7 @@ public class GameplayTests : GameTest
     [Fact]
     public void LosingPaysAnEighthAndUnlocksNothing()
     {
-        MainGameScene scene = Level1();
+        MainGameScene scene = PlayLevel1();
         scene.Joe.MaxHealth = 10;
         RunUntil(() => EngineLoop.LoadedScene == "LevelsScene_v2", 60f);
         Assert.Equal(370, Save.Coins);
@@ -129,7 +116,7 @@ public class GameplayTests : GameTest
     [Fact]
     public void ALockedPlayerDoesNotShootAndDiesOnceUntilSaved()
     {
-        MainGameScene scene = Level1();
+        MainGameScene scene = PlayLevel1();
         int deaths = 0;
         EventHub.SimpleTransmitter died = () => deaths++;
         EventHub.OnJoeDeath += died;
@@ -145,7 +132,7 @@ public class GameplayTests : GameTest
             Assert.Equal(1, deaths);
             scene.SaveMe.SaveCaveman();
             scene.Joe.ApplyDamage(99f);
-            Assert.Equal(new[] { -60, -60, 100, -99 }, _joeHealthChanges.Skip(_joeHealthChanges.Count - 4));
+            Assert.Equal(new[] { -60, -60, 100, -99 }, JoeHealthChanges.Skip(JoeHealthChanges.Count - 4));
             Assert.Equal(1, deaths);
         }
         finally { EventHub.OnJoeDeath -= died; }
@@ -169,13 +156,13 @@ public class GameplayTests : GameTest
     [Fact]
     public void Level1WavesComeWalkAndAttack()
     {
-        MainGameScene scene = Level1();
+        MainGameScene scene = PlayLevel1();
         RunUntil(() => Object.FindObjectOfType<CarlEnemy>() != null, 10f);
         EnemyScript carl = Object.FindObjectOfType<CarlEnemy>();
         float x = carl.transform.position.x;
         EngineLoop.Run(1f);
         Assert.True(carl.transform.position.x < x, "walks towards the player");
-        RunUntil(() => _joeHealthChanges.Count > 0, 20f);
-        Assert.True(_joeHealthChanges[0] < 0);
+        RunUntil(() => JoeHealthChanges.Count > 0, 20f);
+        Assert.True(JoeHealthChanges[0] < 0);
     }
 }

@@ -3,27 +3,8 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class PowerTests : GameTest
+public class PowerTests : LevelTest
 {
-    readonly List<int> _joeHealthChanges = new List<int>();
-
-    void Record(int change) { _joeHealthChanges.Add(change); }
-
-    MainGameScene Level1()
-    {
-        var scene = MainGameScene.Build(0, new List<EnemyScript> { MainGameScene.Monster(typeof(CarlEnemy)) }, MainGameScene.Rock());
-        PlayerPrefs.SetInt("tutorial_done", 1);
-        EventHub.OnJoeAffectHealth += Record;
-        return scene;
-    }
-
-    public override void Dispose()
-    {
-        EventHub.OnJoeAffectHealth -= Record;
-        Assert.Empty(EngineLoop.Exceptions);
-        base.Dispose();
-    }
-
     /// <summary>The crystal throws a power-up of the type; the player presses on it, moves to the
     /// point and lets go.</summary>
     static void ThrowAndCollect(MainGameScene scene, int type, Vector3 to)
@@ -62,11 +43,10 @@ public class PowerTests : GameTest
 
         scene.Joe.ApplyDamage(50f);
         ThrowAndCollect(scene, 1, Vector3.zero);
-        Assert.Equal(20, _joeHealthChanges[_joeHealthChanges.Count - 1]);
+        Assert.Equal(20, JoeHealthChanges[JoeHealthChanges.Count - 1]);
 
         ThrowAndCollect(scene, 2, Vector3.zero);
-        EnemyScript carl = null;
-        RunUntil(() => scene.LiveMonsters().Count > 0 && (carl = scene.LiveMonsters()[0]).transform.position.x < 3f);
+        EnemyScript carl = NextMonster(scene);
         scene.Shoot(carl.transform, 0.3f);
         Assert.Equal(2f, UnityEngine.Object.FindObjectOfType<RockBullet>().JimsMultiplier);
 

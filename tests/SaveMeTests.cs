@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class SaveMeTests : GameTest
+public class SaveMeTests : LevelTest
 {
     int _saved;
 
@@ -12,8 +12,7 @@ public class SaveMeTests : GameTest
     /// <summary>Level 1, its tutorial done, with a player who dies at once, and the save's lives and coins.</summary>
     MainGameScene DyingOnLevel1(int lives, int coins)
     {
-        var scene = MainGameScene.Build(0, new List<EnemyScript> { MainGameScene.Monster(typeof(CarlEnemy)) }, MainGameScene.Rock());
-        PlayerPrefs.SetInt("tutorial_done", 1);
+        MainGameScene scene = Level1();
         Save.Health = lives;
         Save.Coins = coins;
         EventHub.OnJoeGotSaved += Saved;
@@ -27,7 +26,6 @@ public class SaveMeTests : GameTest
     public override void Dispose()
     {
         EventHub.OnJoeGotSaved -= Saved;
-        Assert.Empty(EngineLoop.Exceptions);
         base.Dispose();
     }
 

@@ -3,34 +3,21 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class WeaponTests : GameTest
+public class WeaponTests : LevelTest
 {
     /// <summary>Level 1 (its tutorial done) with only the weapon of the slot unlocked, at the level given.</summary>
     static MainGameScene Level1With(int slot, int level = 1)
     {
-        var scene = MainGameScene.Build(0, new List<EnemyScript> { MainGameScene.Monster(typeof(CarlEnemy)) }, MainGameScene.WeaponOfSlot(slot));
-        PlayerPrefs.SetInt("tutorial_done", 1);
+        MainGameScene scene = Level1(MainGameScene.WeaponOfSlot(slot));
         for (int i = 0; i < 7; i++) Save.Weapons[i].Locked = i != slot;
         Save.Weapons[slot].CurrentWeaponlevel = level;
         scene.Root.SetActive(true);
         return scene;
     }
 
-    static EnemyScript NextCarl(MainGameScene scene)
-    {
-        RunUntil(() => scene.LiveMonsters().Count > 0 && scene.LiveMonsters()[0].transform.position.x < 3f);
-        return scene.LiveMonsters()[0];
-    }
-
     static UnityEngine.Object Find(Type type)
     {
         return (UnityEngine.Object)typeof(UnityEngine.Object).GetMethod("FindObjectOfType").MakeGenericMethod(type).Invoke(null, null);
-    }
-
-    public override void Dispose()
-    {
-        Assert.Empty(EngineLoop.Exceptions);
-        base.Dispose();
     }
 
     [Theory]
@@ -44,7 +31,7 @@ public class WeaponTests : GameTest
     public void EachWeaponThrowsItsBulletAtItsLevelAndHurtsWithItsEffect(int slot, Type bullet, Type effect)
     {
         MainGameScene scene = Level1With(slot, 3);
-        EnemyScript carl = NextCarl(scene);
+        EnemyScript carl = NextMonster(scene);
         Assert.Same(scene.Weapons.CurrentWeapon.BulletInstance.RankSprites[2], slot >= 5 ? scene.Weapons.LaserGun.sprite : scene.Weapons.EquippedWeapon.sprite);
         scene.Shoot(carl.transform, 0.3f);
         var thrown = (Bullet)Find(bullet);
@@ -62,7 +49,7 @@ public class WeaponTests : GameTest
         EventHub.OnFire += record;
         try
         {
-            EnemyScript carl = NextCarl(scene);
+            EnemyScript carl = NextMonster(scene);
             scene.Shoot(carl.transform, 1.1f);
             RunUntil(() => MainGameScene.Health(carl) < 1f, 3f);
             // Full power, a crit: 80 * 1.2 at level 1, times 1.5 * 1.2.
@@ -83,13 +70,13 @@ public class WeaponTests : GameTest
     public void TheBoomerangComesBackAndTheBoomberrySticksToWhatItHits()
     {
         MainGameScene scene = Level1With(1);
-        scene.Shoot(NextCarl(scene).transform, 0.3f);
+        scene.Shoot(NextMonster(scene).transform, 0.3f);
         Rigidbody2D boomerang = UnityEngine.Object.FindObjectOfType<Boomerang>().GetComponent<Rigidbody2D>();
         RunUntil(() => boomerang.velocity.x < 0, 2f);
 
         EngineLoop.Reset();
         scene = Level1With(3);
-        EnemyScript carl = NextCarl(scene);
+        EnemyScript carl = NextMonster(scene);
         scene.Shoot(carl.transform, 0.3f);
         var bomb = UnityEngine.Object.FindObjectOfType<StickyBomb>();
         RunUntil(() => bomb.GetComponent<Rigidbody2D>().isKinematic, 2f);
