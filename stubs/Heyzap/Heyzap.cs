@@ -1,5 +1,6 @@
-// Stand-in for the Heyzap ads SDK: a fetched rewarded video becomes available; showing it reports
-// its states to the display listener (show, the incentivized result, hide) and uses it up.
+// Stand-in for the Heyzap ads SDK: a fetched rewarded video becomes available; showing it uses it up
+// and, as the SDK's native callbacks would, reports its states to the display listener on the
+// frames that follow (show, the incentivized result, hide; failed when none was fetched).
 using System.Collections.Generic;
 
 public static class HeyzapAds
@@ -29,14 +30,28 @@ public static class HZIncentivizedAd
 
     public static void show(string tag)
     {
-        AdDisplayListener listener = Ads.listener;
-        if (!Ads.fetched.Remove(tag))
-        {
-            listener?.Invoke("failed", tag);
-            return;
-        }
-        listener?.Invoke("show", tag);
-        listener?.Invoke("incentivized_result_complete", tag);
-        listener?.Invoke("hide", tag);
+        var ad = new UnityEngine.GameObject("HZIncentivizedAd");
+        UnityEngine.Object.DontDestroyOnLoad(ad);
+        HZAdOnScreen screen = ad.AddComponent<HZAdOnScreen>();
+        screen.adTag = tag;
+        if (Ads.fetched.Remove(tag)) screen.states.AddRange(new[] { "show", "incentivized_result_complete", "hide" });
+        else screen.states.Add("failed");
+    }
+
+    internal static void Report(string state, string tag) { Ads.listener?.Invoke(state, tag); }
+}
+
+/// <summary>The ad on screen: each frame it reports its next state, then it closes.</summary>
+internal class HZAdOnScreen : UnityEngine.MonoBehaviour
+{
+    internal string adTag;
+    internal readonly List<string> states = new List<string>();
+
+    void Update()
+    {
+        string state = states[0];
+        states.RemoveAt(0);
+        if (states.Count == 0) Destroy(gameObject);
+        HZIncentivizedAd.Report(state, adTag);
     }
 }
