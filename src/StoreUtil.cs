@@ -131,7 +131,8 @@ private void onPurchaseRefunded (PurchasableItem purchasableItem)
 				complete(purchasableItem); 
 		};
 		// These handlers catch the next event of each kind for any product; the complete and
-		// failed handlers stay attached until their own event fires.
+		// failed handlers stay attached until their own event fires; a failure also detaches the
+		// complete handler, so a later purchase does not grant this one as well.
 		Unibiller.onPurchaseComplete += onPurchaseComplete;
 
 		
@@ -140,6 +141,7 @@ private void onPurchaseRefunded (PurchasableItem purchasableItem)
 		{ 
 				Debug.Log ("Active Purchase Event: onPurchaseFailed " + purchasableItem.Reason);
 				Unibiller.onPurchaseFailed -= onPurchaseFailed;
+				Unibiller.onPurchaseComplete -= onPurchaseComplete;
 				failed(purchasableItem); 
 		};
 		Unibiller.onPurchaseFailed += onPurchaseFailed;

@@ -36,7 +36,7 @@ public class TransitionManager : MonoBehaviour
 		
 	}
 	
-	void OnPause( bool paused )
+	void OnApplicationPause( bool paused )
 	{
 		if (paused) 
 		{
