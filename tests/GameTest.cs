@@ -14,6 +14,7 @@ public abstract class GameTest : IDisposable
     {
         Environment.SetEnvironmentVariable("PLAYERPREFS_FILE", PrefsFile);
         EngineLoop.Reset();
+        UnityEngine.Random.InitState(1);
     }
 
     public virtual void Dispose()

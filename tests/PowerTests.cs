@@ -78,7 +78,6 @@ public class PowerTests : LevelTest
         PlayerPrefs.SetInt("amgdn_tutorial_done", 1);
         scene.Root.SetActive(true);
         RunUntil(() => scene.LiveMonsters().Count > 1);
-        EngineLoop.Run(2f);
         List<EnemyScript> monsters = scene.LiveMonsters();
         DateTime before = DateTime.Now;
         TapCrystal(scene);

@@ -13,6 +13,7 @@ public class SaveMeTests : LevelTest
     MainGameScene DyingOnLevel1(int lives, int coins)
     {
         MainGameScene scene = Level1();
+        ShopScene.OutOfMoney(scene.Root);
         Save.Health = lives;
         Save.Coins = coins;
         EventHub.OnJoeGotSaved += Saved;
@@ -55,6 +56,28 @@ public class SaveMeTests : LevelTest
         Tap("SaveMeButton");
         Assert.Equal(1, _saved);
         Assert.Equal(10000, Save.Coins);
+        Assert.Equal(4, Save.Health);
+    }
+
+    [Fact]
+    public void WithTooFewCoinsTheOutOfMoneyPanelOpens()
+    {
+        DyingOnLevel1(0, 100);
+        Tap("SaveMeButton");
+        Assert.Equal(0, _saved);
+        Assert.Equal(1, ShopScene.PanelState("OutOfMoney"));
+        Assert.Equal(100, Save.Coins);
+    }
+
+    [Fact]
+    public void AWatchedVideoBuysFiveLives()
+    {
+        var ads = new GameObject("Ads");
+        ads.AddComponent<MyAdMobManager>();
+        EngineLoop.Step();
+        DyingOnLevel1(0, 0);
+        Tap("SaveAdButton");
+        Assert.Equal(1, _saved);
         Assert.Equal(4, Save.Health);
     }
 }

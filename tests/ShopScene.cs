@@ -9,13 +9,8 @@ public static class ShopScene
     /// <summary>Creates and activates the shop scene; Start runs on the next frame.</summary>
     public static void Build()
     {
-        var scene = new GameObject("ShopScene");
-        scene.SetActive(false);
-
-        GameObject transition = Child(scene, "Transition");
-        transition.AddComponent<Animator>();
-        Child(transition, "TipText").AddComponent<Text>();
-        Child(scene, "_MainManager").AddComponent<TransitionManager>().TransitionClip = new AnimationClip { length = 1f };
+        GameObject scene = Editor.InactiveRoot("ShopScene");
+        Editor.Transition(scene.transform);
 
         Child(scene, "ScrollingContainer").AddComponent<RectTransform>();
         Child(scene, "CoinsText").AddComponent<Text>();
@@ -24,8 +19,7 @@ public static class ShopScene
         Child(energyBar, "ActualEnergyBar").AddComponent<Image>();
         Child(energyBar, "CurrentEnergy").AddComponent<Text>();
 
-        GameObject outOfMoney = Panel(scene, "OutOfMoney");
-        outOfMoney.AddComponent<OutOfMoneyScript>().Price = Child(outOfMoney, "Price").AddComponent<Text>();
+        OutOfMoney(scene);
         GameObject outOfEnergy = Panel(scene, "OutOfEnergy");
         Child(outOfEnergy, "BuyPrice").AddComponent<Text>();
         outOfEnergy.AddComponent<OutOfEnergyScript>();
@@ -66,12 +60,14 @@ public static class ShopScene
         return GameObject.Find(panel).GetComponent<Animator>().GetInteger("CurrentState");
     }
 
-    static GameObject Child(GameObject parent, string name)
+    /// <summary>The panel that offers a coin pack when coins are short.</summary>
+    public static void OutOfMoney(GameObject parent)
     {
-        var go = new GameObject(name);
-        go.transform.SetParent(parent.transform, false);
-        return go;
+        GameObject outOfMoney = Panel(parent, "OutOfMoney");
+        outOfMoney.AddComponent<OutOfMoneyScript>().Price = Child(outOfMoney, "Price").AddComponent<Text>();
     }
+
+    static GameObject Child(GameObject parent, string name) { return Editor.Obj(name, parent.transform); }
 
     static GameObject Panel(GameObject parent, string name)
     {
