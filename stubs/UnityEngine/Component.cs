@@ -15,11 +15,9 @@ namespace UnityEngine
         public override string name { get { return gameObjectValue.name; } set { gameObjectValue.name = value; } }
         public string tag { get { return gameObjectValue.tag; } set { gameObjectValue.tag = value; } }
 
-        public bool CompareTag(string tag) { return gameObjectValue.tag == tag; }
         public T GetComponent<T>() { return gameObjectValue.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
-        public T[] GetComponents<T>() { return gameObjectValue.GetComponents<T>(); }
         public T GetComponentInChildren<T>() { return gameObjectValue.GetComponentInChildren<T>(); }
+        public Component GetComponent(Type type) { return gameObjectValue.GetComponent(type); }
         public T[] GetComponentsInChildren<T>(bool includeInactive) { return gameObjectValue.GetComponentsInChildren<T>(includeInactive); }
         public T GetComponentInParent<T>() { return gameObjectValue.GetComponentInParent<T>(); }
         public void SendMessage(string methodName) { gameObjectValue.SendMessage(methodName); }
@@ -87,8 +85,6 @@ namespace UnityEngine
 
         public void CancelInvoke(string methodName) { EngineLoop.CancelInvoke(this, methodName); }
 
-        public bool IsInvoking(string methodName) { return EngineLoop.IsInvoking(this, methodName); }
-
         public Coroutine StartCoroutine(IEnumerator routine) { return EngineLoop.StartCoroutine(this, routine); }
 
         public void StopCoroutine(IEnumerator routine) { EngineLoop.StopCoroutines(this, routine); }
@@ -143,8 +139,6 @@ namespace UnityEngine
             set { localRotationValue = parentValue == null ? value : Quaternion.Inverse(parentValue.rotation) * value; }
         }
 
-        public Vector3 eulerAngles { get { return rotation.eulerAngles; } set { rotation = Quaternion.Euler(value); } }
-
         public Vector3 TransformPoint(Vector3 p) { return position + rotation * Vector3.Scale(lossyScale, p); }
 
         public Vector3 InverseTransformPoint(Vector3 p)
@@ -180,16 +174,7 @@ namespace UnityEngine
 
         public void Rotate(float xAngle, float yAngle, float zAngle) { localRotationValue = localRotationValue * Quaternion.Euler(xAngle, yAngle, zAngle); }
 
-        public void Rotate(Vector3 eulerAngles) { Rotate(eulerAngles.x, eulerAngles.y, eulerAngles.z); }
-
         public void Rotate(Vector3 axis, float angle) { localRotationValue = localRotationValue * Quaternion.AngleAxis(angle, axis); }
-
-        public Transform Find(string name)
-        {
-            foreach (Transform c in children)
-                if (c.name == name) return c;
-            return null;
-        }
 
         internal void TakeOver(Transform old)
         {

@@ -294,11 +294,6 @@ namespace UnityEngine
             _invokes.RemoveAll(i => i.owner == owner && (method == null || i.method == method));
         }
 
-        internal static bool IsInvoking(MonoBehaviour owner, string method)
-        {
-            return _invokes.Any(i => i.owner == owner && i.method == method);
-        }
-
         static void RunInvokes()
         {
             foreach (InvokeEntry entry in _invokes.Where(i => i.time <= Time.time).OrderBy(i => i.time).ToArray())

@@ -49,8 +49,6 @@ namespace UnityEngine
         /// <summary>True while the object takes part in the scene: not an asset, built, alive and active.</summary>
         internal bool Live { get { return !destroyed && !building && !isAsset && !_transform.root.gameObject.isAsset && activeInHierarchy; } }
 
-        public bool CompareTag(string tag) { return this.tag == tag; }
-
         public void SetActive(bool value)
         {
             if (activeSelfValue == value) return;
@@ -84,13 +82,6 @@ namespace UnityEngine
         {
             foreach (GameObject go in EngineLoop.SceneObjects())
                 if (go.name == name && go.activeInHierarchy) return go;
-            return null;
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            foreach (GameObject go in EngineLoop.SceneObjects())
-                if (go.tag == tag && go.activeInHierarchy) return go;
             return null;
         }
 
@@ -135,8 +126,6 @@ namespace UnityEngine
                 if (type.IsInstanceOfType(c)) return c;
             return null;
         }
-
-        public T[] GetComponents<T>() { return components.OfType<T>().ToArray(); }
 
         public T GetComponentInChildren<T>() { return GetComponentsInChildren<T>(false).FirstOrDefault(); }
 

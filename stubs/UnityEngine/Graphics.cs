@@ -31,9 +31,7 @@ namespace UnityEngine
     {
         public bool enableEmission { get; set; } = true;
         public float startSpeed { get; set; } = 5f;
-        public bool isPlaying { get; private set; }
-        public void Play() { isPlaying = true; }
-        public void Stop() { isPlaying = false; }
+        public void Play() { }
     }
 
     public class AudioSource : Behaviour
