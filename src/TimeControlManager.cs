@@ -144,7 +144,7 @@ public class TimeControlManager : MonoBehaviour
 	IEnumerator TimeHeal()
 	{
 		// Runs until the amount passes 1 (0.2 + 0.3 steps gives 0.5, 0.8, 1.1), so one frame can
-		// overshoot; the lines after the loop pin it back to 1.
+		// overshoot; the lines after the loop pin it back to 1 and the physics step to 0.02.
 		while(_slowDownAmount <= 1f)
 		{
 			_slowDownAmount += SpeedUpRate;
@@ -158,6 +158,7 @@ public class TimeControlManager : MonoBehaviour
 		}
 
 		Time.timeScale = 1f;
+		Time.fixedDeltaTime = 0.02f;
 	    SetPitch(1f);
         _slowDownAmount = 1f;
 		_canMessWithTime = true;
