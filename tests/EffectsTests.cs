@@ -27,17 +27,26 @@ public class EffectsTests : GameTest
 
     bool Shows(string state) { return MainGameScene.Shows(_back, state); }
 
+    [Theory]
+    [InlineData(5, "InstaDay", "DayNightTransition", true)]
+    [InlineData(13, "InstaNight", "NightDayTransition", false)]
+    public void Level6TurnsToNightAndLevel14ToDayOnTheirEvents(int level, string start, string turn, bool night)
+    {
+        Play(level);
+        Assert.True(Shows(start));
+        RunUntil(() => BackgroundScript.IsNight == night, 4f);
+        Assert.True(Shows(turn));
+        Assert.Equal(night, _back.GetComponent<BackgroundScript>().FireFlies.enableEmission);
+    }
+
     [Fact]
-    public void Level6TurnsToNightAndACritSlowsTimeThenBringsItBack()
+    public void ACritSlowsTimeThenBringsItAndThePhysicsStepBack()
     {
         Play(5);
         _scene.TimeControl.SlowDownChance = 100;
-        Assert.True(Shows("InstaDay"));
-        RunUntil(() => BackgroundScript.IsNight, 4f);
-        Assert.True(Shows("DayNightTransition"));
-        Assert.True(_back.GetComponent<BackgroundScript>().FireFlies.enableEmission);
-
-        // A crit thrown at the empty sky: the slow-down runs without hits.
+        // Past the weapons' presentation, which stops time at the start.
+        EngineLoop.Run(3f);
+        // Thrown at the empty sky: the slow-down runs without hits.
         _scene.Shoot(Editor.Obj("Sky", null, -6f, 4f).transform, 1.1f);
         Assert.True(Shows("BackShakeAniamtion"));
         float lowest = 1f;
