@@ -83,7 +83,7 @@ public class TutorialTests : GameTest
         Save.Factor = 2;
         RunUntil(() => GameObject.Find("TutorialHand(Clone)") != null, 8f);
         SpaceshipTutorial ship = Find<SpaceshipTutorial>();
-        // Rightly powered for the shooting tutorial, but no crit: the rock goes out on the ship unfelt.
+        // Rightly powered for the shooting tutorial, but no crit: the rock breaks on the ship, which feels nothing.
         Assert.False(Shoot(ship, 0.9f));
         Assert.DoesNotContain(_scene.Joe.GetComponent<ObjectPooler>().GetReferencesToElements(), go => go.activeSelf && go.GetComponent<RockBullet>() != null);
         for (int crit = 1; crit <= 3; crit++) Assert.True(Shoot(ship, 1.1f));
@@ -110,7 +110,7 @@ public class TutorialTests : GameTest
     {
         Play(6);
         RunUntil(() => Find<TutorialBomb>() != null, 6f);
-        // Dropped at once, the bomb finds the last targets still unhurtable from their arrival.
+        // Dropped at once, the bomb finds the last targets in their first second, when nothing hurts them.
         Drop(Find<TutorialBomb>(), new Vector3(3f, 1f, 0f));
         EngineLoop.Run(0.5f);
         Assert.InRange(_deaths, 1, 4);
