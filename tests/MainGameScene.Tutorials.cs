@@ -30,7 +30,7 @@ public partial class MainGameScene
     /// parts to the scene that Build made, before it is loaded.</summary>
     public MainGameScene WithTutorials()
     {
-        Transform root = Root.transform, canvas = root.Find("Canvas");
+        Transform root = Root.transform, canvas = MyTools.FindChildObject(Root, "Canvas").transform;
         God.TutorialPosition = Obj("TutorialPosition", root, 1f, -2f).transform;
         God.FlyingTutorialPosition = Obj("FlyingTutorialPosition", root, 5f, 0f).transform;
         God.BombTutorialPosition = Obj("BombTutorialPosition", root, 3f, -1f).transform;
@@ -44,18 +44,12 @@ public partial class MainGameScene
             God.SpaceShipTutorial = Spaceship();
             God.BombTutorial = Obj("TutorialBomb", null, typeof(SpriteRenderer), typeof(BoxCollider2D), typeof(TutorialBomb)).GetComponent<TutorialBomb>();
             God.BombTutorial.Boom = Wire(Obj("TutorialBoom", null, typeof(TutorialBoom)).GetComponent<TutorialBoom>()).gameObject;
-            God.ABullet = Obj("ArmaggeddonBullet", null, typeof(Rigidbody2D), typeof(CircleCollider2D), typeof(ArmaggeddonBulletScript)).GetComponent<ArmaggeddonBulletScript>();
-            God.ABullet.Explosion = Obj("Armaggeddonsplosion", null, typeof(Armaggeddonsplosion)).GetComponent<Armaggeddonsplosion>();
         }
         God.CarlT = (TutorialCarl)Trainee(typeof(TutorialCarl));
         God.ZitTutorial = (TutorialZit)Trainee(typeof(TutorialZit));
 
-        God.PowerUps = Array.ConvertAll(new[] { typeof(PowerUpBomb), typeof(PowerUpHealth), typeof(PowerUpSteroids), typeof(PowerUpMines), typeof(PowerUpCoins), typeof(PowerUpNickle) }, PowerUp);
-        God.Exploziones = new[] { Effect(typeof(Painsplosion)), Effect(typeof(Coinsposion)) };
-        Crystal = Obj("PowerCrystal", root, -4f, 1f, typeof(Animator), typeof(BoxCollider2D), typeof(PowerCrystalScript)).GetComponent<PowerCrystalScript>();
-        Crystal.PowerUpPool = God.ObjPoolPowerUps;
+        Crystal = God.PowerCrystal;
         Crystal.TutorialSteroidsPowerUp = (TutorialSteroids)PowerUp(typeof(TutorialSteroids));
-        God.PowerCrystal = Wire(Crystal);
 
         var messages = Obj("MessagesManager", root, typeof(MessagesManager)).GetComponent<MessagesManager>();
         messages.SpawningNotificationsPoint = Obj("NotificationsPoint", canvas, -500f, 300f, typeof(RectTransform));
@@ -109,18 +103,6 @@ public partial class MainGameScene
         script.Explosions = new GameObject[5];
         for (int i = 0; i < 5; i++) script.Explosions[i] = Obj("Explosion" + i, ship.transform, typeof(SpriteRenderer));
         return ship;
-    }
-
-    /// <summary>A power-up prefab: a body that floats without gravity, picked up by a tap.</summary>
-    static PowerUpScript PowerUp(Type script)
-    {
-        using (EngineLoop.AssetScope())
-        {
-            GameObject go = Obj(script.Name, null, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(BoxCollider2D), script);
-            go.GetComponent<Rigidbody2D>().mass = 20f;
-            go.GetComponent<Rigidbody2D>().gravityScale = 0f;
-            return Wire((PowerUpScript)go.GetComponent(script));
-        }
     }
 
     /// <summary>A tap on an object of the scene: press and release over it.</summary>

@@ -64,7 +64,7 @@ public partial class MainGameScene
     {
         using (EngineLoop.AssetScope())
         {
-            GameObject go = Obj(script.Name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D), script);
+            GameObject go = Obj(script.Name, null, typeof(SpriteRenderer), typeof(Animator), typeof(Rigidbody2D), typeof(CircleCollider2D), script);
             go.GetComponent<Rigidbody2D>().gravityScale = 0;
             go.GetComponent<Rigidbody2D>().mass = 20;
             go.GetComponent<CircleCollider2D>().radius = 0.5f;

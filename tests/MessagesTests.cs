@@ -24,7 +24,7 @@ public class MessagesTests : GameTest
 
         button.GetComponent<Button>().onClick.Invoke();
         GameObject card = GameObject.Find("MonsterInfo(Clone)");
-        Assert.Same(scene.Root.transform.Find("Canvas"), card.transform.parent);
+        Assert.Same(GameObject.Find("Canvas").transform, card.transform.parent);
         SerializableMonsterInfo carl = Save.Monsters[0];
         Assert.Equal(new[] { "Large", "Slow", "High", carl.Description },
             new[] { Text(card, "HealthText"), Text(card, "SpeedText"), Text(card, "AttackText"), Text(card, "DescriptionText") });

@@ -63,14 +63,6 @@ public class PowerTests : LevelTest
         RunUntil(() => MainGameScene.Health(next) <= 0, 5f);
     }
 
-    void TapCrystal(MainGameScene scene)
-    {
-        Input.PressMouse(scene.Camera.WorldToScreenPoint(scene.God.PowerCrystal.transform.position));
-        EngineLoop.Step();
-        Input.ReleaseMouse();
-        EngineLoop.Step();
-    }
-
     [Fact]
     public void TheFullCrystalRainsTheSuperWeaponOnceADay()
     {
@@ -80,7 +72,7 @@ public class PowerTests : LevelTest
         RunUntil(() => scene.LiveMonsters().Count > 1);
         List<EnemyScript> monsters = scene.LiveMonsters();
         DateTime before = DateTime.Now;
-        TapCrystal(scene);
+        scene.Tap(scene.God.PowerCrystal.transform);
         RunUntil(() => monsters.TrueForAll(m => MainGameScene.Health(m) <= 0), 15f);
         Assert.False(Save.CanUseSuperweapon);
         DateTime tomorrow = before.AddDays(1);
@@ -88,7 +80,7 @@ public class PowerTests : LevelTest
 
         // The save refuses it now: a tap rains nothing.
         EngineLoop.Run(10f);
-        TapCrystal(scene);
+        scene.Tap(scene.God.PowerCrystal.transform);
         EngineLoop.Step();
         Assert.Null(UnityEngine.Object.FindObjectOfType<ArmaggeddonBulletScript>());
 
@@ -108,7 +100,7 @@ public class PowerTests : LevelTest
         scene.Builder.enabled = false;
         scene.Root.SetActive(true);
         EngineLoop.Run(3f);
-        TapCrystal(scene);
+        scene.Tap(scene.God.PowerCrystal.transform);
         EngineLoop.Step();
         Assert.Null(UnityEngine.Object.FindObjectOfType<ArmaggeddonBulletScript>());
         Assert.True(Save.CanUseSuperweapon);

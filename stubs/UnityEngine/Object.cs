@@ -43,7 +43,9 @@ namespace UnityEngine
         public static void DontDestroyOnLoad(Object target)
         {
             GameObject go = target as GameObject ?? (target as Component)?.gameObject;
-            if (go != null) go.transform.root.gameObject.keptOnLoad = true;
+            if (go == null) return;
+            if (go.transform.parent != null) Debug.Log("DontDestroyOnLoad only works for root GameObjects.");
+            else go.keptOnLoad = true;
         }
 
         public static T FindObjectOfType<T>() where T : Object
