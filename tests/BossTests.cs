@@ -51,7 +51,7 @@ public class BossTests : BattleTest
         }
         Assert.Equal(new[] { 14, 6, 12, 24, 13, 19, 22 }, ClearedWaves);
         OverDorkEnemy boss = Object.FindObjectOfType<OverDorkEnemy>();
-        Transform chump = boss.transform.Find("Chump");
+        Transform chump = boss.GetComponentInChildren<OverChumpScript>().transform;
         RunUntil(() => Plays(boss.AnimatorController, "BossIdle"), 10f);
         for (int shot = 0; !boss.ChainExplosions.activeSelf; shot++)
         {
@@ -79,7 +79,7 @@ public class BossTests : BattleTest
         EventHub.OnBossRayGunCharge += Ray;
         scene.God.SpawnBoss();
         OverDorkEnemy boss = Object.FindObjectOfType<OverDorkEnemy>();
-        GameObject head = boss.transform.Find("Head").gameObject, chump = boss.transform.Find("Chump").gameObject;
+        GameObject head = boss.GetComponentInChildren<BossHeadScript>().gameObject, chump = boss.GetComponentInChildren<OverChumpScript>().gameObject;
         scene.Release(0, 0f, 0);
         EngineLoop.Step();
         // Rolling in it shrugs hits off; standing, its body and head build rage (the head twice,

@@ -152,7 +152,7 @@ public class DinoTests : BattleTest
         RunUntil(() => scene.Standing().Count == 2, 1f);
         EnemyScript dropper = scene.Standing().Single(m => m != thrower);
         EngineLoop.Run(1.2f);
-        dropper.transform.Find("Head").gameObject.SendMessage("ApplyDamageToHead", 20);
+        dropper.GetComponentInChildren<MonsterHeadScript>().gameObject.SendMessage("ApplyDamageToHead", 20);
         Assert.True(Plays(dropper.Ani, "OrangeHit"));
         EngineLoop.Run(0.3f);
         Assert.True(Plays(dropper.Ani, "OrangeThrow"));

@@ -1,7 +1,6 @@
 // Test helper, the bosses' part of the MainGame scene: the first world's monsters and the
-// dinosaurs as LevelBuilder lists them, their ammo and blasts, the power crystal and its
-// power-ups, the boss that God spawns and the buffing boss that stands in the scene (BuffingBoss
-// in MainGame, DinoBuffGuy in MainGameDino).
+// dinosaurs as LevelBuilder lists them, their ammo and blasts, the boss that God spawns and the
+// buffing boss that stands in the scene (BuffingBoss in MainGame, DinoBuffGuy in MainGameDino).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -82,13 +81,6 @@ public partial class MainGameScene
         }
     }
 
-    /// <summary>A power-up that the crystal throws (the levels' power-up events).</summary>
-    static PowerUpScript PowerUp(Type script)
-    {
-        using (EngineLoop.AssetScope())
-            return (PowerUpScript)Obj(script.Name, null, typeof(SpriteRenderer), typeof(Rigidbody2D), typeof(CircleCollider2D), script).GetComponent(script);
-    }
-
     /// <summary>The first world's boss: body (Enemy), head (BossHeadScript) and the chump in its
     /// hatch (OverChumpScript), both weak spots; the ray, particles and chain of blasts.</summary>
     public static OverDorkEnemy OverDork(int maxHealth, int maxRage, int hidePercentage = 40)
@@ -126,7 +118,7 @@ public partial class MainGameScene
 
     /// <summary>Adds the bosses' parts to a scene built for the first world (or the second): the
     /// boss prefab, the enemies' ammo and blasts (a charger's blast reaching the monsters beside it)
-    /// in God's pools, the crystal that the power-up events use, and the buffing boss off screen.</summary>
+    /// in God's pools, and the buffing boss off screen.</summary>
     public MainGameScene WithBosses(OverDorkEnemy boss = null, bool dinos = false)
     {
         God.Boss = boss;
@@ -134,10 +126,6 @@ public partial class MainGameScene
         foreach (Type t in new[] { typeof(Chargesplosion), typeof(AkhbarExplosion), typeof(ExplosionScript) })
             God.Explosions.Add(Effect(t));
         God.Explosions.Find(e => e is Chargesplosion).Radius = 2f;
-        God.PowerUps = Array.ConvertAll(new[] { typeof(PowerUpBomb), typeof(PowerUpHealth), typeof(PowerUpSteroids), typeof(PowerUpMines),
-                                                typeof(PowerUpCoins), typeof(PowerUpNickle) }, PowerUp);
-        God.PowerCrystal = Wire(Obj("PowerCrystal", Root.transform, -5f, 0f, typeof(PowerCrystalScript), typeof(Animator)).GetComponent<PowerCrystalScript>());
-        God.PowerCrystal.PowerUpPool = God.ObjPoolPowerUps;
         if (dinos) Root.name = "MainGameDino";
         Wire((MonoBehaviour)Obj(dinos ? "DinoBuffGuy" : "BuffingBoss", Root.transform, 20f, -2f, dinos ? typeof(DinoBuffGuy) : typeof(BuffingBoss))
             .GetComponent(dinos ? typeof(DinoBuffGuy) : typeof(BuffingBoss)));
