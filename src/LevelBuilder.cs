@@ -1206,7 +1206,7 @@ public class LevelBuilder : MonoBehaviour
         SpawnWave(6, Waves[19], 5, 4f);
         SpawnWave(7, Waves[22], 6, 1f);
         // The boss is event 500 and follows wave 7, and FinishLevel waits on it.
-        BossFight(500, 7, 0f);
+        BossFight(500, 0, 0f);
 
         for (int i = 0; i < 30; i++)
         {

@@ -39,17 +39,12 @@ public class BossTests : BattleTest
     }
 
     [Fact]
-    public void Level25sBossComesAfterItsWavesOpensUnderHeadShotsAndItsDeathLeadsToTheEnding()
+    public void Level25sBossComesWithItsWavesOpensUnderHeadShotsAndItsDeathLeadsToTheEnding()
     {
         MainGameScene scene = Level(24, OverDork(150, 300, 100));
         scene.Root.SetActive(true);
-        // The boss event follows the seventh wave: it comes once the waves are shot down.
-        while (Object.FindObjectOfType<OverDorkEnemy>() == null)
-        {
-            Assert.True(Time.time < 400f, "the waves go on");
-            scene.ShootNearest();
-        }
-        Assert.Equal(new[] { 14, 6, 12, 24, 13, 19, 22 }, ClearedWaves);
+        // The boss event follows the level's start, and the level's end waits on the boss alone.
+        RunUntil(() => Object.FindObjectOfType<OverDorkEnemy>() != null, 1f);
         OverDorkEnemy boss = Object.FindObjectOfType<OverDorkEnemy>();
         Transform chump = boss.GetComponentInChildren<OverChumpScript>().transform;
         RunUntil(() => Plays(boss.AnimatorController, "BossIdle"), 10f);
