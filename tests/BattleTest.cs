@@ -1,26 +1,16 @@
-// The battle tests' shared setup: what the player's health and the waves went through, and no
-// script exception by the end.
+// The battle tests' shared setup: beside the level tests' own, the waves that were cleared.
 using System.Collections.Generic;
-using UnityEngine;
-using Xunit;
 
-public abstract class BattleTest : GameTest
+public abstract class BattleTest : LevelTest
 {
-    protected readonly List<int> JoeHealth = new List<int>(), ClearedWaves = new List<int>();
-    void Joe(int change) { JoeHealth.Add(change); }
+    protected readonly List<int> ClearedWaves = new List<int>();
     void Cleared(int wave) { ClearedWaves.Add(wave); }
 
-    protected BattleTest()
-    {
-        EventHub.OnJoeAffectHealth += Joe;
-        God.OnWaveCleared += Cleared;
-    }
+    protected BattleTest() { God.OnWaveCleared += Cleared; }
 
     public override void Dispose()
     {
-        EventHub.OnJoeAffectHealth -= Joe;
         God.OnWaveCleared -= Cleared;
-        Assert.Empty(EngineLoop.Exceptions);
         base.Dispose();
     }
 }

@@ -101,8 +101,8 @@ public class BossTests : BattleTest
         Assert.Equal("ray 0", _hub[_hub.Count - 4]);
         Assert.True(float.Parse(_hub[_hub.Count - 5].Substring(4)) > 2.9f, "charged to its full three seconds");
         Assert.True(Plays(boss.AnimatorController, "BossClose"));
-        int ray = JoeHealth.Count;
-        RunUntil(() => JoeHealth.Skip(ray).Contains(-boss.RayGunDamage), 6f);
+        int ray = JoeHealthChanges.Count;
+        RunUntil(() => JoeHealthChanges.Skip(ray).Contains(-boss.RayGunDamage), 6f);
         // Open again, it hides once its chump has taken 40 percent of its health.
         RunUntil(() => Plays(boss.AnimatorController, "BossIdle"), 4f);
         _hub.Clear();
@@ -163,9 +163,9 @@ public class BossTests : BattleTest
         EnemyScript spiky = scene.Standing()[0];
         Assert.Same(spiky.BuffSprites[1], spiky.BuffStat.sprite);
         Assert.True(spiky.DamageBuffParticle.activeSelf);
-        int hits = JoeHealth.Count;
-        RunUntil(() => JoeHealth.Count > hits, 2f);
-        Assert.Equal(-15, JoeHealth.Last());
+        int hits = JoeHealthChanges.Count;
+        RunUntil(() => JoeHealthChanges.Count > hits, 2f);
+        Assert.Equal(-15, JoeHealthChanges.Last());
         // It walks off to the right and, six seconds later, is back home.
         RunUntil(() => Plays(guy.Ani, "DinoBossWalk2"), 3f);
         float x = guy.transform.position.x;

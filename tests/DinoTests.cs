@@ -93,7 +93,7 @@ public class DinoTests : BattleTest
         // In range of the player it blows up: he takes five times its damage, its blast kills
         // the dinosaur standing beside it, and both count as killed from their wave.
         RunUntil(() => !charger.gameObject.activeSelf, 5f);
-        Assert.Equal(-50, JoeHealth.Last());
+        Assert.Equal(-50, JoeHealthChanges.Last());
         Assert.Contains(scene.God.AlienAmmoObjectPool.GetReferencesToElements(), g => g.activeSelf && g.GetComponent<Chargesplosion>());
         RunUntil(() => ClearedWaves.Contains(0), 1f);
         Assert.Equal(0f, Health(spiky));
@@ -112,8 +112,8 @@ public class DinoTests : BattleTest
         }
         Assert.True(top > lane + 1f, "it hops");
         Assert.Equal(lane, hopper.transform.position.y);
-        int bites = JoeHealth.Count;
-        RunUntil(() => Plays(hopper.Ani, "GreenAttackLoop") && JoeHealth.Count > bites, 10f);
+        int bites = JoeHealthChanges.Count;
+        RunUntil(() => Plays(hopper.Ani, "GreenAttackLoop") && JoeHealthChanges.Count > bites, 10f);
         Assert.Equal(lane, hopper.transform.position.y);
     }
 
@@ -139,9 +139,9 @@ public class DinoTests : BattleTest
         RunUntil(() => Out<EggProjectile>(scene).Count == 1, 10f);
         EngineLoop.Run(0.05f);
         Assert.True(Out<EggProjectile>(scene)[0].GetComponent<Rigidbody2D>().velocity.x < 0);
-        int hits = JoeHealth.Count;
-        RunUntil(() => JoeHealth.Count > hits, 2f);
-        Assert.Equal(-10, JoeHealth.Last());
+        int hits = JoeHealthChanges.Count;
+        RunUntil(() => JoeHealthChanges.Count > hits, 2f);
+        Assert.Equal(-10, JoeHealthChanges.Last());
         float x = thrower.transform.position.x;
         EngineLoop.Run(2f);
         Assert.Equal(x - 4f, thrower.transform.position.x, 1);
@@ -186,9 +186,9 @@ public class DinoTests : BattleTest
         if (dinos) gunner.GetComponentInChildren<MosquitoSyncScript>().Fire();
         RunUntil(() => Out<ZitWurstAmmo>(scene).Count > 0, 2f);
         GameObject shot = Out<ZitWurstAmmo>(scene)[0];
-        int hits = JoeHealth.Count;
-        RunUntil(() => JoeHealth.Count > hits, 3f);
-        Assert.Equal(-10, JoeHealth.Last());
+        int hits = JoeHealthChanges.Count;
+        RunUntil(() => JoeHealthChanges.Count > hits, 3f);
+        Assert.Equal(-10, JoeHealthChanges.Last());
         Assert.True(Near(shot, joe));
         gunner.gameObject.SendMessage("ApplyDamage", 1000);
         RunUntil(() => Out<ZitWurstAmmo>(scene).Count == 0, 3f);
@@ -198,9 +198,9 @@ public class DinoTests : BattleTest
         scene.Release(1, 0f, dinos ? 5 : 3);
         RunUntil(() => scene.Standing().Count == 1, 1f);
         EnemyScript diver = scene.Standing()[0];
-        hits = JoeHealth.Count;
-        RunUntil(() => JoeHealth.Count > hits, 10f);
-        Assert.Equal(-10, JoeHealth.Last());
+        hits = JoeHealthChanges.Count;
+        RunUntil(() => JoeHealthChanges.Count > hits, 10f);
+        Assert.Equal(-10, JoeHealthChanges.Last());
         Assert.Equal(dinos, scene.Joe.Slash.activeSelf);
         Assert.Equal(dinos ? 0 : 1, Out<AkhbarExplosion>(scene).Count(b => Near(b, joe)));
         RunUntil(() => !diver.gameObject.activeSelf, 2f);

@@ -2,16 +2,10 @@ using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
 
-public class EffectsTests : GameTest
+public class EffectsTests : LevelTest
 {
     MainGameScene _scene;
     GameObject _back;
-
-    public override void Dispose()
-    {
-        Assert.Empty(EngineLoop.Exceptions);
-        base.Dispose();
-    }
 
     /// <summary>Loads the level's scene with its background, its tutorial skipped when a flag is given.</summary>
     void Play(int level, string tutorialDone = null, int health = 400)

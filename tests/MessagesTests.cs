@@ -2,14 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class MessagesTests : GameTest
+public class MessagesTests : LevelTest
 {
-    public override void Dispose()
-    {
-        Assert.Empty(EngineLoop.Exceptions);
-        base.Dispose();
-    }
-
     static string Text(GameObject card, string child) { return MyTools.FindChildObject(card, child).GetComponent<Text>().text; }
 
     [Fact]

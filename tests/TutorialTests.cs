@@ -3,7 +3,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
 
-public class TutorialTests : GameTest
+public class TutorialTests : LevelTest
 {
     MainGameScene _scene;
     int _hits, _deaths;
@@ -23,7 +23,6 @@ public class TutorialTests : GameTest
         MonsterBrain.OnEnemyHit -= Hit;
         EventHub.OnCritTutorialHit -= Hit;
         EnemyScript.OnDied -= Died;
-        Assert.Empty(EngineLoop.Exceptions);
         base.Dispose();
     }
 
