@@ -39,7 +39,7 @@ public class MainGameGUIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The coins always go into the save; a win also keeps the best stars, opens the next level
+	/// The coins always go into the save and to the leaderboard's score; a win also keeps the best stars, opens the next level
 	/// and stores the save. The last level of the first world leads to the ending.
 	/// </summary>
 	void GameOver(bool isWin, int stars, int coins)
@@ -47,6 +47,7 @@ public class MainGameGUIManager : MonoBehaviour
 		PersistentObject save = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject;
 		int level = save.CurrentLevel;
 		save.Coins += coins;
+		CustomUnitySingletonPersistent<MyGameCenter>.Instance.SubmitScore(coins);
 		if (isWin)
 		{
 			if (stars > save.Levels[level].StarsCount)
@@ -82,7 +83,8 @@ public class MainGameGUIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Each key is set in PlayerPrefs; a weapon key "w_N" also unlocks weapon N in the save.
+	/// Each key is set in PlayerPrefs; a weapon key "w_N" also unlocks weapon N in the save and its
+	/// achievement.
 	/// </summary>
 	void UnlockElements(List<string> unlockables)
 	{
@@ -92,7 +94,22 @@ public class MainGameGUIManager : MonoBehaviour
 			if (key.StartsWith("w_"))
 			{
 				CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[int.Parse(key.Substring(2))].Locked = false;
+				CustomUnitySingletonPersistent<MyGameCenter>.Instance.UnlockAchievement(WeaponAchievement(key));
 			}
+		}
+	}
+
+	static string WeaponAchievement(string weaponKey)
+	{
+		switch (weaponKey)
+		{
+			case CustomDataTypes.BOOMERANG_WEAPON_ID: return Achievements.BOOMERANG_UNLOCKED;
+			case CustomDataTypes.BONE_WEAPON_ID: return Achievements.BONE_UNLOCKED;
+			case CustomDataTypes.BOOMBERRY_WEAPON_ID: return Achievements.BOOMBERRY_UNLOCKED;
+			case CustomDataTypes.WHEEL_WEAPON_ID: return Achievements.WHEEL_UNLOCKED;
+			case CustomDataTypes.RAYGUN_WEAPON_ID: return Achievements.RAILGUN_UNLOCKED;
+			case CustomDataTypes.PLASMA_WEAPON_ID: return Achievements.PLASMAGUN_UNLOCKED;
+			default: return string.Empty;
 		}
 	}
 }

@@ -65,6 +65,31 @@ public class GameplayTests : LevelTest
     }
 
     [Fact]
+    public void ALevelsCoinsReachTheLeaderboardAndAnUnlockedWeaponItsAchievement()
+    {
+        PlayLevel1().ShootDownMonsters(4);
+        RunUntil(() => EngineLoop.LoadedScene == "LevelsScene_v2", 15f);
+        // Not signed in, the coins still count in the save's score.
+        Assert.Equal(Save.Coins, Save.Score);
+        Application.platform = RuntimePlatform.Android;
+        MyGameCenter.Instance.AndroidLeadboardID = "board";
+        MyGameCenter.Instance.Login();
+        EnemyScript carl = MainGameScene.Monster(typeof(CarlEnemy));
+        carl.MaxHealth = 50;
+        var scene = MainGameScene.Build(1, new List<EnemyScript> { carl }, MainGameScene.Rock());
+        PlayerPrefs.SetInt("crit_tutorial_done", 1);
+        scene.Root.SetActive(true);
+        while (Save.Levels[2].Locked)
+        {
+            Assert.True(Time.time < 150f, "level 2 is won");
+            scene.ShootNearest();
+        }
+        Assert.Equal(Save.Coins, Save.Score);
+        Assert.Equal(Save.Score, GooglePlayManager.instance.Scores["board"]);
+        Assert.Equal(int.MaxValue, GooglePlayManager.instance.Achievements["achievement_weapon_unlocked_boomerang"]);
+    }
+
+    [Fact]
     public void Level2UnlocksTheBoomerangOnce()
     {
         var announced = new List<List<string>>();
