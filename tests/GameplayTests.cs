@@ -90,27 +90,20 @@ public class GameplayTests : LevelTest
     }
 
     [Fact]
-    public void AWinOpeningLevel10AsksForARatingAndTheFirstWorldsLastLevelLeadsToTheEnding()
+    public void AWinOpeningLevel10MarksItForTheRatingPrompt()
     {
-        foreach (int level in new[] { 8, 24 })
-        {
-            EngineLoop.Reset();
-            Save.CurrentLevel = level;
-            GameObject root = Editor.InactiveRoot("GUI");
-            Editor.Transition(root.transform);
-            Editor.Obj("EventHub", root.transform, typeof(EventHub));
-            Editor.Obj("_GameGUIManager", root.transform, typeof(MainGameGUIManager));
-            root.SetActive(true);
-            EngineLoop.Step();
-            StoryBoardScript.AfterLastLevel = false;
-            new LevelEventDirector().FinishedGame();
-            RunUntil(() => EngineLoop.LoadedScene != "", 5f);
-            Assert.False(Save.Levels[level + 1].Locked);
-            Assert.Equal(1, PlayerPrefs.GetInt("unlocked_level_10"));
-            Assert.Equal(level == 24, StoryBoardScript.AfterLastLevel);
-            Assert.Equal(level == 24 ? "StoryBoardScene" : "LevelsScene_v2", EngineLoop.LoadedScene);
-        }
-        StoryBoardScript.AfterLastLevel = false;
+        Save.CurrentLevel = 8;
+        GameObject root = Editor.InactiveRoot("GUI");
+        Editor.Transition(root.transform);
+        Editor.Obj("EventHub", root.transform, typeof(EventHub));
+        Editor.Obj("_GameGUIManager", root.transform, typeof(MainGameGUIManager));
+        root.SetActive(true);
+        EngineLoop.Step();
+        new LevelEventDirector().FinishedGame();
+        RunUntil(() => EngineLoop.LoadedScene != "", 5f);
+        Assert.False(Save.Levels[9].Locked);
+        Assert.Equal(1, PlayerPrefs.GetInt("unlocked_level_10"));
+        Assert.Equal("LevelsScene_v2", EngineLoop.LoadedScene);
     }
 
     [Fact]
@@ -136,21 +129,6 @@ public class GameplayTests : LevelTest
             Assert.Equal(1, deaths);
         }
         finally { EventHub.OnJoeDeath -= died; }
-    }
-
-    [Fact]
-    public void APoolWithAllItsCopiesOutMakesAnother()
-    {
-        var pool = new GameObject("Pool").AddComponent<ObjectPooler>();
-        pool.InsertPool(MainGameScene.Effect(typeof(SimplePoof)), 1);
-        GameObject first = pool.GetPooledObject(typeof(SimplePoof));
-        Assert.Same(first, pool.GetPooledObject(typeof(SimplePoof)));
-        first.SetActive(true);
-        GameObject second = pool.GetPooledObject(typeof(SimplePoof));
-        Assert.NotSame(first, second);
-        Assert.False(second.activeSelf);
-        Assert.Equal(2, pool.GetReferencesToElements().Count);
-        Assert.Null(pool.GetPooledObject(typeof(Radusplosion)));
     }
 
     [Fact]

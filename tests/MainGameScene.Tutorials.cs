@@ -113,4 +113,15 @@ public partial class MainGameScene
         Input.ReleaseMouse();
         EngineLoop.Step();
     }
+
+    /// <summary>A drag: press over the object, move to the point and let go.</summary>
+    public void Drag(Transform target, Vector3 to)
+    {
+        Input.PressMouse(Camera.WorldToScreenPoint(target.position));
+        EngineLoop.Step();
+        Input.MoveMouse(Camera.WorldToScreenPoint(to));
+        EngineLoop.Step();
+        Input.ReleaseMouse();
+        EngineLoop.Step();
+    }
 }

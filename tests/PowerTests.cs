@@ -15,12 +15,7 @@ public class PowerTests : LevelTest
         PowerUpScript powerUp = null;
         foreach (GameObject go in scene.God.ObjPoolPowerUps.GetReferencesToElements())
             if (go.activeSelf) powerUp = go.GetComponent<PowerUpScript>();
-        Input.PressMouse(scene.Camera.WorldToScreenPoint(powerUp.transform.position));
-        EngineLoop.Step();
-        Input.MoveMouse(scene.Camera.WorldToScreenPoint(to));
-        EngineLoop.Step();
-        Input.ReleaseMouse();
-        EngineLoop.Step();
+        scene.Drag(powerUp.transform, to);
         Assert.False(powerUp.gameObject.activeSelf);
     }
 

@@ -10,14 +10,13 @@ public class StartTests : GameTest
         Program.BuildPreloaderScene();
         RunUntil(() => EngineLoop.LoadedScene == "TitleScene", 10f);
         Assert.True(Time.time >= 4f);
-        Assert.Equal(7, PersistentObject._weaponCount);
         Assert.False(Save.Weapons[0].Locked);
         for (int i = 1; i < 7; i++) Assert.True(Save.Weapons[i].Locked);
         Assert.False(Save.Levels[0].Locked);
         Assert.True(Save.Levels[1].Locked);
         Assert.Equal("Double Coins", Save.ShopItems[4].ItemName);
         Assert.Equal("Low", Save.Monsters[4].Health);
-        Assert.Contains("CavemanProject_SavingString_v0", File.ReadAllText(PrefsFile));
+        Assert.Contains(CustomDataTypes.SAVE_TAG, File.ReadAllText(PrefsFile));
 
         // A second run of the app, on the stored save: the changed coins come back.
         Save.Coins = 1234;

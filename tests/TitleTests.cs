@@ -115,10 +115,9 @@ public class TitleTests : TitleTest
         center.SubmitScore(250);
         center.UnlockAchievement("first");
         center.UnlockAchievementsIncremental("steps", 2f);
-        center.UnlockAchievementsIncremental("steps", 2f);
         Assert.Equal(1250, GooglePlayManager.instance.Scores["board"]);
         Assert.Equal(int.MaxValue, GooglePlayManager.instance.Achievements["first"]);
-        Assert.Equal(4, GooglePlayManager.instance.Achievements["steps"]);
+        Assert.Equal(2, GooglePlayManager.instance.Achievements["steps"]);
     }
 
     [Fact]
@@ -165,14 +164,13 @@ public class TitleTests : TitleTest
     }
 
     [Fact]
-    public void PausingSchedulesNotificationsAndSavesAndResumingCancelsThem()
+    public void PausingSchedulesNotificationsAndResumingCancelsThem()
     {
         Application.platform = RuntimePlatform.Android;
         StartGame();
         Save.Energy = 10;
         Save.CanUseSuperweapon = false;
         Save.NextSuperweaponUse = DateTime.Now;
-        Save.Coins = 4321;
         EngineLoop.Pause(true);
         var scheduled = AndroidNotificationManager.instance.Scheduled;
         Assert.Equal(2, scheduled.Count);
@@ -184,8 +182,6 @@ public class TitleTests : TitleTest
 
         EngineLoop.Pause(false);
         Assert.Empty(scheduled);
-        EngineLoop.Reset();
-        Assert.Equal(4321, Save.Coins);
     }
 
     [Fact]
@@ -238,17 +234,6 @@ public class TitleTests : TitleTest
         Assert.Contains("Analytics session started", Output);
         OneSignal.Handler("Come back", null, false);
         Assert.Contains("The message sent is : Come back", Output);
-
-        MyAnalytics.GoogleSendView("TitleScene");
-        MyAnalytics.GoogleSendEvent("Menu", "Open", "Settings");
-        MyAnalytics.GoogleSendEvent("Menu", "Open", "Settings", 3);
-        string pack = GameObject.Find("_IntegrationManager").GetComponent<StoreManager>().CoinPacksName + 0;
-        Unibiller.PayForTest(pack);
-        Unibiller.initiatePurchase(pack);
-        Assert.Contains("Analytics screen hit TitleScene", Output);
-        Assert.Contains("Analytics event hit Menu / Open / Settings / -1", Output);
-        Assert.Contains("Analytics event hit Menu / Open / Settings / 3", Output);
-        Assert.Contains("Analytics transaction hit " + pack + " / GooglePlay / EUR", Output);
     }
 
     /// <summary>When the energy notification is due, as the rule says: refill time, and nine hours

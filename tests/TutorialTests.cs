@@ -93,29 +93,18 @@ public class TutorialTests : LevelTest
         RunUntil(() => Find<CarlEnemy>() != null, 3f);
     }
 
-    /// <summary>Presses on the bomb, drags it to the point and lets it go.</summary>
-    void Drop(TutorialBomb bomb, Vector3 at)
-    {
-        Input.PressMouse(_scene.Camera.WorldToScreenPoint(bomb.transform.position));
-        EngineLoop.Step();
-        Input.MoveMouse(_scene.Camera.WorldToScreenPoint(at));
-        EngineLoop.Step();
-        Input.ReleaseMouse();
-        EngineLoop.Step();
-    }
-
     [Fact]
     public void Level7BombTutorialGivesBombsUntilAllFiveTargetsAreDead()
     {
         Play(6);
         RunUntil(() => Find<TutorialBomb>() != null, 6f);
         // Dropped at once, the bomb finds the last targets in their first second, when nothing hurts them.
-        Drop(Find<TutorialBomb>(), new Vector3(3f, 1f, 0f));
+        _scene.Drag(Find<TutorialBomb>().transform, new Vector3(3f, 1f, 0f));
         EngineLoop.Run(0.5f);
         Assert.InRange(_deaths, 1, 4);
         Assert.False(Flag("pwr_tutorial_done"));
         RunUntil(() => Find<TutorialBomb>() != null, 1f);
-        Drop(Find<TutorialBomb>(), new Vector3(3f, 1f, 0f));
+        _scene.Drag(Find<TutorialBomb>().transform, new Vector3(3f, 1f, 0f));
         EngineLoop.Step();
         Assert.Equal(5, _deaths);
         Assert.True(Flag("pwr_tutorial_done"));
