@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum AndroidDialogResult { YES, NO, RATED, REMIND, DECLINED, CLOSED }
+public enum AndroidDialogResult { YES, NO, RATED, REMIND }
 
 public class AndroidDialog : NativePopup
 {
@@ -14,20 +14,13 @@ public class AndroidDialog : NativePopup
 
 public class AndroidRateUsPopUp : NativePopup
 {
-    public string url;
-
-    public static AndroidRateUsPopUp Create(string title, string message, string url)
-    {
-        AndroidRateUsPopUp popup = Open<AndroidRateUsPopUp>(title, message);
-        popup.url = url;
-        return popup;
-    }
+    public static AndroidRateUsPopUp Create(string title, string message, string url) { return Open<AndroidRateUsPopUp>(title, message); }
 }
 
 /// <summary>A scheduled local notification.</summary>
 public class LocalNotification
 {
-    public string Title, Message;
+    public string Message;
     public int Seconds;
 }
 
@@ -40,7 +33,7 @@ public class AndroidNotificationManager : SA_Singleton<AndroidNotificationManage
 
     public void ScheduleLocalNotification(string title, string message, int seconds)
     {
-        Scheduled.Add(new LocalNotification { Title = title, Message = message, Seconds = seconds });
+        Scheduled.Add(new LocalNotification { Message = message, Seconds = seconds });
     }
 
     public void CancelAllLocalNotifications() { Scheduled.Clear(); }
@@ -57,7 +50,7 @@ public class AndroidGoogleAnalytics : SA_Singleton<AndroidGoogleAnalytics>
     }
 }
 
-public enum GPConnectionState { STATE_UNCONFIGURED, STATE_DISCONNECTED, STATE_CONNECTING, STATE_CONNECTED }
+public enum GPConnectionState { STATE_DISCONNECTED, STATE_CONNECTED }
 
 public class GooglePlayConnectionResult
 {

@@ -76,14 +76,11 @@ public class NativePopup : UnionAssets.FLE.EventDispatcher
     /// <summary>What the player answers the next pop-ups; the host sets it.</summary>
     public static AndroidDialogResult Answer = AndroidDialogResult.NO;
 
-    public string title, message;
     int _openedFrame;
 
     internal static T Open<T>(string title, string message) where T : NativePopup
     {
         T popup = new GameObject(typeof(T).Name).AddComponent<T>();
-        popup.title = title;
-        popup.message = message;
         popup._openedFrame = Time.frameCount;
         Debug.Log(typeof(T).Name + ": " + title + " - " + message);
         return popup;

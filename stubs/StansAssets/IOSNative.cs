@@ -21,11 +21,10 @@ public class IOSNotificationController : SA_Singleton<IOSNotificationController>
 {
     /// <summary>The notifications scheduled and not cancelled; the title is the app's.</summary>
     public readonly List<LocalNotification> Scheduled = new List<LocalNotification>();
-    public bool PermissionsRequested;
 
     public event Action<ISN_Result> OnNotificationScheduleResult;
 
-    public void RequestNotificationPermissions() { PermissionsRequested = true; }
+    public void RequestNotificationPermissions() { }
 
     public void ScheduleNotification(int seconds, string message, bool useSound, int badges)
     {

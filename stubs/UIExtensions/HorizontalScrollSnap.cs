@@ -6,7 +6,4 @@ public class HorizontalScrollSnap : MonoBehaviour
     int _currentScreen;
 
     public int CurrentScreen() { return _currentScreen; }
-
-    /// <summary>The player swipes to a screen.</summary>
-    public void GoToScreen(int screenIndex) { _currentScreen = screenIndex; }
 }

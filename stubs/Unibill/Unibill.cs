@@ -5,7 +5,7 @@ using System;
 using System.Collections.Generic;
 using UnityEngine;
 
-public enum UnibillState { SUCCESS, SUCCESS_WITH_ERRORS, CRITICAL_ERROR }
+public enum UnibillState { SUCCESS, SUCCESS_WITH_ERRORS }
 
 public class PurchasableItem
 {
@@ -22,9 +22,8 @@ namespace Unibill
 {
     public class PurchaseFailedEvent
     {
-        internal PurchaseFailedEvent(PurchasableItem item, string reason) { PurchasedItem = item; Reason = reason; }
+        internal PurchaseFailedEvent(string reason) { Reason = reason; }
 
-        public PurchasableItem PurchasedItem { get; }
         public object Reason { get; }
     }
 }
@@ -73,7 +72,7 @@ public static class Unibiller
         PurchasableItem item = GetPurchasableItemById(purchasableId);
         if (!Store.paid.Contains(purchasableId))
         {
-            Store.failed?.Invoke(new Unibill.PurchaseFailedEvent(item, "Payment declined"));
+            Store.failed?.Invoke(new Unibill.PurchaseFailedEvent("Payment declined"));
             return;
         }
         Store.purchases[purchasableId] = GetPurchaseCount(item) + 1;

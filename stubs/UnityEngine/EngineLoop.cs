@@ -97,11 +97,11 @@ namespace UnityEngine
             Physics2D.Clear();
         }
 
-        /// <summary>Runs frames of the given length for the given number of seconds.</summary>
-        public static void Run(float seconds, float deltaTime = 1f / 60f)
+        /// <summary>Runs frames of a 60th of a second for the given number of seconds.</summary>
+        public static void Run(float seconds)
         {
-            int frames = Math.Max(1, (int)Math.Round(seconds / deltaTime));
-            for (int i = 0; i < frames && !QuitRequested; i++) Step(deltaTime);
+            int frames = Math.Max(1, (int)Math.Round(seconds / (1f / 60f)));
+            for (int i = 0; i < frames && !QuitRequested; i++) Step();
         }
 
         /// <summary>One frame: starts, fixed steps with physics, input, Update, invokes, coroutines,

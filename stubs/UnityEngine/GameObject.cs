@@ -33,7 +33,6 @@ namespace UnityEngine
 
         public Transform transform { get { return _transform; } }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
         public bool activeSelf { get { return activeSelfValue; } }
 
         public bool activeInHierarchy

@@ -63,7 +63,6 @@ namespace UnityEngine
         public void Play(string stateName, int layer, float normalizedTime) { _state = stateName; }
         public void SetBool(string name, bool value) { _parameters[name] = value; }
         public void SetInteger(string name, int value) { _parameters[name] = value; }
-        public void SetFloat(string name, float value) { _parameters[name] = value; }
         public void SetTrigger(string name) { _parameters[name] = true; }
         public bool GetBool(string name) { return _parameters.TryGetValue(name, out object v) && v is bool b && b; }
         public int GetInteger(string name) { return _parameters.TryGetValue(name, out object v) && v is int i ? i : 0; }

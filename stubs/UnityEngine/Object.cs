@@ -92,7 +92,6 @@ namespace UnityEngine
         {
             var copy = new GameObject(source.name, false);
             copy.tag = source.tag;
-            copy.layer = source.layer;
             copy.activeSelfValue = source.activeSelf;
             map[source] = copy;
             foreach (Component c in source.components)

@@ -1,5 +1,5 @@
-// Stand-in for the Unity engine's Time, Input, Screen, Application, Debug and SceneManager: time
-// follows EngineLoop's frames, input and the platform are what the host sets.
+// Stand-in for the Unity engine's Time, Input, Screen, Application and Debug: time follows
+// EngineLoop's frames, input and the platform are what the host sets.
 using System;
 using System.Collections.Generic;
 
@@ -60,7 +60,6 @@ namespace UnityEngine
         public static bool GetKeyDown(KeyCode key) { return _keysDown.Contains(key); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDownThisFrame; }
         public static bool GetMouseButton(int button) { return button == 0 && _mouseHeld; }
-        public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUpThisFrame; }
 
         /// <summary>The host presses a key: GetKeyDown answers true during the next frame.</summary>
         public static void PressKey(KeyCode key) { _keysDown.Add(key); }
@@ -102,7 +101,7 @@ namespace UnityEngine
         public static int height { get; set; } = 720;
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
+    public enum RuntimePlatform { WindowsEditor = 7, IPhonePlayer = 8, Android = 11 }
 
     public static class Application
     {
@@ -126,15 +125,9 @@ namespace UnityEngine
     }
 }
 
-namespace UnityEngine.SceneManagement
-{
-    public static class SceneManager
-    {
-        public static void LoadScene(string sceneName) { EngineLoop.LoadScene(sceneName); }
-    }
-}
+// src/ only imports these three namespaces: each holds one internal marker so that it exists.
+namespace UnityEngine.SceneManagement { internal static class NamespaceMarker { } }
 
-// src/ only imports these two namespaces: each holds one internal marker so that it exists.
 namespace UnityEngine.SocialPlatforms { internal static class NamespaceMarker { } }
 
 namespace UnityEngine.SocialPlatforms.GameCenter { internal static class NamespaceMarker { } }
