@@ -130,9 +130,9 @@ private void onPurchaseRefunded (PurchasableItem purchasableItem)
 				Unibiller.onPurchaseComplete -= onPurchaseComplete;
 				complete(purchasableItem); 
 		};
-		// These handlers catch the next event of each kind for any product; the complete and
-		// failed handlers stay attached until their own event fires; a failure also detaches the
-		// complete handler, so a later purchase does not grant this one as well.
+		// These handlers catch the next event of each kind for any product: the complete handler
+		// stays attached until a purchase completes or fails (so a later purchase does not grant
+		// this one as well), the failed one until a purchase fails.
 		Unibiller.onPurchaseComplete += onPurchaseComplete;
 
 		
