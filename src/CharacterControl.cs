@@ -3,6 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The player: a press charges the shot and the release fires the current weapon toward the
 /// pointer. Monsters hurt him through ApplyDamage; health and steroid power-ups help him.
+/// He takes no shot before the level-start weapon presentation ends.
 /// </summary>
 public class CharacterControl : MonoBehaviour
 {
@@ -31,6 +32,7 @@ public class CharacterControl : MonoBehaviour
 	private int _health;
 	private bool _isDead;
 	private bool _isLocked;
+	private bool _isPresented;
 	private bool _isCoordLocked;
 	private Vector3 _lockedCoordinates;
 	private bool _isCharging;
@@ -45,12 +47,14 @@ public class CharacterControl : MonoBehaviour
 	{
 		EventHub.OnJoeGotSaved += Revive;
 		PowerUpScript.OnCollectPowerUp += CollectPowerUp;
+		EventHub.OnInitWeaponAnimEnd += EndPresentation;
 	}
 
 	void OnDisable()
 	{
 		EventHub.OnJoeGotSaved -= Revive;
 		PowerUpScript.OnCollectPowerUp -= CollectPowerUp;
+		EventHub.OnInitWeaponAnimEnd -= EndPresentation;
 	}
 
 	void Start()
@@ -81,7 +85,7 @@ public class CharacterControl : MonoBehaviour
 		{
 			return;
 		}
-		if (Input.GetMouseButtonDown(0) && !_isLocked)
+		if (Input.GetMouseButtonDown(0) && !_isLocked && _isPresented)
 		{
 			_isCharging = true;
 			_power = 0;
@@ -178,6 +182,11 @@ public class CharacterControl : MonoBehaviour
 		{
 			OnAffectHealth(healed);
 		}
+	}
+
+	private void EndPresentation()
+	{
+		_isPresented = true;
 	}
 
 	private void CollectPowerUp(PowerUpScript powerUp, Vector3 position)

@@ -139,6 +139,18 @@ public class GameplayTests : LevelTest
     }
 
     [Fact]
+    public void ATapDuringTheWeaponsPresentationIsNoShotAndTheLevelGoesOn()
+    {
+        MainGameScene scene = PlayLevel1();
+        EngineLoop.Run(0.5f);
+        scene.Shoot(scene.Joe.transform, 0.1f);
+        Assert.Equal(0, scene.Weapons.WeaponIndex);
+        EngineLoop.Run(15f);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.NotEmpty(scene.LiveMonsters());
+    }
+
+    [Fact]
     public void APoolWithAllItsCopiesOutMakesAnother()
     {
         var pool = new GameObject("Pool").AddComponent<ObjectPooler>();
