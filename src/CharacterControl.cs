@@ -3,7 +3,7 @@ using UnityEngine;
 /// <summary>
 /// The player: a press charges the shot and the release fires the current weapon toward the
 /// pointer. Monsters hurt him through ApplyDamage; health and steroid power-ups help him.
-/// He takes no shot before the level-start weapon presentation ends.
+/// He takes no shot before the level-start weapon presentation ends, nor from a press on a power-up.
 /// </summary>
 public class CharacterControl : MonoBehaviour
 {
@@ -33,6 +33,7 @@ public class CharacterControl : MonoBehaviour
 	private bool _isDead;
 	private bool _isLocked;
 	private bool _isPresented;
+	private int _powerUpPressFrame;
 	private bool _isCoordLocked;
 	private Vector3 _lockedCoordinates;
 	private bool _isCharging;
@@ -48,6 +49,7 @@ public class CharacterControl : MonoBehaviour
 		EventHub.OnJoeGotSaved += Revive;
 		PowerUpScript.OnCollectPowerUp += CollectPowerUp;
 		EventHub.OnInitWeaponAnimEnd += EndPresentation;
+		PowerUpScript.OnClickedPowerUp += PressPowerUp;
 	}
 
 	void OnDisable()
@@ -55,6 +57,7 @@ public class CharacterControl : MonoBehaviour
 		EventHub.OnJoeGotSaved -= Revive;
 		PowerUpScript.OnCollectPowerUp -= CollectPowerUp;
 		EventHub.OnInitWeaponAnimEnd -= EndPresentation;
+		PowerUpScript.OnClickedPowerUp -= PressPowerUp;
 	}
 
 	void Start()
@@ -85,7 +88,8 @@ public class CharacterControl : MonoBehaviour
 		{
 			return;
 		}
-		if (Input.GetMouseButtonDown(0) && !_isLocked && _isPresented)
+		// A power-up hears its press before this Update, in the same frame.
+		if (Input.GetMouseButtonDown(0) && !_isLocked && _isPresented && _powerUpPressFrame != Time.frameCount)
 		{
 			_isCharging = true;
 			_power = 0;
@@ -187,6 +191,11 @@ public class CharacterControl : MonoBehaviour
 	private void EndPresentation()
 	{
 		_isPresented = true;
+	}
+
+	private void PressPowerUp()
+	{
+		_powerUpPressFrame = Time.frameCount;
 	}
 
 	private void CollectPowerUp(PowerUpScript powerUp, Vector3 position)

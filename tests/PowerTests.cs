@@ -64,6 +64,16 @@ public class PowerTests : LevelTest
     }
 
     [Fact]
+    public void APressOnAPowerUpIsNoShot()
+    {
+        MainGameScene scene = Level1();
+        scene.Root.SetActive(true);
+        EngineLoop.Run(2.5f);
+        ThrowAndCollect(scene, 3, Vector3.zero);
+        Assert.Equal(0, scene.Weapons.WeaponIndex);
+    }
+
+    [Fact]
     public void TheFullCrystalRainsTheSuperWeaponOnceADay()
     {
         MainGameScene scene = Level1();
