@@ -91,7 +91,10 @@ public class DataStorage : CustomUnitySingletonPersistent<DataStorage>
 	    TimeSpan difference = persistentObject.NextSuperweaponUse.Subtract(DateTime.Now);
 	    double diff = difference.TotalSeconds;
 	    if(diff < 0)
+	    {
 	      persistentObject.CanUseSuperweapon = true;
+	      saveProgress(true);
+	    }
 	}
 	
 	

@@ -98,7 +98,8 @@ public class PowerTests : LevelTest
         Save.NextSuperweaponUse = DateTime.Now.AddDays(-3);
         DataStorage.Instance.saveProgress(true);
         EngineLoop.Reset();
-        Assert.True(DataStorage.Instance.persistentObject.CanUseSuperweapon);
+        Program.BuildPreloaderScene();
+        Assert.True(Save.CanUseSuperweapon);
     }
 
     [Fact]
