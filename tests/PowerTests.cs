@@ -59,6 +59,16 @@ public class PowerTests : LevelTest
     }
 
     [Fact]
+    public void APressOnAPowerUpIsNoShot()
+    {
+        MainGameScene scene = Level1();
+        scene.Root.SetActive(true);
+        EngineLoop.Run(2.5f);
+        ThrowAndCollect(scene, 3, Vector3.zero);
+        Assert.Equal(0, scene.Weapons.WeaponIndex);
+    }
+
+    [Fact]
     public void TheFullCrystalRainsTheSuperWeaponOnceADay()
     {
         MainGameScene scene = Level1();
@@ -83,7 +93,8 @@ public class PowerTests : LevelTest
         Save.NextSuperweaponUse = DateTime.Now.AddDays(-3);
         DataStorage.Instance.saveProgress(true);
         EngineLoop.Reset();
-        Assert.True(DataStorage.Instance.persistentObject.CanUseSuperweapon);
+        Program.BuildPreloaderScene();
+        Assert.True(Save.CanUseSuperweapon);
     }
 
     [Fact]
