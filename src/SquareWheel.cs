@@ -7,6 +7,12 @@ public class SquareWheel : Bullet
 
 	}
 
+	protected override void OnEnable ()
+	{
+		WeaponIdx = 4;
+		base.OnEnable ();
+	}
+
 	// Use this for initialization
 	private void Start ()
 	{

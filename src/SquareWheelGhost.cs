@@ -26,8 +26,8 @@ public class SquareWheelGhost : Bullet
 	/// </summary>
 	protected override void OnEnable () 
 	{
-		base.OnEnable ();
 		WeaponIdx = 4;
+		base.OnEnable ();
 		_cookTimer = 0f;
 		_trailClusterSpawnCookTimeTimer = 0f;
 		_trailClusterSpawnFreqTimer = 0f;

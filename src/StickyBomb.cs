@@ -15,34 +15,23 @@ public class StickyBomb : Bullet
 	private float _fuseCounter;
 	private bool _exploded;
 
-	protected override void Awake()
-	{
-		// Explosions look for this tag to set the bomb off.
-		gameObject.tag = "Sticky";
-		base.Awake();
-	}
-
 	protected override void OnEnable()
 	{
-		// Pooled bombs are re-enabled rather than rebuilt, so the weapon index and the fuse are
-		// set again on every activation.
+		// Pooled bombs are re-enabled rather than rebuilt, so the weapon index, the stuck state and
+		// the body are set again on every activation.
 		WeaponIdx = 3;
 		_stuckTo = null;
 		_exploded = false;
+		GetComponent<Rigidbody2D>().isKinematic = false;
 		base.OnEnable();
 	}
 
 	protected override void Update()
 	{
-		base.Update();
+		// A stuck bomb goes off by its fuse, not by the lifetime of its flight.
 		if (_stuckTo == null)
 		{
-			return;
-		}
-		// A bomb stuck to an enemy that leaves the field goes off at once.
-		if (!_stuckTo.gameObject.activeInHierarchy)
-		{
-			BlowUp();
+			base.Update();
 			return;
 		}
 		transform.position = _stuckTo.position + _offset;
@@ -87,7 +76,6 @@ public class StickyBomb : Bullet
 		}
 		_exploded = true;
 		CalculateDamage();
-		GetComponent<Rigidbody2D>().isKinematic = false;
 		// The bomb leaves before the blast, so the blast does not set it off again.
 		gameObject.SetActive(false);
 

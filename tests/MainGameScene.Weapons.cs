@@ -23,7 +23,10 @@ public partial class MainGameScene
                 boomerang.MinDamagePercentage = 0.2f;
                 return Weapon(boomerang, 1);
             case 2: return Weapon(Bullet<BoneScript>(), 2);
-            case 3: return Weapon(Bullet<StickyBomb>(), 3);
+            case 3:
+                StickyBomb bomb = Bullet<StickyBomb>();
+                bomb.tag = "Sticky";
+                return Weapon(bomb, 3);
             case 4: return Weapon(Bullet<SquareWheelGhost>(Bullet<SquareWheel>()), 4);
             case 5: return Weapon(Bullet<RailGunBulletv2>(), 5);
             default: return Weapon(Bullet<PlasmaBall>(), 6);

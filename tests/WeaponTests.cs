@@ -83,6 +83,29 @@ public class WeaponTests : LevelTest
         Vector3 offset = bomb.transform.position - carl.transform.position;
         EngineLoop.Run(0.3f);
         Assert.True((offset - (bomb.transform.position - carl.transform.position)).magnitude < 1e-3f, "moves with the monster");
-        Assert.Equal("Sticky", bomb.tag);
+    }
+
+    [Fact]
+    public void ABoomberryThatSticksLateBlowsByItsFuseAndTheNextThrowFlies()
+    {
+        MainGameScene scene = Level1With(3);
+        EnemyScript carl = NextMonster(scene, 9f);
+        scene.Shoot(carl.transform, 0.05f);
+        // A slow throw at a monster coming in sticks more than a second into the bomb's two
+        // seconds of lifetime, so its one second's fuse outlasts that.
+        RunUntil(() => MainGameScene.Health(carl) < 1f, 3f);
+        float hurt = MainGameScene.Health(carl);
+        scene.Shoot(carl.transform, 0.3f);
+        RunUntil(() => MainGameScene.Health(carl) < hurt, 3f);
+    }
+
+    [Fact]
+    public void TheWheelsClustersTakeTheWheelsRank()
+    {
+        MainGameScene scene = Level1With(4, 3);
+        scene.Shoot(NextMonster(scene).transform, 0.3f);
+        RunUntil(() => UnityEngine.Object.FindObjectOfType<SquareWheel>() != null, 2f);
+        var cluster = UnityEngine.Object.FindObjectOfType<SquareWheel>();
+        Assert.Same(cluster.RankSprites[2], cluster.GetComponent<SpriteRenderer>().sprite);
     }
 }
