@@ -39,8 +39,9 @@ public class MainGameGUIManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The coins always go into the save and to the leaderboard's score; a win also keeps the best stars, opens the next level
-	/// and stores the save. The last level of the first world leads to the ending.
+	/// The coins always go into the save and to the leaderboard's score; a win also keeps the best
+	/// stars, opens the next level and stores the save. The last level of the first world leads to
+	/// the ending.
 	/// </summary>
 	void GameOver(bool isWin, int stars, int coins)
 	{
