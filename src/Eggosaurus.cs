@@ -75,6 +75,15 @@ public class Eggosaurus : EnemyScript
         }
     }
 
+    public override void Deactivate()
+    {
+        if (OnKilled != null)
+        {
+            OnKilled(this);
+        }
+        base.Deactivate();
+    }
+
     private void HealthChangedTo(float health, float maxHealth)
     {
         if (_hasDroppedEgg)

@@ -169,6 +169,19 @@ public class DinoTests : BattleTest
         Assert.True(dropper.transform.position.y > from.y + 1f && dropper.transform.position.x < from.x, "it flies away upwards");
     }
 
+    [Fact]
+    public void EggosaurusesThatFlyOffAliveAfterTheirThrowOrTheirDropLeaveTheirWave()
+    {
+        MainGameScene scene = Level(30, Dinosaurs()).WithoutEvents();
+        scene.Release(0, 0f, 4, 4);
+        RunUntil(() => scene.Standing().Count == 2, 1f);
+        EngineLoop.Run(1.2f);
+        // One, hurt, drops its egg and flies away upwards; the other throws its egg and flies
+        // on past the player: both leave the field alive, and their wave with it.
+        scene.Standing()[0].gameObject.SendMessage("ApplyDamage", 140);
+        RunUntil(() => ClearedWaves.Contains(0), 30f);
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]

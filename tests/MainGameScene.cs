@@ -144,6 +144,10 @@ public partial class MainGameScene
         GameObject ground = Obj("Ground", root, 0f, -4.5f, typeof(BoxCollider2D));
         ground.tag = "Ground";
         ground.GetComponent<BoxCollider2D>().size = new Vector2(40f, 1f);
+        // Above the screen and far to its left: the walkers of the upper lanes, that pass the
+        // player out of their bite's range, are shot down before they get there.
+        CleanUpZone(root, -30f, 0f, 8f, 30f);
+        CleanUpZone(root, 0f, 11f, 60f, 8f);
         s.God.AlienAmmoObjectPool = Obj("AlienAmmo", root, typeof(ObjectPooler)).GetComponent<ObjectPooler>();
         s.God.ObjPoolExplosions = Obj("Explosions", root, typeof(ObjectPooler)).GetComponent<ObjectPooler>();
         s.God.ObjPoolPowerUps = Obj("PowerUps", root, typeof(ObjectPooler)).GetComponent<ObjectPooler>();
@@ -170,6 +174,14 @@ public partial class MainGameScene
         s.SaveMe.CharacterScript = s.Joe;
         s.SaveMe.SaveMePrefab = SaveMePanel();
         return s;
+    }
+
+    /// <summary>A trigger off the screen that deactivates the monsters that fly into it.</summary>
+    static void CleanUpZone(Transform root, float x, float y, float width, float height)
+    {
+        var zone = Obj("EnemyCleanUp", root, x, y, typeof(BoxCollider2D), typeof(EnemyCleanUp)).GetComponent<BoxCollider2D>();
+        zone.size = new Vector2(width, height);
+        zone.isTrigger = true;
     }
 
     static GameObject SaveMePanel()
