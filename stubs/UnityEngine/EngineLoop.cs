@@ -97,16 +97,19 @@ namespace UnityEngine
             Physics2D.Clear();
         }
 
-        /// <summary>Runs frames of a 60th of a second for the given number of seconds.</summary>
+        /// <summary>The length of a frame that Run and Step take: a 60th of a second.</summary>
+        const float FrameLength = 1f / 60f;
+
+        /// <summary>Runs frames of FrameLength for the given number of seconds.</summary>
         public static void Run(float seconds)
         {
-            int frames = Math.Max(1, (int)Math.Round(seconds / (1f / 60f)));
+            int frames = Math.Max(1, (int)Math.Round(seconds / FrameLength));
             for (int i = 0; i < frames && !QuitRequested; i++) Step();
         }
 
         /// <summary>One frame: starts, fixed steps with physics, input, Update, invokes, coroutines,
         /// LateUpdate, then destroys and a pending scene load.</summary>
-        public static void Step(float deltaTime = 1f / 60f)
+        public static void Step(float deltaTime = FrameLength)
         {
             Time.BeginFrame(deltaTime);
             RunStarts();
