@@ -200,6 +200,8 @@ public class CharacterControl : MonoBehaviour
 
 	private void CollectPowerUp(PowerUpScript powerUp, Vector3 position)
 	{
+		// The tapped power-ups collect on the press itself, which is then no shot either.
+		PressPowerUp();
 		PowerUpHealth health = powerUp as PowerUpHealth;
 		if (health != null && !_isDead)
 		{

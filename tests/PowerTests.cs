@@ -6,8 +6,8 @@ using Xunit;
 public class PowerTests : LevelTest
 {
     /// <summary>The crystal throws a power-up of the type; the player presses on it, moves to the
-    /// point and lets go.</summary>
-    static void ThrowAndCollect(MainGameScene scene, int type, Vector3 to)
+    /// point and lets go, or taps it.</summary>
+    static void ThrowAndCollect(MainGameScene scene, int type, Vector3 to, bool tap = false)
     {
         EngineLoop.Run(0.4f);
         scene.God.SpawnPowerUp(type);
@@ -15,7 +15,8 @@ public class PowerTests : LevelTest
         PowerUpScript powerUp = null;
         foreach (GameObject go in scene.God.ObjPoolPowerUps.GetReferencesToElements())
             if (go.activeSelf) powerUp = go.GetComponent<PowerUpScript>();
-        scene.Drag(powerUp.transform, to);
+        if (tap) scene.Tap(powerUp.transform);
+        else scene.Drag(powerUp.transform, to);
         Assert.False(powerUp.gameObject.activeSelf);
     }
 
@@ -65,6 +66,9 @@ public class PowerTests : LevelTest
         scene.Root.SetActive(true);
         EngineLoop.Run(2.5f);
         ThrowAndCollect(scene, 3, Vector3.zero);
+        Assert.Equal(0, scene.Weapons.WeaponIndex);
+        // The nickel collects on the press itself.
+        ThrowAndCollect(scene, 5, Vector3.zero, true);
         Assert.Equal(0, scene.Weapons.WeaponIndex);
     }
 
