@@ -1,4 +1,5 @@
 using System.IO;
+using System.Runtime.Serialization;
 using UnityEngine;
 using Xunit;
 
@@ -25,5 +26,16 @@ public class StartTests : GameTest
         Program.BuildPreloaderScene();
         Assert.Equal(1234, Save.Coins);
         RunUntil(() => EngineLoop.LoadedScene == "TitleScene", 10f);
+    }
+
+    [Fact]
+    public void AStoredSaveOfAnotherTypeIsRefusedAsABadSave()
+    {
+        PlayerPrefs.SetInt("first_time", 1);
+        MySerializer.Save(CustomDataTypes.SAVE_TAG, new cVector<int>(3));
+        Program.BuildPreloaderScene();
+        // Both loads, DataStorage's and the preloader's, refuse it before building it.
+        Assert.Equal(2, EngineLoop.Exceptions.Count);
+        Assert.All(EngineLoop.Exceptions, e => Assert.IsType<SerializationException>(e));
     }
 }
