@@ -1,6 +1,7 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System;
+using System.Globalization;
 
 /// <summary>
 /// Energy refills at one point every TimeToFillFullBar/MaximumEnergy seconds (7200/15 = 480 s) and
@@ -54,7 +55,7 @@ public class EnergyManager : CustomUnitySingletonPersistent<EnergyManager>
     {
         DateTime lastTimeEnergySave;
         // With no saved timestamp it defaults to now, so nothing is added.
-        lastTimeEnergySave = DateTime.Parse(PlayerPrefs.GetString("save_energy", DateTime.Now.ToString()));
+        lastTimeEnergySave = DateTime.Parse(PlayerPrefs.GetString("save_energy", DateTime.Now.ToString("o")), CultureInfo.InvariantCulture);
 
         TimeSpan timeSinceLastLogin = DateTime.Now - lastTimeEnergySave;
         double secondsFromLastLogin = ConvertSecondsToEnergy(timeSinceLastLogin.TotalSeconds);
@@ -126,6 +127,6 @@ public class EnergyManager : CustomUnitySingletonPersistent<EnergyManager>
 
     public void SaveEnergyTimer()
     {
-        PlayerPrefs.SetString("save_energy", DateTime.Now.ToString());
+        PlayerPrefs.SetString("save_energy", DateTime.Now.ToString("o"));
     }
 }

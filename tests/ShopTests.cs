@@ -1,6 +1,7 @@
 // The shop scene's jobs, each started from ShopManager.Start and the taps that its cards and panels
 // take: the strip of cards, upgrades, coin packs, video for coins, energy and play, the rate prompt.
 using System;
+using System.Globalization;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
@@ -174,7 +175,7 @@ public class ShopTests : GameTest
         // 14 energy and 1000 s closed (two points at 480 s each) give the maximum of 15.
         Save.Energy = 14;
         Save.CurrentLevel = level;
-        PlayerPrefs.SetString("save_energy", DateTime.Now.AddSeconds(-1000).ToString());
+        PlayerPrefs.SetString("save_energy", DateTime.Now.AddSeconds(-1000).ToString("o"));
         Open();
         EngineLoop.Step();
         Assert.Equal(15, Save.Energy);
@@ -211,6 +212,32 @@ public class ShopTests : GameTest
         Assert.Equal(0, Save.Coins);
         Assert.Equal("0", Shown("CoinsText"));
         Assert.Equal("15/15", TextOf(GameObject.Find("EnergyBar"), "CurrentEnergy"));
+    }
+
+    /// <summary>The app is closed, the save kept, and started again on it.</summary>
+    static void Relaunch()
+    {
+        DataStorage.Instance.saveProgress(true);
+        EngineLoop.Reset();
+    }
+
+    [Fact]
+    public void EnergyTimeSavedUnderOneRegionalFormatIsReadUnderAnother()
+    {
+        CultureInfo culture = CultureInfo.CurrentCulture;
+        try
+        {
+            // Saved with the device set to Thai dates (Buddhist years), read after it is set to US ones.
+            Save.Energy = 10;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            Open();
+            Relaunch();
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            Open();
+            Assert.Empty(EngineLoop.Exceptions);
+            Assert.Equal(10, Save.Energy);
+        }
+        finally { CultureInfo.CurrentCulture = culture; }
     }
 
     [Fact]
