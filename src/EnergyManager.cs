@@ -61,15 +61,16 @@ public class EnergyManager : CustomUnitySingletonPersistent<EnergyManager>
         double secondsFromLastLogin = ConvertSecondsToEnergy(timeSinceLastLogin.TotalSeconds);
 
         print("Recharging energy: " + secondsFromLastLogin);
-        // The fractional part is lost, but the new timestamp is saved right away, so partial
-        // progress is discarded on each refill.
+        // Whole points are added; the fraction toward the next point is kept by saving the new
+        // timestamp that much earlier, unless the energy is full.
         DataStorage.Instance.persistentObject.Energy += (int)secondsFromLastLogin;
         if (DataStorage.Instance.persistentObject.Energy >= MaximumEnergy)
         {
             DataStorage.Instance.persistentObject.Energy = MaximumEnergy;
+            secondsFromLastLogin = 0;
         }
         UpdateUI();
-        SaveEnergyTimer();
+        SaveEnergyTimer(secondsFromLastLogin % 1);
         
     }
 
@@ -125,8 +126,8 @@ public class EnergyManager : CustomUnitySingletonPersistent<EnergyManager>
         }
     }
 
-    public void SaveEnergyTimer()
+    public void SaveEnergyTimer(double progress = 0)
     {
-        PlayerPrefs.SetString("save_energy", DateTime.Now.ToString("o"));
+        PlayerPrefs.SetString("save_energy", DateTime.Now.AddSeconds(-progress * TimeToFillFullBar / MaximumEnergy).ToString("o"));
     }
 }

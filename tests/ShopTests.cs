@@ -222,6 +222,21 @@ public class ShopTests : GameTest
     }
 
     [Fact]
+    public void TimeAwayShortOfAPointCountsTowardTheNextOne()
+    {
+        // 300 s away, then 300 s more: 600 s in all give one point of 480 s.
+        Save.Energy = 10;
+        PlayerPrefs.SetString("save_energy", DateTime.Now.AddSeconds(-300).ToString("o"));
+        Open();
+        Assert.Equal(10, Save.Energy);
+        DateTime saved = DateTime.Parse(PlayerPrefs.GetString("save_energy"), CultureInfo.InvariantCulture);
+        Relaunch();
+        PlayerPrefs.SetString("save_energy", saved.AddSeconds(-300).ToString("o"));
+        Open();
+        Assert.Equal(11, Save.Energy);
+    }
+
+    [Fact]
     public void EnergyTimeSavedUnderOneRegionalFormatIsReadUnderAnother()
     {
         CultureInfo culture = CultureInfo.CurrentCulture;
