@@ -50,7 +50,7 @@ public class cVector<T> : object
 	
 	public cVector( cVector<T> v ) {
 		size = v.size;
-		data = v.data.Clone( ) as T[];
+		data = v.data == null ? null : v.data.Clone( ) as T[];
 		m_cap = v.m_cap;
 		
 	}
@@ -154,7 +154,7 @@ public class cVector<T> : object
 			if( data[ i ].Equals( dta ) )
 				return i;
 		}
-		// Returns size when nothing is found; remove(T) then passes that to remove(int).
+		// Returns size when nothing is found; remove(T) then removes nothing.
 		return count;
 	}
 	
@@ -180,7 +180,9 @@ public class cVector<T> : object
 	}
 	
 	public void remove( T dta ) {
-		remove( find( dta ) );
+		int index = find( dta );
+		if( index < size )
+			remove( index );
 	}
 	
 	public void clear( ) {
