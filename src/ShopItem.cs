@@ -553,7 +553,8 @@ public class ShopItem : MonoBehaviour
 	}
 
     /// <summary>
-    /// Each handler unsubscribes itself, so it fires once for each ad shown.
+    /// Each handler unsubscribes itself when it fires; OnVideoAdClick and OnDestroy remove those that
+    /// an ad closed before its end leaves, so each fires once for each ad shown.
     /// </summary>
     void GiveReward()
     {
@@ -580,6 +581,14 @@ public class ShopItem : MonoBehaviour
         MyAdMobManager.OnClickAd -= ClickedAd;
         SA_Singleton<AndroidGoogleAnalytics>.instance.SendEvent("RewardAd", "Clicked", "Shop");
     }
+
+    // A card left with handlers by an ad closed before its end must not be paid for a later ad.
+    void OnDestroy()
+    {
+        MyAdMobManager.OnCollectReward -= GiveReward;
+        MyAdMobManager.OnShowAd -= ShowingAd;
+        MyAdMobManager.OnClickAd -= ClickedAd;
+    }
 	
     public void OnVideoAdClick(GameObject currentObj)
 	{	
@@ -587,9 +596,13 @@ public class ShopItem : MonoBehaviour
         {
             HZIncentivizedAd.show("default");
             // Handlers are subscribed only after show is called, and only when an ad is available.
+            // Any left by an ad closed before its end are removed first, so each is subscribed once.
+            MyAdMobManager.OnCollectReward -= GiveReward;
             MyAdMobManager.OnCollectReward += GiveReward;
 
+            MyAdMobManager.OnShowAd -= ShowingAd;
             MyAdMobManager.OnShowAd += ShowingAd;
+            MyAdMobManager.OnClickAd -= ClickedAd;
             MyAdMobManager.OnClickAd += ClickedAd;
         }
 	}

@@ -166,6 +166,43 @@ public class ShopTests : GameTest
         Assert.True(HZIncentivizedAd.isAvailable("default"));
     }
 
+    [Fact]
+    public void AVideoClosedEarlyGivesNothingAndLeavesNoRewardForTheNext()
+    {
+        EngineLoop.RegisterScene("ShopScene", ShopScene.Build);
+        Open();
+        Assert.NotNull(MyAdMobManager.Instance);
+        EngineLoop.Step();
+        WatchAndCloseEarly();
+        Buy("VideoAd_0");
+        EngineLoop.Run(1f);
+        Assert.Equal(5000, Save.Coins);
+
+        // Closed early again, then the shop is left and opened again: the next video gives 5000 once.
+        WatchAndCloseEarly();
+        Application.LoadLevel("ShopScene");
+        EngineLoop.Run(0.1f);
+        Buy("VideoAd_0");
+        EngineLoop.Run(1f);
+        Assert.Equal(10000, Save.Coins);
+        Assert.Equal("10000", Shown("CoinsText"));
+        Assert.Empty(EngineLoop.Exceptions);
+    }
+
+    /// <summary>Taps the video card; the player closes the ad before its end, so it reports no reward.</summary>
+    static void WatchAndCloseEarly()
+    {
+        int coins = Save.Coins;
+        Buy("VideoAd_0");
+        MonoBehaviour ad = GameObject.Find("HZIncentivizedAd").GetComponent<MonoBehaviour>();
+        var states = (System.Collections.Generic.List<string>)ad.GetType()
+            .GetField("states", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ad);
+        states[states.IndexOf("incentivized_result_complete")] = "incentivized_result_incomplete";
+        EngineLoop.Run(1f);
+        Assert.Equal(coins, Save.Coins);
+        Assert.True(HZIncentivizedAd.isAvailable("default"));
+    }
+
     [Theory]
     [InlineData(24, "MainGame")]
     [InlineData(25, "MainGameDino")]
