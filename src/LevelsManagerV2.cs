@@ -139,16 +139,19 @@ public class LevelsManagerV2 : MonoBehaviour
 			Invoke ("ChangeTitlePack", 0.25f);
 			iTween.FadeTo(Graphics[_currentLevelPack], 1f, 0.3f);
 
+			Vector2[] running = (_lerpToLeft || _lerpToRight) ? _scrollPositions : null;
 			_scrollPositions = new Vector2[ScrollRects.Length];
 
 			for (int i = 0; i < ScrollRects.Length; i++)
 			{
 				_scrollPositions [i].x = ScrollRects [i].GetComponent<RectTransform> ().anchoredPosition.x;
-				// The target is one canvas width to the left. With a canvas 1080 wide, x 0 becomes
-				// -1080.
-				_scrollPositions[i].y = ScrollRects[i].GetComponent<RectTransform>().anchoredPosition.x - _canvasDimension;
+				// The target is one canvas width to the left of where the rect rests, or of the running
+				// slide's target. With a canvas 1080 wide, x 0 becomes -1080.
+				_scrollPositions[i].y = (running != null ? running[i].y : ScrollRects[i].GetComponent<RectTransform>().anchoredPosition.x) - _canvasDimension;
 			}
 
+			_timer = 0;
+			_lerpToRight = false;
 			_lerpToLeft = true;
 		}
 	}
@@ -165,14 +168,17 @@ public class LevelsManagerV2 : MonoBehaviour
 			Invoke ("ChangeTitlePack", 0.25f);
 			iTween.FadeTo (Graphics [_currentLevelPack], 1f, 0.3f);
 			
+			Vector2[] running = (_lerpToLeft || _lerpToRight) ? _scrollPositions : null;
 			_scrollPositions = new Vector2[ScrollRects.Length];
 
 			for (int i = 0; i < ScrollRects.Length; i++)
 			{
 				_scrollPositions [i].x = ScrollRects [i].GetComponent<RectTransform> ().anchoredPosition.x;
-				_scrollPositions [i].y = ScrollRects [i].GetComponent<RectTransform> ().anchoredPosition.x + _canvasDimension;
+				_scrollPositions [i].y = (running != null ? running [i].y : ScrollRects [i].GetComponent<RectTransform> ().anchoredPosition.x) + _canvasDimension;
 			}
 
+			_timer = 0;
+			_lerpToLeft = false;
 			_lerpToRight = true;
 		}
 	}

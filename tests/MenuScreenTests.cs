@@ -98,6 +98,13 @@ public class MenuScreenTests : TitleTest
         EngineLoop.Run(1f);
         Assert.Equal(new Vector2(0f, 0f), pack1.anchoredPosition);
         Assert.Equal(0, LevelsManagerV2.CurrentPack);
+        // Back again while the slide to the second pack still runs: the packs come to rest as before.
+        levels.NextPack();
+        EngineLoop.Run(0.1f);
+        levels.PreviousPack();
+        EngineLoop.Run(1f);
+        Assert.Equal(0f, pack1.anchoredPosition.x, 0.5f);
+        Assert.Equal(1280f, pack2.anchoredPosition.x, 0.5f);
 
         level1.GetComponent<Button>().onClick.Invoke();
         Assert.False(GameObject.Find("Level_0").GetComponent<Button>().interactable);
