@@ -286,12 +286,16 @@ public class ShopManager : MonoBehaviour
 				actualPrice = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.ShopItems[i].Price + " €";
 			}
             GameObject item = _itemFactory.CreateCoinPack(item0, itemId, itemName, itemAmount, actualPrice);
-            // The fifth coin pack is listed only when Factor is 1.
+            // The fifth coin pack is listed only when Factor is 1; otherwise its card is destroyed.
             if (i == 4)
             {
                 if (CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Factor == 1)
                 {
                    _shopItemList.push_back(item);
+                }
+                else
+                {
+                    Destroy(item);
                 }
             }
             else
