@@ -17,7 +17,8 @@ public class MyGameCenter : CustomUnitySingletonPersistent<MyGameCenter> {
 		if(Application.platform == RuntimePlatform.Android)
 		{
 	
-		    // subscribe for connection result event
+		    // subscribe for connection result event, once however often Login is called
+		    GooglePlayConnection.ActionConnectionResultReceived -= ActionConnectionResultReceived;
 		    GooglePlayConnection.ActionConnectionResultReceived += ActionConnectionResultReceived;
 		    print("[MyGameCenter] Current State : " + GooglePlayConnection.state.ToString());
 		    GooglePlayConnection.instance.connect();
@@ -25,6 +26,7 @@ public class MyGameCenter : CustomUnitySingletonPersistent<MyGameCenter> {
 	   
 	    if(Application.platform == RuntimePlatform.IPhonePlayer)
 	    {
+			GameCenterManager.OnAuthFinished -= OnAuthFinished;
 			GameCenterManager.OnAuthFinished += OnAuthFinished;
 		    GameCenterManager.init(); 
 	    }
