@@ -219,6 +219,10 @@ public class SaveCavemanScript : MonoBehaviour
     }
     void ActuallyDestroy()
     {
+        // A panel closed with no save while its countdown still runs (too few coins to buy) ends
+        // the death as the countdown would.
+        if (_lerpTimer && !_saveActivated)
+            StopTimer();
         Destroy(g);
         _saveActivated = false;
         

@@ -67,6 +67,8 @@ public class SaveMeTests : LevelTest
         Assert.Equal(0, _saved);
         Assert.Equal(1, ShopScene.PanelState("OutOfMoney"));
         Assert.Equal(100, Save.Coins);
+        // The revive panel closed without a save: the level is lost, as when its countdown runs out.
+        RunUntil(() => EngineLoop.LoadedScene == "LevelsScene_v2", 8f);
     }
 
     [Fact]
