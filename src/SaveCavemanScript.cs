@@ -69,6 +69,13 @@ public class SaveCavemanScript : MonoBehaviour
     {
         EventHub.OnJoeDeath -= JoeDied;
     }
+    void OnDestroy()
+    {
+        // Handlers left by an ad that ended without its reward or click go with this script.
+        MyAdMobManager.OnCollectReward -= GiveReward;
+        MyAdMobManager.OnShowAd -= ShowingAd;
+        MyAdMobManager.OnClickAd -= ClickedAd;
+    }
 
     /// <summary>
     /// After an initial delay, the timer bar drains from 1 to 0 over 4.5 s unless a save has
@@ -289,8 +296,12 @@ public class SaveCavemanScript : MonoBehaviour
         if (HZIncentivizedAd.isAvailable("default"))
         {
             HZIncentivizedAd.show("default");
-            // These handlers remove themselves after firing once, so each ad view delivers at most
-            // one reward and one event of each kind.
+            // These handlers remove themselves after firing once, and any left by an ad that ended
+            // without its reward or click are removed first, so each ad view delivers at most one
+            // reward and one event of each kind.
+            MyAdMobManager.OnCollectReward -= GiveReward;
+            MyAdMobManager.OnShowAd -= ShowingAd;
+            MyAdMobManager.OnClickAd -= ClickedAd;
             MyAdMobManager.OnCollectReward += GiveReward;
             MyAdMobManager.OnShowAd += ShowingAd;
             MyAdMobManager.OnClickAd += ClickedAd;

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -81,5 +82,45 @@ public class SaveMeTests : LevelTest
         Tap("SaveAdButton");
         Assert.Equal(1, _saved);
         Assert.Equal(4, Save.Health);
+    }
+
+    /// <summary>Dies with neither lives nor coins, taps the watch-ad button and closes the video
+    /// before its end: the ads SDK reports it shown, incomplete and hidden.</summary>
+    void DieAndCloseTheVideoEarly()
+    {
+        new GameObject("Ads").AddComponent<MyAdMobManager>();
+        EngineLoop.Step();
+        DyingOnLevel1(0, 0);
+        GameObject.Find("SaveAdButton").GetComponent<Button>().onClick.Invoke();
+        MonoBehaviour ad = GameObject.Find("HZIncentivizedAd").GetComponent<MonoBehaviour>();
+        var states = (List<string>)ad.GetType().GetField("states", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ad);
+        states[states.IndexOf("incentivized_result_complete")] = "incentivized_result_incomplete";
+        EngineLoop.Run(1f);
+        Assert.Equal(0, _saved);
+        Assert.Equal(0, Save.Health);
+    }
+
+    [Fact]
+    public void AfterAVideoClosedEarlyTheNextWatchedOneBuysFiveLivesOnce()
+    {
+        DieAndCloseTheVideoEarly();
+        Tap("SaveAdButton");
+        Assert.Equal(1, _saved);
+        Assert.Equal(4, Save.Health);
+    }
+
+    [Fact]
+    public void AVideoClosedEarlyLeavesNoLivesForTheShopsVideoOnceTheLevelIsLost()
+    {
+        DieAndCloseTheVideoEarly();
+        RunUntil(() => EngineLoop.LoadedScene == "LevelsScene_v2", 8f);
+        int coins = Save.Coins;
+        ShopScene.Build();
+        EngineLoop.Step();
+        ShopScene.Buy("VideoAd_0");
+        EngineLoop.Run(1f);
+        Assert.Equal(coins + 5000, Save.Coins);
+        Assert.Equal(0, Save.Health);
+        Assert.Equal(0, _saved);
     }
 }
