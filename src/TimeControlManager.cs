@@ -122,7 +122,7 @@ public class TimeControlManager : MonoBehaviour
 		{
 			_slowDownAmount -= SlowDownRate;
 			if(_slowDownAmount < SlowDownClamp)
-				_slowDownAmount = 0.2f;
+				_slowDownAmount = SlowDownClamp;
 
 			Time.timeScale = _slowDownAmount;
 
@@ -184,7 +184,7 @@ public class TimeControlManager : MonoBehaviour
 		{
 			_slowDownAmount -= SlowDownRate;
 			if(_slowDownAmount < SlowDownClamp)
-				_slowDownAmount = 0.2f;
+				_slowDownAmount = SlowDownClamp;
 
 			Time.timeScale = _slowDownAmount;
             SetPitch(Mathf.Clamp(_slowDownAmount, 0.65f, 1f));
