@@ -95,8 +95,8 @@ public class TimeControlManager : MonoBehaviour
 
 	void TimeDecay()
 	{
-		// Only one slowdown or armageddon sequence may run; TimeHeal or the end of a freeze clears
-		// the lock again.
+		// Only one slowdown or armageddon sequence may run; TimeHeal clears the lock again, and the
+		// end of a freeze only when no sequence holds it.
 		if (!_canMessWithTime) return;
 		_canMessWithTime = false;
 		_slowDownPhase = 1;
@@ -161,6 +161,7 @@ public class TimeControlManager : MonoBehaviour
 		Time.fixedDeltaTime = 0.02f;
 	    SetPitch(1f);
         _slowDownAmount = 1f;
+		_slowDownPhase = 0;
 		_canMessWithTime = true;
 
 	}
@@ -234,7 +235,7 @@ public class TimeControlManager : MonoBehaviour
 			{
 				Time.timeScale = 1f;
 				_isFrozen = false;
-                _canMessWithTime = true;
+                _canMessWithTime = _slowDownPhase == 0;
 
 			}
 		}		
