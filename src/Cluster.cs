@@ -51,7 +51,7 @@ public class Cluster : Bullet {
 
         c.gameObject.SendMessage("ApplyDamage", FinalDamage);
         SpawnClusters();
-        DestroyBullet();
+        base.DestroyBullet();
     }
 
     void SpawnClusters()
@@ -115,7 +115,7 @@ public class Cluster : Bullet {
     protected override void DestroyBullet()
     {
         // Clusters are spawned on every destroy, including when the lifetime runs out. An enemy
-        // hit therefore spawns them twice.
+        // hit spawns them itself and skips this.
         SpawnClusters();
         base.DestroyBullet();
     }

@@ -67,6 +67,29 @@ public class WeaponTests : LevelTest
     }
 
     [Fact]
+    public void AnArmedClusterThatTouchesAMonsterSpitsItsMiniClustersOnce()
+    {
+        MainGameScene scene = Level1With(0);
+        EnemyScript carl = NextMonster(scene);
+        ClusterMini mini = MainGameScene.Bullet<ClusterMini>();
+        Cluster cluster = MainGameScene.Bullet<Cluster>(mini);
+        cluster.MiniCluster = mini;
+        cluster.GetComponent<CircleCollider2D>().isTrigger = true;
+        var pool = scene.Weapons.GetComponent<ObjectPooler>();
+        pool.InsertPool(cluster, 1);
+        pool.InsertPool(mini, 0);
+        GameObject shot = pool.GetPooledObject(typeof(Cluster));
+        shot.GetComponent<Cluster>().ObjectPool = pool;
+        shot.transform.position = carl.transform.position + new Vector3(0, 5f, 0);
+        shot.SetActive(true);
+        // Armed above the monster, then put onto it: ClusterAmount 4 spits five.
+        EngineLoop.Run(0.6f);
+        shot.transform.position = carl.transform.position;
+        EngineLoop.Step();
+        Assert.Equal(5, pool.GetReferencesToElements().FindAll(go => go.activeSelf && go.GetComponent<ClusterMini>() != null).Count);
+    }
+
+    [Fact]
     public void TheBoomerangComesBackAndTheBoomberrySticksToWhatItHits()
     {
         MainGameScene scene = Level1With(1);
