@@ -375,7 +375,7 @@ public class WeaponSystem : MonoBehaviour
         // With bep, for example max 5, min 1, power 0.5: floor(4 * 0.5 + 1) = 3 bullets. The loop
         // fires count - 1 extra shots because the first shot was already fired. Here that is 2
         // extra.
-        int burstBullets = bep ? Mathf.FloorToInt(((maxBurstBullets - minBurstBullets) * power) + 1f) : maxBurstBullets;
+        int burstBullets = bep ? Mathf.FloorToInt(((maxBurstBullets - minBurstBullets) * power) + minBurstBullets) : maxBurstBullets;
         while (burstBullets > 1)
         {
             burstBullets--;

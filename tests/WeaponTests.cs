@@ -57,13 +57,19 @@ public class WeaponTests : LevelTest
             scene.Weapons.CurrentWeapon.WeaponProps.IsBurstEnabled = true;
             scene.Shoot(carl.transform, 0.3f);
             EngineLoop.Run(0.5f);
+            // By power, a burst of three to five fires its three at low power.
+            scene.Weapons.CurrentWeapon.WeaponProps.IsBurstDependentOnPower = true;
+            scene.Weapons.CurrentWeapon.WeaponProps.MinBurstBullets = 3;
+            scene.Weapons.CurrentWeapon.WeaponProps.MaxBurstBullets = 5;
+            scene.Shoot(carl.transform, 0.3f);
+            EngineLoop.Run(0.5f);
             scene.Weapons.CurrentWeapon.WeaponProps.IsBurstEnabled = false;
             scene.Weapons.IsHardCrit = true;
             scene.Weapons.HardCritCap = 0.5f;
             scene.Shoot(carl.transform, 0.3f);
         }
         finally { EventHub.OnFire -= record; }
-        Assert.Equal(new[] { true, false, false, false, true }, fired);
+        Assert.Equal(new[] { true, false, false, false, false, false, false, true }, fired);
     }
 
     [Fact]
