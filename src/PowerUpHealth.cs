@@ -5,10 +5,10 @@ public class PowerUpHealth : PowerUpScript
   public int   Heal;
   public float HealIncreasePerLevel;
 
-  void Awake ()
+  void Start ()
   {
-    // This runs in Awake and adds onto the current Heal. Example: 20 at level 2 with 0.5 per level
-    // gives 30.
+    // This runs in Start, after OnEnable has set Level, and adds onto the current Heal. Example:
+    // 20 at level 2 with 0.5 per level gives 30.
     Heal = Heal + (int)(Heal * HealIncreasePerLevel * (Level - 1));
   }
 

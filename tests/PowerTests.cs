@@ -25,6 +25,7 @@ public class PowerTests : LevelTest
     {
         MainGameScene scene = Level1();
         ((PowerUpHealth)scene.God.PowerUps[1]).Heal = 20;
+        ((PowerUpHealth)scene.God.PowerUps[1]).HealIncreasePerLevel = 0.5f; // none at level 1
         ((PowerUpSteroids)scene.God.PowerUps[2]).Damage = 1f;
         ((PowerUpSteroids)scene.God.PowerUps[2]).Duration = 5f;
         ((PowerUpBomb)scene.God.PowerUps[0]).ExplosionsDamage = 30;
