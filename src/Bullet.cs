@@ -194,9 +194,8 @@ public class Bullet : MonoBehaviour {
 
     private void ApplyDebuff(GameObject target)
     {
-        // The level-based increase is worked out from the base chance alone and does not use the
-        // level. For example, 50 + (int)(50*0.2) = 60.
-        var tempChance = DebuffChance + (int) ((DebuffChance*DebuffChanceIncreasePerLevel));
+        // The increase grows with the level. For example, at level 1, 50 + (int)(50*0.2*1) = 60.
+        var tempChance = DebuffChance + (int) ((DebuffChance*DebuffChanceIncreasePerLevel*_level));
         if (!MyTools.GetChance(tempChance))
         {
             return;
@@ -255,12 +254,12 @@ public class Bullet : MonoBehaviour {
         IntermediateDamage += IntermediateDamage * _level * DamageIncreasePerLevel;
         if (IsCrit)
         {
-            // A crit multiplies by CritMultiplier * (1 + CritIncreasePerLevel). For example, 1.5 *
-            // 1.2 = 1.8, so 91 becomes 163.8.
-            IntermediateDamage *= (CritMultiplier + (CritMultiplier * CritIncreasePerLevel));
+            // A crit multiplies by CritMultiplier * (1 + CritIncreasePerLevel * level). For example,
+            // at level 2, 1.5 * 1.4 = 2.1, so 91 becomes 191.1.
+            IntermediateDamage *= (CritMultiplier + (CritMultiplier * CritIncreasePerLevel * _level));
         }
 
-        // The fractional part is cut off, so 163.8 becomes 163.
+        // The fractional part is cut off, so 191.1 becomes 191.
         FinalDamage = (int)IntermediateDamage;
     }
 
@@ -307,8 +306,9 @@ public class Bullet : MonoBehaviour {
     protected virtual void CollidedSpaceShip(Collider2D c, bool isCrit)
     {
         c.gameObject.SendMessage("ApplyDamage", isCrit);
-        // The explosion object is taken from the pool but not activated.
         GameObject explosion = ObjPool.GetPooledObject(typeof(ExplosionScript));
+        explosion.transform.position = transform.position;
+        explosion.SetActive(true);
         DestroyBullet();
     }
 
@@ -320,6 +320,8 @@ public class Bullet : MonoBehaviour {
     {
         c.gameObject.SendMessage("ApplyDamage", isCrit);
         GameObject explosion = ObjPool.GetPooledObject(typeof(ExplosionScript));
+        explosion.transform.position = transform.position;
+        explosion.SetActive(true);
         DestroyBullet();
     }
 
