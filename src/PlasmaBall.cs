@@ -98,7 +98,7 @@ public class PlasmaBall : Bullet {
         hit.transform.position = transform.position;
         hit.SetActive(true);
         // HitEnemy and HitEnemyHead already call DestroyBullet, and OnCollisionEnter2D calls it
-        // again after they return.
+        // again after they return, when the ball is already off.
         DestroyBullet();
     }
 
@@ -125,10 +125,11 @@ public class PlasmaBall : Bullet {
     }
 
     /// <summary>
-    /// This replaces the base effect with a SpikyPoof.
+    /// This replaces the base effect with a SpikyPoof, once: a ball already off shows none.
     /// </summary>
     protected override void DestroyBullet()
     {
+        if (!gameObject.activeSelf) return;
         GameObject bulletoff = ObjPool.GetPooledObject(typeof(SpikyPoof));
         bulletoff.transform.position = transform.position;
         bulletoff.SetActive(true);
