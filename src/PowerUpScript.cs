@@ -45,7 +45,7 @@ public class PowerUpScript : MonoBehaviour
     {
         if (!_isFloating)
             return;
-        _floatDelayCounter++;
+        _floatDelayCounter += Time.deltaTime;
         if (_floatDelayCounter < FloatDelay)
         {
             return;
