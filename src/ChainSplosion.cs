@@ -13,12 +13,13 @@ public class ChainSplosion : MonoBehaviour
 	public int NrOfExplosions = 10;
 	
 	/// <summary>
-	/// Sized 9, so more than nine entries in Splosions overflow this array.
+	/// Sized 9 at first; OnEnable sizes it to Splosions.
 	/// </summary>
 	int[] splosionCount = new int[9];
 
 	private void OnEnable()
 	{
+		splosionCount = new int[Splosions.Count];
 		for (int i = 0; i < Splosions.Count; ++i)
 		{
 			Splosions[i].SetActive(false);
