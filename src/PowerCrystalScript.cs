@@ -51,9 +51,11 @@ public class PowerCrystalScript : MonoBehaviour
   {
     HandleNuke();
 
+#if UNITY_EDITOR
     if (Input.GetKeyDown(KeyCode.Q)) {
         CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.CanUseSuperweapon = true;
     }
+#endif
   }
 
   #endregion
