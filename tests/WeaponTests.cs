@@ -57,13 +57,42 @@ public class WeaponTests : LevelTest
             scene.Weapons.CurrentWeapon.WeaponProps.IsBurstEnabled = true;
             scene.Shoot(carl.transform, 0.3f);
             EngineLoop.Run(0.5f);
+            // By power, a burst of three to five fires its three at low power.
+            scene.Weapons.CurrentWeapon.WeaponProps.IsBurstDependentOnPower = true;
+            scene.Weapons.CurrentWeapon.WeaponProps.MinBurstBullets = 3;
+            scene.Weapons.CurrentWeapon.WeaponProps.MaxBurstBullets = 5;
+            scene.Shoot(carl.transform, 0.3f);
+            EngineLoop.Run(0.5f);
             scene.Weapons.CurrentWeapon.WeaponProps.IsBurstEnabled = false;
             scene.Weapons.IsHardCrit = true;
             scene.Weapons.HardCritCap = 0.5f;
             scene.Shoot(carl.transform, 0.3f);
         }
         finally { EventHub.OnFire -= record; }
-        Assert.Equal(new[] { true, false, false, false, true }, fired);
+        Assert.Equal(new[] { true, false, false, false, false, false, false, true }, fired);
+    }
+
+    [Fact]
+    public void AnArmedClusterThatTouchesAMonsterSpitsItsMiniClustersOnce()
+    {
+        MainGameScene scene = Level1With(0);
+        EnemyScript carl = NextMonster(scene);
+        ClusterMini mini = MainGameScene.Bullet<ClusterMini>();
+        Cluster cluster = MainGameScene.Bullet<Cluster>(mini);
+        cluster.MiniCluster = mini;
+        cluster.GetComponent<CircleCollider2D>().isTrigger = true;
+        var pool = scene.Weapons.GetComponent<ObjectPooler>();
+        pool.InsertPool(cluster, 1);
+        pool.InsertPool(mini, 0);
+        GameObject shot = pool.GetPooledObject(typeof(Cluster));
+        shot.GetComponent<Cluster>().ObjectPool = pool;
+        shot.transform.position = carl.transform.position + new Vector3(0, 5f, 0);
+        shot.SetActive(true);
+        // Armed above the monster, then put onto it: ClusterAmount 4 spits five.
+        EngineLoop.Run(0.6f);
+        shot.transform.position = carl.transform.position;
+        EngineLoop.Step();
+        Assert.Equal(5, pool.GetReferencesToElements().FindAll(go => go.activeSelf && go.GetComponent<ClusterMini>() != null).Count);
     }
 
     [Fact]
