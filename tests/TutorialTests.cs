@@ -98,6 +98,9 @@ public class TutorialTests : LevelTest
     {
         Play(6);
         RunUntil(() => Find<TutorialBomb>() != null, 6f);
+        // Each bomb comes at the tutorial's spot for it, left of the targets.
+        Vector3 spot = _scene.God.BombTutorialPosition.position + new Vector3(-10f, 2f, 0f);
+        Assert.Equal(spot, Find<TutorialBomb>().transform.position);
         // Dropped at once, the bomb finds the last targets in their first second, when nothing hurts them.
         _scene.Drag(Find<TutorialBomb>().transform, new Vector3(3f, 1f, 0f));
         EngineLoop.Run(0.5f);
