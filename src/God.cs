@@ -829,8 +829,8 @@ public class God : MonoBehaviour {
 	{
 		SoundManager.PlaySoundFx("Bubble_Pop");
 		var zitTuto6Pos =  BombTutorialPosition.position + new Vector3(-10f, 2f, 0f);
-		ParticleSystem zitTuto = Instantiate(PuffInMonster,BombTutorialPosition.position + zitTuto6Pos,Quaternion.identity) as ParticleSystem;
-		Instantiate(BombTutorial,BombTutorialPosition.position + zitTuto6Pos, Quaternion.identity);
+		ParticleSystem zitTuto = Instantiate(PuffInMonster,zitTuto6Pos,Quaternion.identity) as ParticleSystem;
+		Instantiate(BombTutorial,zitTuto6Pos, Quaternion.identity);
 		TutorialBomb.OnBoomTutorial -= TutorialBombCLicked;
 		TutorialBomb.OnBoomTutorial += TutorialBombCLicked;
 

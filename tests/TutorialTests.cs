@@ -107,6 +107,7 @@ public class TutorialTests : LevelTest
         Assert.InRange(_deaths, 1, 4);
         Assert.False(Flag("pwr_tutorial_done"));
         RunUntil(() => Find<TutorialBomb>() != null, 1f);
+        Assert.Equal(spot, Find<TutorialBomb>().transform.position);
         _scene.Drag(Find<TutorialBomb>().transform, new Vector3(3f, 1f, 0f));
         EngineLoop.Step();
         Assert.Equal(5, _deaths);
