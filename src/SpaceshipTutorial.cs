@@ -50,8 +50,10 @@ public class SpaceshipTutorial : MonoBehaviour
 		// Counter starts at 0 and is decremented first, so the very first crit always counts.
 		_invincibirityTimerCounter -= Time.deltaTime;
 
+#if UNITY_EDITOR
 		if(Input.GetKeyDown(KeyCode.LeftControl))
 			Die();
+#endif
 
 		//landing amination
 		if(_landed) return;

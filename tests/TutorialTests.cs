@@ -82,6 +82,10 @@ public class TutorialTests : LevelTest
         Save.Factor = 2;
         RunUntil(() => GameObject.Find("TutorialHand(Clone)") != null, 8f);
         SpaceshipTutorial ship = Find<SpaceshipTutorial>();
+        // The left control key, pressed in play, is no kill.
+        Input.PressKey(KeyCode.LeftControl);
+        EngineLoop.Run(1f);
+        Assert.Equal(0, Save.Coins);
         // Rightly powered for the shooting tutorial, but no crit: the rock breaks on the ship, which feels nothing.
         Assert.False(Shoot(ship, 0.9f));
         Assert.DoesNotContain(_scene.Joe.GetComponent<ObjectPooler>().GetReferencesToElements(), go => go.activeSelf && go.GetComponent<RockBullet>() != null);
