@@ -65,9 +65,8 @@ public class MessagesManager : MonoBehaviour
         var button = Instantiate(_notifButton);
         button.GetComponent<RectTransform>().SetParent(MonsterInfoNotifiations.GetComponent<RectTransform>(), false);
 
-        // Each new button is offset by one button width per button created so far; this counter
-        // never decreases, so later buttons keep stepping right even after earlier ones are
-        // removed.
+        // Each new button is offset by one button width per button still in the row; a tapped
+        // button leaves the count as the row closes up.
         button.transform.position = new Vector3(SpawningNotificationsPoint.transform.position.x + (button.GetComponent<RectTransform>().sizeDelta.x * _notifButtonsCreated), 
             SpawningNotificationsPoint.transform.position.y, 
             SpawningNotificationsPoint.transform.position.z);
@@ -86,6 +85,7 @@ public class MessagesManager : MonoBehaviour
         SoundManager.PlaySoundFx("General_Select");
         MyTools.ChangeState(g.GetComponent<Animator>(), "CurrentState", 2);
         g.GetComponent<Button>().interactable = false;
+        _notifButtonsCreated--;
         StartCoroutine(DestroyButton(g));
         var pe = Instantiate(_monsterInfo);
         pe.GetComponent<RectTransform>().SetParent(GameObject.Find("Canvas").GetComponent<RectTransform>(), false);

@@ -38,6 +38,10 @@ public class MessagesTests : LevelTest
         Assert.Null(GameObject.Find("MonsterInfo(Clone)"));
         Assert.Equal(0, scene.Notifications.childCount);
         Assert.NotEqual(at, monster.position);
+        // The row is empty again: the next notification takes its first place.
+        var messages = Object.FindObjectOfType<MessagesManager>();
+        messages.SpawnMonsterInfoNotification(1);
+        Assert.Equal(messages.SpawningNotificationsPoint.transform.position, scene.Notifications.GetChild(0).position);
     }
 
     [Fact]
