@@ -857,7 +857,8 @@ public class God : MonoBehaviour {
 	
 	private void FinishBoomTutorial()
 	{
-		TutorialBomb.OnBoomTutorial -= FinishBoomTutorial;
+		TutorialBomb.OnBoomTutorial -= TutorialBombCLicked;
+		TutorialBomb.OnBoomTutorialReleased -= TutorialBombUsed;
 		if (_tutorialHand)
 		{
 			_tutorialHand.GetComponent<Animator>().Play("Empty");
