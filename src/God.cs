@@ -395,7 +395,7 @@ public class God : MonoBehaviour {
 	{
 		for (int i = 0; i < xArray.Length; i++)
 		{
-			int randIdx = Random.Range(0, xArray.Length - 1);
+			int randIdx = Random.Range(0, xArray.Length);
 			ArmaggeddonBulletScript abullet = (ArmaggeddonBulletScript)Instantiate(ABullet, new Vector3(xArray[randIdx], yArray, 0), Quaternion.identity);
 			abullet.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(300, 60));
 			yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));
@@ -406,7 +406,7 @@ public class God : MonoBehaviour {
 	{
 		for (int i = 0; i < xArray.Length; i++)
 		{
-			int randIdx = Random.Range(0, xArray.Length - 1);
+			int randIdx = Random.Range(0, xArray.Length);
 			ArmaggeddonBulletScript abullet = (ArmaggeddonBulletScript)Instantiate(ABullet, new Vector3(xArray[randIdx], yArray, 0), Quaternion.identity);
 			abullet.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(300, 60));
 			yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));
