@@ -192,10 +192,12 @@ public class God : MonoBehaviour {
 
 	private void SummonMonstersViaInput()
 	{
+#if UNITY_EDITOR
 		if (Input.GetKeyDown(KeyCode.Alpha1))
 		{
 			SpawnDinoBoss();
 		}
+#endif
 
 		if (Input.GetKeyDown(KeyCode.Alpha2))
 		{

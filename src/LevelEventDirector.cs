@@ -223,9 +223,11 @@ public class LevelEventDirector
 
     public void Update()
     {
+#if UNITY_EDITOR
         // Pressing key 1 calls BuffMonsters(0) directly, outside the event chain.
         if (Input.GetKeyDown(KeyCode.Alpha1))
             BuffMonsters(0);
+#endif
 
         for (int eventIdx = 0; eventIdx < LevelEventsList.Count; eventIdx++)
         {
