@@ -245,9 +245,9 @@ public class LevelEventDirector
             
             TriggerEvent(LevelEventsList[eventIdx].LevelEvent);
             _countDownFilter[eventIdx] = false;
-            // The delay is overwritten after firing, so a second trigger of the same entry waits
-            // 47 seconds instead of the configured offset.
-            LevelEventsList[eventIdx].Trigger.TimeOffset = 47;
+            // The delay is set back after firing, so a second trigger of the same entry waits its
+            // configured offset again.
+            LevelEventsList[eventIdx].Trigger.TimeOffset = LevelEventsList[eventIdx].Trigger.Delay;
             #endregion
         }
 

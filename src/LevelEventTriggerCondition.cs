@@ -8,6 +8,7 @@ public class LevelEventTriggerCondition
     /// Counted down in place by the director each frame, so the value changes while waiting.
     /// </summary>
     public float TimeOffset;
+    public float Delay;
     public int PreviousEventIndex;
 
 
@@ -15,5 +16,6 @@ public class LevelEventTriggerCondition
     {
         PreviousEventIndex = previousEventIndex;
         TimeOffset = timeOffset;
+        Delay = timeOffset;
     }
 }
