@@ -192,10 +192,12 @@ public class God : MonoBehaviour {
 
 	private void SummonMonstersViaInput()
 	{
+#if UNITY_EDITOR
 		if (Input.GetKeyDown(KeyCode.Alpha1))
 		{
 			SpawnDinoBoss();
 		}
+#endif
 
 		if (Input.GetKeyDown(KeyCode.Alpha2))
 		{
@@ -395,7 +397,7 @@ public class God : MonoBehaviour {
 	{
 		for (int i = 0; i < xArray.Length; i++)
 		{
-			int randIdx = Random.Range(0, xArray.Length - 1);
+			int randIdx = Random.Range(0, xArray.Length);
 			ArmaggeddonBulletScript abullet = (ArmaggeddonBulletScript)Instantiate(ABullet, new Vector3(xArray[randIdx], yArray, 0), Quaternion.identity);
 			abullet.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(300, 60));
 			yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));
@@ -406,7 +408,7 @@ public class God : MonoBehaviour {
 	{
 		for (int i = 0; i < xArray.Length; i++)
 		{
-			int randIdx = Random.Range(0, xArray.Length - 1);
+			int randIdx = Random.Range(0, xArray.Length);
 			ArmaggeddonBulletScript abullet = (ArmaggeddonBulletScript)Instantiate(ABullet, new Vector3(xArray[randIdx], yArray, 0), Quaternion.identity);
 			abullet.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(300, 60));
 			yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));
@@ -794,8 +796,8 @@ public class God : MonoBehaviour {
 	{
 		SoundManager.PlaySoundFx("Bubble_Pop");
 		var zitTuto6Pos =  BombTutorialPosition.position + new Vector3(-10f, 2f, 0f);
-		ParticleSystem zitTuto = Instantiate(PuffInMonster,BombTutorialPosition.position + zitTuto6Pos,Quaternion.identity) as ParticleSystem;
-		Instantiate(BombTutorial,BombTutorialPosition.position + zitTuto6Pos, Quaternion.identity);
+		ParticleSystem zitTuto = Instantiate(PuffInMonster,zitTuto6Pos,Quaternion.identity) as ParticleSystem;
+		Instantiate(BombTutorial,zitTuto6Pos, Quaternion.identity);
 		// Unsubscribing before subscribing keeps a single handler even though this method and
 		// SpawnTutorialPowerUp2 both register.
 		TutorialBomb.OnBoomTutorial -= TutorialBombCLicked;
@@ -829,8 +831,8 @@ public class God : MonoBehaviour {
 	{
 		SoundManager.PlaySoundFx("Bubble_Pop");
 		var zitTuto6Pos =  BombTutorialPosition.position + new Vector3(-10f, 2f, 0f);
-		ParticleSystem zitTuto = Instantiate(PuffInMonster,BombTutorialPosition.position + zitTuto6Pos,Quaternion.identity) as ParticleSystem;
-		Instantiate(BombTutorial,BombTutorialPosition.position + zitTuto6Pos, Quaternion.identity);
+		ParticleSystem zitTuto = Instantiate(PuffInMonster,zitTuto6Pos,Quaternion.identity) as ParticleSystem;
+		Instantiate(BombTutorial,zitTuto6Pos, Quaternion.identity);
 		TutorialBomb.OnBoomTutorial -= TutorialBombCLicked;
 		TutorialBomb.OnBoomTutorial += TutorialBombCLicked;
 
@@ -857,7 +859,8 @@ public class God : MonoBehaviour {
 	
 	private void FinishBoomTutorial()
 	{
-		TutorialBomb.OnBoomTutorial -= FinishBoomTutorial;
+		TutorialBomb.OnBoomTutorial -= TutorialBombCLicked;
+		TutorialBomb.OnBoomTutorialReleased -= TutorialBombUsed;
 		if (_tutorialHand)
 		{
 			_tutorialHand.GetComponent<Animator>().Play("Empty");

@@ -82,6 +82,10 @@ public class TutorialTests : LevelTest
         Save.Factor = 2;
         RunUntil(() => GameObject.Find("TutorialHand(Clone)") != null, 8f);
         SpaceshipTutorial ship = Find<SpaceshipTutorial>();
+        // The left control key, pressed in play, is no kill.
+        Input.PressKey(KeyCode.LeftControl);
+        EngineLoop.Run(1f);
+        Assert.Equal(0, Save.Coins);
         // Rightly powered for the shooting tutorial, but no crit: the rock breaks on the ship, which feels nothing.
         Assert.False(Shoot(ship, 0.9f));
         Assert.DoesNotContain(_scene.Joe.GetComponent<ObjectPooler>().GetReferencesToElements(), go => go.activeSelf && go.GetComponent<RockBullet>() != null);
@@ -98,12 +102,16 @@ public class TutorialTests : LevelTest
     {
         Play(6);
         RunUntil(() => Find<TutorialBomb>() != null, 6f);
+        // Each bomb comes at the tutorial's spot for it, left of the targets.
+        Vector3 spot = _scene.God.BombTutorialPosition.position + new Vector3(-10f, 2f, 0f);
+        Assert.Equal(spot, Find<TutorialBomb>().transform.position);
         // Dropped at once, the bomb finds the last targets in their first second, when nothing hurts them.
         _scene.Drag(Find<TutorialBomb>().transform, new Vector3(3f, 1f, 0f));
         EngineLoop.Run(0.5f);
         Assert.InRange(_deaths, 1, 4);
         Assert.False(Flag("pwr_tutorial_done"));
         RunUntil(() => Find<TutorialBomb>() != null, 1f);
+        Assert.Equal(spot, Find<TutorialBomb>().transform.position);
         _scene.Drag(Find<TutorialBomb>().transform, new Vector3(3f, 1f, 0f));
         EngineLoop.Step();
         Assert.Equal(5, _deaths);
