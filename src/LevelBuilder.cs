@@ -1205,7 +1205,7 @@ public class LevelBuilder : MonoBehaviour
         SpawnWave(5, Waves[13], 4, 3f);
         SpawnWave(6, Waves[19], 5, 4f);
         SpawnWave(7, Waves[22], 6, 1f);
-        // The boss is event 500 and follows wave 7, and FinishLevel waits on it.
+        // The boss is event 500 and comes with the level's start, beside the waves, and FinishLevel waits on it.
         BossFight(500, 0, 0f);
 
         for (int i = 0; i < 30; i++)

@@ -1,6 +1,8 @@
 // The tests' shared setup: one world at a time, an empty world and save for each test.
 using System;
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using UnityEngine;
 using Xunit;
 
@@ -24,6 +26,14 @@ public abstract class GameTest : IDisposable
     }
 
     protected static PersistentObject Save { get { return DataStorage.Instance.persistentObject; } }
+
+    /// <summary>The player closes the video that shows before its end: the ads SDK then reports it incomplete.</summary>
+    protected static void CloseTheVideoEarly()
+    {
+        MonoBehaviour ad = GameObject.Find("HZIncentivizedAd").GetComponent<MonoBehaviour>();
+        var states = (List<string>)ad.GetType().GetField("states", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ad);
+        states[states.IndexOf("incentivized_result_complete")] = "incentivized_result_incomplete";
+    }
 
     /// <summary>Steps frames until the condition holds, failing after the given seconds.</summary>
     protected static void RunUntil(Func<bool> condition, float seconds = 30f)

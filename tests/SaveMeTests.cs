@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using System.Reflection;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -92,9 +91,7 @@ public class SaveMeTests : LevelTest
         EngineLoop.Step();
         DyingOnLevel1(0, 0);
         GameObject.Find("SaveAdButton").GetComponent<Button>().onClick.Invoke();
-        MonoBehaviour ad = GameObject.Find("HZIncentivizedAd").GetComponent<MonoBehaviour>();
-        var states = (List<string>)ad.GetType().GetField("states", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(ad);
-        states[states.IndexOf("incentivized_result_complete")] = "incentivized_result_incomplete";
+        CloseTheVideoEarly();
         EngineLoop.Run(1f);
         Assert.Equal(0, _saved);
         Assert.Equal(0, Save.Health);

@@ -195,10 +195,7 @@ public class ShopTests : GameTest
     {
         int coins = Save.Coins;
         Buy("VideoAd_0");
-        MonoBehaviour ad = GameObject.Find("HZIncentivizedAd").GetComponent<MonoBehaviour>();
-        var states = (System.Collections.Generic.List<string>)ad.GetType()
-            .GetField("states", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).GetValue(ad);
-        states[states.IndexOf("incentivized_result_complete")] = "incentivized_result_incomplete";
+        CloseTheVideoEarly();
         EngineLoop.Run(1f);
         Assert.Equal(coins, Save.Coins);
         Assert.True(HZIncentivizedAd.isAvailable("default"));
