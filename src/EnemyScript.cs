@@ -183,6 +183,9 @@ public class EnemyScript : MonoBehaviour
 
         Brain.Initialize(MaxHealth, BaseSpeed, IsArmored, MaxArmor, BaseAttackTime);
         GetComponent<Rigidbody2D>().isKinematic = true;
+        // A death's makeKinematic still pending outlives deactivation; cancelled so that a reused
+        // enemy does not fall.
+        CancelInvoke("makeKinematic");
         
         gameObject.transform.rotation = Quaternion.identity; 
 		
@@ -223,10 +226,11 @@ public class EnemyScript : MonoBehaviour
         Brain.OnDropEgg += DropEgg;
 
         // These calls match no running coroutine, so a burn or flash from the previous life is not
-        // stopped here; the material and particle are reset directly instead.
+        // stopped here; the burn flag, material and particle are reset directly instead.
         StopCoroutine(BurnCoroutine());
         StopCoroutine(FlashMonsters());
         ResetEnemyMaterial();
+        _isBurning = false;
         BurnParticle.SetActive(false);
     }
     private void ResetEnemyMaterial()

@@ -182,6 +182,27 @@ public class DinoTests : BattleTest
         RunUntil(() => ClearedWaves.Contains(0), 30f);
     }
 
+    [Fact]
+    public void AChargerHandedOutAgainRightAfterItBlewUpBurningChargesAndBurnsAsBefore()
+    {
+        MainGameScene scene = Level(30, Dinosaurs()).WithoutEvents();
+        for (int wave = 0; wave < 2; wave++)
+        {
+            scene.Release(wave, 0f, 2);
+            RunUntil(() => scene.Standing().Count == 1, 1f);
+            EngineLoop.Step();
+            EnemyScript charger = scene.Standing()[0];
+            // A burning shot sets it alight; it charges along its lane and blows up in front of
+            // the player, still burning, and the next wave gets the same charger back at once.
+            charger.ApplyBurnDuration(10);
+            charger.ApplyBurnDamage(0.1f);
+            charger.ApplyBurnDamageBase(100);
+            charger.ApplyDebuff(CustomDataTypes.StatusEffect.Burn);
+            Assert.True(charger.BurnParticle.activeSelf, "it burns");
+            RunUntil(() => !charger.gameObject.activeSelf, 5f);
+        }
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
