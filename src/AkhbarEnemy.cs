@@ -74,10 +74,10 @@ public class AkhbarEnemy : EnemyScript
         // center was normalized, so c is 1 unless the enemy sits exactly on Joe.
         float c = center.magnitude;
         float cateto = Mathf.Abs(transform.position.y - Joe.transform.position.y);
-        // When the height difference is below 1, calc goes above 1 and Acos returns NaN; at a
-        // height difference of 0 the division gives infinity.
+        // When the height difference is below 1, calc goes above 1 (infinity at 0); it is clamped
+        // to 1 so Acos gives 0 instead of NaN.
         float calc = c / cateto;
-        float angle= Mathf.Acos(calc);
+        float angle= Mathf.Acos(Mathf.Clamp01(calc));
         angle *= Mathf.Rad2Deg;
         angle -= 40;
         GetComponent<Rigidbody2D>().AddForce(force, ForceMode2D.Impulse);

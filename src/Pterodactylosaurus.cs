@@ -67,10 +67,10 @@ public class Pterodactylosaurus : EnemyScript
 		forceDir *= -12000F;
 
 
-		// moveDir was normalized, so this is 1 over the vertical gap; Acos gives NaN once the gap
-		// is under 1.
+		// moveDir was normalized, so this is 1 over the vertical gap; it is clamped to 1 so Acos
+		// gives 0 instead of NaN once the gap is under 1.
 		float angle = moveDir.magnitude / Mathf.Abs(transform.position.y - Joe.transform.position.y);
-		angle = Mathf.Acos(angle);
+		angle = Mathf.Acos(Mathf.Clamp01(angle));
 		angle *= Mathf.Rad2Deg;
 		angle -= 40;
 

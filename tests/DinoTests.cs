@@ -203,6 +203,19 @@ public class DinoTests : BattleTest
         }
     }
 
+    [Fact]
+    public void ADiverThatDivesFromThePlayersHeightTiltsIntoItsDive()
+    {
+        MainGameScene scene = Level(30, FirstWorld(), false).WithoutEvents();
+        scene.God.AerialSpawnRange = 0f;
+        scene.God.AerialSpawnPosition.position = scene.Joe.transform.position + new Vector3(16f, 0.5f, 0f);
+        scene.Release(0, 0f, 3);
+        RunUntil(() => scene.Standing().Count == 1, 1f);
+        EnemyScript diver = scene.Standing()[0];
+        RunUntil(() => !diver.GetComponent<Rigidbody2D>().isKinematic, 10f);
+        Assert.Equal(320f, diver.transform.rotation.eulerAngles.z, 1);
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
