@@ -67,7 +67,7 @@ public class Eggosaurus : EnemyScript
         base.FlyAwayInShame();
         if (IsSpeedBuffed)
         {
-            transform.Translate(-(Brain.Speed*SpeedIncrease*MovementSpeedMultiplier*FinalSpeedVariation*Time.deltaTime*10.0f), -(Brain.Speed * SpeedIncrease * MovementSpeedMultiplier * FinalSpeedVariation * Time.deltaTime * 10.0f), 0);
+            transform.Translate(-(Brain.Speed*SpeedIncrease*MovementSpeedMultiplier*FinalSpeedVariation*Time.deltaTime*10.0f), (Brain.Speed * SpeedIncrease * MovementSpeedMultiplier * FinalSpeedVariation * Time.deltaTime * 40.0f), 0);
         }
         else
         {

@@ -183,6 +183,21 @@ public class DinoTests : BattleTest
     }
 
     [Fact]
+    public void ASpeedBuffedEggosaurusFliesAwayUpwardsToo()
+    {
+        MainGameScene scene = Level(30, Dinosaurs()).WithoutEvents();
+        scene.Release(0, 0f, 4);
+        RunUntil(() => scene.Standing().Count == 1, 1f);
+        EnemyScript dropper = scene.Standing()[0];
+        EngineLoop.Run(1.2f);
+        dropper.Buff(0);
+        dropper.gameObject.SendMessage("ApplyDamage", 140);
+        Vector3 from = dropper.transform.position;
+        EngineLoop.Run(0.5f);
+        Assert.True(dropper.transform.position.y > from.y + 1f && dropper.transform.position.x < from.x, "it flies away upwards");
+    }
+
+    [Fact]
     public void AChargerHandedOutAgainRightAfterItBlewUpBurningChargesAndBurnsAsBefore()
     {
         MainGameScene scene = Level(30, Dinosaurs()).WithoutEvents();
