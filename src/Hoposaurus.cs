@@ -68,7 +68,7 @@ public class Hoposaurus : EnemyScript
 		_hopPause = 0;
 		_hopState = 0;
 		_shadowSize = 1;
-		_landY = transform.localPosition.y;
+		_landY = transform.position.y;
 		// Picked again on each enable, so each spawn stops hopping at a different distance,
 		// between 10 and 15 by default.
 		_hopStopRange = Random.Range(MinStopHopRange, MaxStopHopRange);
