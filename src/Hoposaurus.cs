@@ -68,6 +68,7 @@ public class Hoposaurus : EnemyScript
 		_hopPause = 0;
 		_hopState = 0;
 		_shadowSize = 1;
+		Shadow.transform.localPosition = _initialShadowPosition;
 		_landY = transform.position.y;
 		// Picked again on each enable, so each spawn stops hopping at a different distance,
 		// between 10 and 15 by default.
