@@ -549,6 +549,7 @@ public class EnemyScript : MonoBehaviour
 
     protected virtual void OnDeath()
     {		
+		if (_isDead) return;
 		_isDead = true;
 		
         if (OnKilled != null)
@@ -557,8 +558,8 @@ public class EnemyScript : MonoBehaviour
         if(OnDied != null)
             OnDied();
 
-        // OnKilled is cleared after firing so a second Kill (nuke plus wave kill) does not report
-        // the same enemy twice; OnDied still fires each time.
+        // OnKilled is cleared after firing, and a second Kill (nuke plus wave kill) returns above,
+        // so the same enemy is not reported twice.
         OnKilled = null;		
 		
         AnimateMonster(3);
