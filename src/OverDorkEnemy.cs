@@ -172,10 +172,12 @@ public class OverDorkEnemy : MonoBehaviour
     HeightOffset = HeightOffsetGO.position.y;
     SortMansters();
 
+#if UNITY_EDITOR
     if (Input.GetKeyDown(KeyCode.N))
     {
       Die();
     }
+#endif
 	}
 
   void Reset()
