@@ -69,9 +69,8 @@ public class ZitWurstEnemy : EnemyScript
       FiringPosition.position.y - Joe.transform.position.y,
       FiringPosition.position.z - Joe.transform.position.z);
     direction.Normalize();
-    // Spread is added only in the positive direction before negation, so shots always drift down
-    // and left of the aim line.
-    Vector2 force = new Vector2(direction.x + UnityEngine.Random.Range(0.0f, ImprecisionRange), direction.y + UnityEngine.Random.Range(0.0f, ImprecisionRange));
+    // Spread is ImprecisionRange wide on each axis, centred on the aim line.
+    Vector2 force = new Vector2(direction.x + UnityEngine.Random.Range(-ImprecisionRange / 2, ImprecisionRange / 2), direction.y + UnityEngine.Random.Range(-ImprecisionRange / 2, ImprecisionRange / 2));
     force *= -500.0f;
     bullet.GetComponent<Rigidbody2D>().AddForce(force);
   }
