@@ -183,6 +183,9 @@ public class EnemyScript : MonoBehaviour
 
         Brain.Initialize(MaxHealth, BaseSpeed, IsArmored, MaxArmor, BaseAttackTime);
         GetComponent<Rigidbody2D>().isKinematic = true;
+        // A death's makeKinematic still pending outlives deactivation; cancelled so that a reused
+        // enemy does not fall.
+        CancelInvoke("makeKinematic");
         
         gameObject.transform.rotation = Quaternion.identity; 
 		
@@ -223,10 +226,11 @@ public class EnemyScript : MonoBehaviour
         Brain.OnDropEgg += DropEgg;
 
         // These calls match no running coroutine, so a burn or flash from the previous life is not
-        // stopped here; the material and particle are reset directly instead.
+        // stopped here; the burn flag, material and particle are reset directly instead.
         StopCoroutine(BurnCoroutine());
         StopCoroutine(FlashMonsters());
         ResetEnemyMaterial();
+        _isBurning = false;
         BurnParticle.SetActive(false);
     }
     private void ResetEnemyMaterial()
@@ -545,6 +549,7 @@ public class EnemyScript : MonoBehaviour
 
     protected virtual void OnDeath()
     {		
+		if (_isDead) return;
 		_isDead = true;
 		
         if (OnKilled != null)
@@ -553,8 +558,8 @@ public class EnemyScript : MonoBehaviour
         if(OnDied != null)
             OnDied();
 
-        // OnKilled is cleared after firing so a second Kill (nuke plus wave kill) does not report
-        // the same enemy twice; OnDied still fires each time.
+        // OnKilled is cleared after firing, and a second Kill (nuke plus wave kill) returns above,
+        // so the same enemy is not reported twice.
         OnKilled = null;		
 		
         AnimateMonster(3);

@@ -182,6 +182,55 @@ public class DinoTests : BattleTest
         RunUntil(() => ClearedWaves.Contains(0), 30f);
     }
 
+    [Fact]
+    public void ASpeedBuffedEggosaurusFliesAwayUpwardsToo()
+    {
+        MainGameScene scene = Level(30, Dinosaurs()).WithoutEvents();
+        scene.Release(0, 0f, 4);
+        RunUntil(() => scene.Standing().Count == 1, 1f);
+        EnemyScript dropper = scene.Standing()[0];
+        EngineLoop.Run(1.2f);
+        dropper.Buff(0);
+        dropper.gameObject.SendMessage("ApplyDamage", 140);
+        Vector3 from = dropper.transform.position;
+        EngineLoop.Run(0.5f);
+        Assert.True(dropper.transform.position.y > from.y + 1f && dropper.transform.position.x < from.x, "it flies away upwards");
+    }
+
+    [Fact]
+    public void AChargerHandedOutAgainRightAfterItBlewUpBurningChargesAndBurnsAsBefore()
+    {
+        MainGameScene scene = Level(30, Dinosaurs()).WithoutEvents();
+        for (int wave = 0; wave < 2; wave++)
+        {
+            scene.Release(wave, 0f, 2);
+            RunUntil(() => scene.Standing().Count == 1, 1f);
+            EngineLoop.Step();
+            EnemyScript charger = scene.Standing()[0];
+            // A burning shot sets it alight; it charges along its lane and blows up in front of
+            // the player, still burning, and the next wave gets the same charger back at once.
+            charger.ApplyBurnDuration(10);
+            charger.ApplyBurnDamage(0.1f);
+            charger.ApplyBurnDamageBase(100);
+            charger.ApplyDebuff(CustomDataTypes.StatusEffect.Burn);
+            Assert.True(charger.BurnParticle.activeSelf, "it burns");
+            RunUntil(() => !charger.gameObject.activeSelf, 5f);
+        }
+    }
+
+    [Fact]
+    public void ADiverThatDivesFromThePlayersHeightTiltsIntoItsDive()
+    {
+        MainGameScene scene = Level(30, FirstWorld(), false).WithoutEvents();
+        scene.God.AerialSpawnRange = 0f;
+        scene.God.AerialSpawnPosition.position = scene.Joe.transform.position + new Vector3(16f, 0.5f, 0f);
+        scene.Release(0, 0f, 3);
+        RunUntil(() => scene.Standing().Count == 1, 1f);
+        EnemyScript diver = scene.Standing()[0];
+        RunUntil(() => !diver.GetComponent<Rigidbody2D>().isKinematic, 10f);
+        Assert.Equal(320f, diver.transform.rotation.eulerAngles.z, 1);
+    }
+
     [Theory]
     [InlineData(false)]
     [InlineData(true)]
