@@ -27,6 +27,13 @@ public abstract class GameTest : IDisposable
 
     protected static PersistentObject Save { get { return DataStorage.Instance.persistentObject; } }
 
+    /// <summary>The app is closed, the save kept, and started again on it.</summary>
+    protected static void Relaunch()
+    {
+        DataStorage.Instance.saveProgress(true);
+        EngineLoop.Reset();
+    }
+
     /// <summary>The player closes the video that shows before its end: the ads SDK then reports it incomplete.</summary>
     protected static void CloseTheVideoEarly()
     {

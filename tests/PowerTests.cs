@@ -96,8 +96,7 @@ public class PowerTests : LevelTest
 
         // Once the time has passed, the next start gives it back.
         Save.NextSuperweaponUse = DateTime.Now.AddDays(-3);
-        DataStorage.Instance.saveProgress(true);
-        EngineLoop.Reset();
+        Relaunch();
         Program.BuildPreloaderScene();
         Assert.True(Save.CanUseSuperweapon);
     }

@@ -248,13 +248,6 @@ public class ShopTests : GameTest
         Assert.Equal("15/15", TextOf(GameObject.Find("EnergyBar"), "CurrentEnergy"));
     }
 
-    /// <summary>The app is closed, the save kept, and started again on it.</summary>
-    static void Relaunch()
-    {
-        DataStorage.Instance.saveProgress(true);
-        EngineLoop.Reset();
-    }
-
     [Fact]
     public void TimeAwayShortOfAPointCountsTowardTheNextOne()
     {

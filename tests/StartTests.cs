@@ -21,8 +21,7 @@ public class StartTests : GameTest
 
         // A second run of the app, on the stored save: the changed coins come back.
         Save.Coins = 1234;
-        DataStorage.Instance.saveProgress(true);
-        EngineLoop.Reset();
+        Relaunch();
         Program.BuildPreloaderScene();
         Assert.Equal(1234, Save.Coins);
         RunUntil(() => EngineLoop.LoadedScene == "TitleScene", 10f);
