@@ -11,7 +11,7 @@ public class Chargeosaurus : EnemyScript
     public float DamageModifierCharge = 5f;
     public GameObject Shadow;
     public int ExplosionDamage = 300;
-    private bool _yoeo;
+    private bool _hasExploded;
     public ParticleSystem SmokeTrailEffect;
     private float _knockBackForce = KnockBackMaxForce; 
 
@@ -21,7 +21,7 @@ public class Chargeosaurus : EnemyScript
         Brain.IsCharger = true;
         Shadow.SetActive(true);
         // Lets Explode run again for this pooled reuse.
-        _yoeo = false;
+        _hasExploded = false;
     }
 
     protected override void Start()
@@ -59,15 +59,15 @@ public class Chargeosaurus : EnemyScript
     }
 
     /// <summary>
-    /// _yoeo limits this to one explosion per activation, even when impact and death both call it.
+    /// _hasExploded limits this to one explosion per activation, even when impact and death both call it.
     /// </summary>
     private void Explode()
     {
-        if (_yoeo)
+        if (_hasExploded)
         {
             return;
         }
-        _yoeo = true;
+        _hasExploded = true;
         GameObject boom = ObjPool.GetPooledObject(typeof(Chargesplosion));
         boom.GetComponent<Chargesplosion>().Damage = ExplosionDamage;
         SoundManager.PlaySoundFx("Bomb");
