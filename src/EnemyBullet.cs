@@ -26,7 +26,7 @@ public class EnemyBullet : MonoBehaviour
     /// Set on the first player contact, so the trigger and collision paths together deal damage at
     /// most once.
     /// </summary>
-    private bool _yoho;
+    private bool _hasHitJoe;
 
     /// <summary>
     /// A bullet ends by deactivation, not Destroy, so a reused one comes back through here.
@@ -36,7 +36,7 @@ public class EnemyBullet : MonoBehaviour
     {
         GetComponent<Rigidbody2D>().isKinematic = false;
         CurrentLifeTime = LifeTime;
-        _yoho = false;
+        _hasHitJoe = false;
     }
 
     protected virtual void Start()
@@ -63,7 +63,7 @@ public class EnemyBullet : MonoBehaviour
 
     protected virtual void OnTriggerEnter2D(Collider2D c)
     {
-        if(_yoho)
+        if(_hasHitJoe)
         {
             return;
         }
@@ -74,7 +74,7 @@ public class EnemyBullet : MonoBehaviour
             // A kinematic body no longer responds to forces or collisions, so the player does not
             // push it after the hit.
             GetComponent<Rigidbody2D>().isKinematic = true;
-            _yoho = true;
+            _hasHitJoe = true;
         }
     }
 
@@ -85,7 +85,7 @@ public class EnemyBullet : MonoBehaviour
 
     protected virtual void OnCollisionEnter2D(Collision2D c)
     {
-        if (_yoho)
+        if (_hasHitJoe)
         {
             return;
         }
@@ -94,7 +94,7 @@ public class EnemyBullet : MonoBehaviour
         {
             HitJoe(c);
             GetComponent<Rigidbody2D>().isKinematic = true;
-            _yoho = true;
+            _hasHitJoe = true;
         }
     }
 
