@@ -3,7 +3,7 @@ using UnityEngine;
 
 public class Chargesplosion : Painsplosion
 {
-    private int _whatevsYolo;
+    private int _enableCount;
     private Collider2D[] _explosionVictimsC;
 
     protected override void Start()
@@ -14,9 +14,9 @@ public class Chargesplosion : Painsplosion
     protected override void OnEnable()
     {
         // The first activation of each instance makes no sound. Every later activation plays it.
-        if (_whatevsYolo == 0)
+        if (_enableCount == 0)
         {
-            _whatevsYolo += 1;
+            _enableCount += 1;
         }
         else
         {
