@@ -521,11 +521,11 @@ public class EnemyScript : MonoBehaviour
     }
     IEnumerator BurnCoroutine()
     {
-        var yolo = 0;
+        var ticks = 0;
         BurnParticle.SetActive(true);
         while (_isBurning)
         {
-            yolo++;
+            ticks++;
             yield return new WaitForSeconds(1.0f);
             // Damage per tick is ceil(base * dps), e.g. base 3 and dps 1.5 give ceil(4.5) = 5 each
             // second, without the hit flash.
