@@ -98,7 +98,7 @@ public class MonsterBrain : MonoBehaviour
     /// <summary>
     /// Must run before the first enable's Reset matters, since Reset copies the maximums set here.
     /// </summary>
-    public void Initialize(int maxHealth, float speed, bool isArmored, float armor, float bat = 1)
+    public void Initialize(int maxHealth, float speed, bool isArmored, float armor, float baseAttackTime = 1)
     {
         _maxHealth = maxHealth;
         _isArmored = isArmored;
@@ -107,7 +107,7 @@ public class MonsterBrain : MonoBehaviour
         _armor = armor;
         BaseSpeed = speed;
         Speed = BaseSpeed;
-        BaseAttackTime = bat;
+        BaseAttackTime = baseAttackTime;
         _deArmorized = false;
         _deHatified = false;
     }
