@@ -203,11 +203,10 @@ public class Hoposaurus : EnemyScript
 	}
 	private void ShouldIStopHopping()
 	{
-		// Despite the name this is the true distance, not its square.
-		float sqrDistance = Mathf.Sqrt((transform.position.x - Joe.transform.position.x)*(transform.position.x - Joe.transform.position.x) + 
+		float distance = Mathf.Sqrt((transform.position.x - Joe.transform.position.x)*(transform.position.x - Joe.transform.position.x) + 
 		                     (transform.position.y - Joe.transform.position.y)*(transform.position.y - Joe.transform.position.y));
 
-		if (_hopStopRange > sqrDistance)
+		if (_hopStopRange > distance)
 		{
 			Sensor.StopHopping();
 		}
