@@ -65,14 +65,14 @@ public class AkhbarEnemy : EnemyScript
         GetComponent<Rigidbody2D>().isKinematic = false;
         // Vector from Joe to this enemy; it is normalized, then negated by the force scale, so the
         // push points toward Joe.
-        Vector3 center = new Vector3(transform.position.x - Joe.transform.position.x, transform.position.y - Joe.transform.position.y, transform.position.z - Joe.transform.position.z);
-        center.Normalize();
+        Vector3 direction = new Vector3(transform.position.x - Joe.transform.position.x, transform.position.y - Joe.transform.position.y, transform.position.z - Joe.transform.position.z);
+        direction.Normalize();
         // The random offset is only ever added, from 0 to ImprecisionRange on each axis, so misses
         // lean to one side. With range 1 and direction (0.6, 0.8), x ends between 0.6 and 1.6.
-        Vector2 force = new Vector2(center.x + (Random.Range(0f, ImprecisionRange)), center.y + Random.Range(0f, ImprecisionRange));
+        Vector2 force = new Vector2(direction.x + (Random.Range(0f, ImprecisionRange)), direction.y + Random.Range(0f, ImprecisionRange));
         force *= -12000f;
-        // center was normalized, so c is 1 unless the enemy sits exactly on Joe.
-        float c = center.magnitude;
+        // direction was normalized, so c is 1 unless the enemy sits exactly on Joe.
+        float c = direction.magnitude;
         float cateto = Mathf.Abs(transform.position.y - Joe.transform.position.y);
         // When the height difference is below 1, calc goes above 1 (infinity at 0); it is clamped
         // to 1 so Acos gives 0 instead of NaN.
