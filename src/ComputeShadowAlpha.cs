@@ -68,10 +68,10 @@ public class ComputeShadowAlpha : MonoBehaviour
         int _ratio = (int)ratio;
         float truc = _ratio / 1000f;
 
-        float ratio2 = 1.777f - truc;
-        float ratio3 = ratio2 / 0.01f;
+        float ratioShortfall = 1.777f - truc;
+        float shortfallSteps = ratioShortfall / 0.01f;
 
-        maxPoz = _scrollPanel.sizeDelta.x / 2 + 90 + (4 * ratio3); 
+        maxPoz = _scrollPanel.sizeDelta.x / 2 + 90 + (4 * shortfallSteps); 
         minPoz = 100;
 
     }
