@@ -562,7 +562,7 @@ public class EnemyScript : MonoBehaviour
         // so the same enemy is not reported twice.
         OnKilled = null;		
 		
-        AnimateMonster(3);
+        AnimateMonster((int)Monster.NewState.Dying);
 
 		// Physics is switched back on 0.2 s after death so the body falls only after the death
 		// animation has started.
@@ -589,13 +589,13 @@ public class EnemyScript : MonoBehaviour
     }
     protected virtual void StartAttack()
     {
-        AnimateMonster(2);
+        AnimateMonster((int)Monster.NewState.Attacking);
         StartAttackCooldown();
     }
 	
 	protected virtual void StartDeploy()
 	{
-		AnimateMonster(5);
+		AnimateMonster((int)Monster.NewState.PreparingAttack);
 		Invoke ("DoneDeploying", DeployAnimationDuration);
 	}
 	
@@ -606,7 +606,7 @@ public class EnemyScript : MonoBehaviour
 
     protected virtual void GetHit()
     {
-        AnimateMonster(1);
+        AnimateMonster((int)Monster.NewState.GettingHit);
     }
    
     protected virtual void CooldownAttack() { }
@@ -641,7 +641,7 @@ public class EnemyScript : MonoBehaviour
 
     protected virtual void StartMove()
     {
-        AnimateMonster(0);
+        AnimateMonster((int)Monster.NewState.Moving);
     }
 
     protected virtual void LoseHat()

@@ -101,7 +101,7 @@ public class Hoposaurus : EnemyScript
 
 	protected override void HitHop()
 	{
-		AnimateMonster(1);
+		AnimateMonster((int)Monster.NewState.GettingHit);
 	}
 
 	// Update is called once per frame

@@ -362,7 +362,7 @@ public class MonsterBrain : MonoBehaviour
     public void BeginStun()
     {
         // Animation index 4 is the stun slot.
-        PlayAnim(4); // stun anim number
+        PlayAnim((int)Monster.NewState.Stunned); // stun anim number
         if(OnStunned != null) OnStunned();
     }
 

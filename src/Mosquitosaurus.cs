@@ -72,7 +72,7 @@ public class Mosquitosaurus : EnemyScript
 
 	protected override void CooldownAttack()
 	{
-		AnimateMonster(6);
+		AnimateMonster((int)Monster.NewState.EnteringCooldown);
 	}
 
 }

@@ -89,7 +89,7 @@ public class Pterodactylosaurus : EnemyScript
 	/// </summary>
 	protected override void OnDeath()
 	{
-		AnimateMonster(3);
+		AnimateMonster((int)Monster.NewState.Dying);
 		GetComponent<Rigidbody2D>().isKinematic = false;
 		GetComponent<Rigidbody2D>().mass = 5000;
 		GetComponent<Rigidbody2D>().gravityScale = 5;

@@ -88,6 +88,6 @@ public class ZitWurstEnemy : EnemyScript
   protected override void CooldownAttack()
   {
     // Waits in the deployed idle pose, which StartAttack checks before firing.
-    AnimateMonster(6);
+    AnimateMonster((int)Monster.NewState.EnteringCooldown);
   }
 }
