@@ -58,19 +58,19 @@ public class EnergyManager : CustomUnitySingletonPersistent<EnergyManager>
         lastTimeEnergySave = DateTime.Parse(PlayerPrefs.GetString("save_energy", DateTime.Now.ToString("o")), CultureInfo.InvariantCulture);
 
         TimeSpan timeSinceLastLogin = DateTime.Now - lastTimeEnergySave;
-        double secondsFromLastLogin = ConvertSecondsToEnergy(timeSinceLastLogin.TotalSeconds);
+        double energyFromLastLogin = ConvertSecondsToEnergy(timeSinceLastLogin.TotalSeconds);
 
-        print("Recharging energy: " + secondsFromLastLogin);
+        print("Recharging energy: " + energyFromLastLogin);
         // Whole points are added; the fraction toward the next point is kept by saving the new
         // timestamp that much earlier, unless the energy is full.
-        DataStorage.Instance.persistentObject.Energy += (int)secondsFromLastLogin;
+        DataStorage.Instance.persistentObject.Energy += (int)energyFromLastLogin;
         if (DataStorage.Instance.persistentObject.Energy >= MaximumEnergy)
         {
             DataStorage.Instance.persistentObject.Energy = MaximumEnergy;
-            secondsFromLastLogin = 0;
+            energyFromLastLogin = 0;
         }
         UpdateUI();
-        SaveEnergyTimer(secondsFromLastLogin % 1);
+        SaveEnergyTimer(energyFromLastLogin % 1);
         
     }
 
