@@ -213,10 +213,10 @@ public class ShopManager : MonoBehaviour
 			var item0 = (GameObject)Instantiate(_baseItem);
 			string weaponName = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].WeaponName;
 			bool locked = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].Locked;
-			int processedLevel = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].CurrentWeaponlevel;
+			int currentLevel = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].CurrentWeaponlevel;
 			float price = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].ActualPrice;
 
-			var item = _itemFactory.CreateWeapon(item0, i, weaponName, locked ,processedLevel, price);
+			var item = _itemFactory.CreateWeapon(item0, i, weaponName, locked ,currentLevel, price);
 			_shopItemList.push_back(item);
 
 		}
@@ -225,9 +225,9 @@ public class ShopManager : MonoBehaviour
 			var item0 = (GameObject)Instantiate(_baseItem);
 			string weaponName = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].WeaponName;
 			bool locked = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].Locked;
-			int processedLevel =  CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].CurrentWeaponlevel;
+			int currentLevel =  CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].CurrentWeaponlevel;
 			float price = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].ActualPrice;
-			var item = _itemFactory.CreateWeapon(item0, i, weaponName,locked,processedLevel,price);
+			var item = _itemFactory.CreateWeapon(item0, i, weaponName,locked,currentLevel,price);
 			_shopItemList.push_back(item);
 
 		}
