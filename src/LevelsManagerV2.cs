@@ -242,12 +242,12 @@ public class LevelsManagerV2 : MonoBehaviour
 		// black. When unlocked, all turn opaque white.
 		for(int i =0; i < go.transform.childCount; i++)
 		{
-			Color temp = new Color(0,0,0,0.5f);
-			Color tempPiatra = new Color(1f,1f,1f,1f);
+			Color lockedPiatraColor = new Color(0,0,0,0.5f);
+			Color unlockedColor = new Color(1f,1f,1f,1f);
 			if(go.transform.GetChild (i).gameObject.name == "piatra")
-				go.transform.GetChild (i).GetComponent<Image>().color = locked ? temp : tempPiatra;
+				go.transform.GetChild (i).GetComponent<Image>().color = locked ? lockedPiatraColor : unlockedColor;
 			else
-				go.transform.GetChild (i).GetComponent<Image>().color = locked ? Color.black : tempPiatra;
+				go.transform.GetChild (i).GetComponent<Image>().color = locked ? Color.black : unlockedColor;
 		}
 	}
 
