@@ -245,17 +245,17 @@ public class ShopItem : MonoBehaviour
             {
                 weaponLevel = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[_id].CurrentWeaponlevel;
             }
-            string jumpName = preName + "_" + weaponLevel;
-            string jumpName2 = string.Empty;
+            string levelSpriteName = preName + "_" + weaponLevel;
+            string nextLevelSpriteName = string.Empty;
             // At max level the preview sprite repeats the current level, because no sprite exists
             // for the level above it.
             if (weaponLevel == PersistentObject._maxUpgradeLevel)
             {
-                jumpName2 = preName + "_" + PersistentObject._maxUpgradeLevel;
+                nextLevelSpriteName = preName + "_" + PersistentObject._maxUpgradeLevel;
             }
             else
             {
-                jumpName2 = preName + "_" + (weaponLevel + 1);
+                nextLevelSpriteName = preName + "_" + (weaponLevel + 1);
             }
 
             _currentDescription.sprite = _sprites[System.Array.IndexOf(_spriteNames, "Weapon_" + _id + "_text")];
@@ -267,7 +267,7 @@ public class ShopItem : MonoBehaviour
             }
             else
             {
-                _currentUpgradeImage.sprite = _sprites[System.Array.IndexOf(_spriteNames, jumpName)];
+                _currentUpgradeImage.sprite = _sprites[System.Array.IndexOf(_spriteNames, levelSpriteName)];
                 // Translate moves the image relative to where it is now, so every offset in this
                 // method adds up. Calling it again on the same card would shift the image further.
                 _currentUpgradeImage.rectTransform.Translate(0, -30, 0);
@@ -278,12 +278,12 @@ public class ShopItem : MonoBehaviour
                     // unchanged.
                     if (weaponLevel < PersistentObject._maxUpgradeLevel - 2)
                     {
-                        _nextUpgradeImage.sprite = _sprites[System.Array.IndexOf(_spriteNames, jumpName2)];
+                        _nextUpgradeImage.sprite = _sprites[System.Array.IndexOf(_spriteNames, nextLevelSpriteName)];
                     }
                 }
                 else
                 {
-                    _nextUpgradeImage.sprite = _sprites[System.Array.IndexOf(_spriteNames, jumpName2)];
+                    _nextUpgradeImage.sprite = _sprites[System.Array.IndexOf(_spriteNames, nextLevelSpriteName)];
                 }
             }
 
