@@ -26,7 +26,7 @@ public class LevelsManager : MonoBehaviour
 	/// Frame counters for Carl's attack animation. They count frames, not seconds.
 	/// </summary>
 	private int count = 0;
-	private int random = 350;
+	private int nextAttackAt = 350;
 	private bool _doAlpha = false;
 
 	/// <summary>
@@ -79,12 +79,12 @@ public class LevelsManager : MonoBehaviour
 	void Update ()
 	{
 		count++;
-		if (count >= random)
+		if (count >= nextAttackAt)
 		{
 			count = 0;
 			// Random.Range on ints excludes the max, so the next attack comes after 350 to 499
 			// frames.
-			random = Random.Range (350, 500);
+			nextAttackAt = Random.Range (350, 500);
 			CarlAnimator.SetTrigger ("Attack");
 		}
 		
