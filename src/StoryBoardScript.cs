@@ -63,13 +63,13 @@ public class StoryBoardScript : MonoBehaviour
 			_timer += Time.deltaTime;
 			// The timer is doubled, so the fade reaches its target in about half a second. It
 			// stops once it is within 0.05.
-			float number = Mathf.Lerp(_initValue,_targetValue, _timer * 2);
-			SkipButton.gameObject.GetComponent<Image>().color = new Color(255,255,255,number);
+			float alpha = Mathf.Lerp(_initValue,_targetValue, _timer * 2);
+			SkipButton.gameObject.GetComponent<Image>().color = new Color(255,255,255,alpha);
 			
-			if(System.Math.Abs(number - _targetValue) <= 0.05f)
+			if(System.Math.Abs(alpha - _targetValue) <= 0.05f)
 			{
-				number = _targetValue;
-				SkipButton.gameObject.GetComponent<Image>().color = new Color(255,255,255,number);
+				alpha = _targetValue;
+				SkipButton.gameObject.GetComponent<Image>().color = new Color(255,255,255,alpha);
 				_lerp = false;
 				_timer =0;
 			}
