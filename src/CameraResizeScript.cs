@@ -14,9 +14,9 @@ public class CameraResizeScript : MonoBehaviour {
 		// The ratio is cut to three decimals: 1920/1080 is 1.7777, which becomes 1777, then 1.777.
 		float screenRatio = (float)Screen.width/(float)Screen.height;
 		screenRatio*=1000;
-		int offset = (int)screenRatio;
+		int ratioInThousandths = (int)screenRatio;
 		
-		float screenRatioReduced = (float)offset/(float)1000;
+		float screenRatioReduced = (float)ratioInThousandths/(float)1000;
 		
 		// Distance from 1.777 in hundredths: a 4:3 screen gives (1.777-1.333)/0.01 = 44.4, so size
 		// becomes 9 + 0.067*44.4, about 11.97.
