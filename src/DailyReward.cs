@@ -32,9 +32,7 @@ public class DailyReward : MonoBehaviour
 
 	private string ConstructCoins(int amount)
 	{
-		string result = amount.ToString();
-
-		return result;
+		return amount.ToString();
 	}
 
 	private void StartGiftAnim() 

@@ -101,10 +101,7 @@ public class EnergyManager : CustomUnitySingletonPersistent<EnergyManager>
 
     public double ConvertSecondsToEnergy(double seconds)
     {
-        double val = 0;
-
-        val = (double)MaximumEnergy / (double)TimeToFillFullBar * seconds;
-        return val;
+        return (double)MaximumEnergy / (double)TimeToFillFullBar * seconds;
     }
 
 
