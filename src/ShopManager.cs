@@ -200,7 +200,7 @@ public class ShopManager : MonoBehaviour
 	{
 		if (WatchVideoAd)
 		{
-			var item0 = (GameObject)Instantiate(_baseItem);
+			var item0 = Instantiate(_baseItem);
 			var item = _itemFactory.CreateVideoAd(item0,"DEALS");
 			_shopItemList.push_back(item);
 
@@ -210,7 +210,7 @@ public class ShopManager : MonoBehaviour
 		// weapons.
 		for (int i = 0; i < 4; i++)
 		{
-			var item0 = (GameObject)Instantiate(_baseItem);
+			var item0 = Instantiate(_baseItem);
 			string weaponName = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].WeaponName;
 			bool locked = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].Locked;
 			int currentLevel = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].CurrentWeaponlevel;
@@ -222,7 +222,7 @@ public class ShopManager : MonoBehaviour
 		}
 		for (int i = 6; i > 3; i--)
 		{
-			var item0 = (GameObject)Instantiate(_baseItem);
+			var item0 = Instantiate(_baseItem);
 			string weaponName = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].WeaponName;
 			bool locked = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].Locked;
 			int currentLevel =  CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[i].CurrentWeaponlevel;
@@ -313,7 +313,7 @@ public class ShopManager : MonoBehaviour
     /// </summary>
     void AddCharacterAndPowerups()
     {
-        var item0 = (GameObject)Instantiate(_baseItem);
+        var item0 = Instantiate(_baseItem);
         string itemName = "POWER-UPS";
         bool locked = false;
         int currentLevel = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Powerups.CurrentPowerupLevel;
@@ -322,7 +322,7 @@ public class ShopManager : MonoBehaviour
         var item = _itemFactory.CreateWeapon(item0, weaponId, itemName, locked, currentLevel, price);
         _shopItemList.push_back(item);
 
-        item0 = (GameObject)Instantiate(_baseItem);
+        item0 = Instantiate(_baseItem);
         itemName = "CHARACTER";
         locked = false;
         currentLevel = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Character.CurrentCharacterLevel;
