@@ -359,7 +359,7 @@ public class DataStorage : CustomUnitySingletonPersistent<DataStorage>
 	
 	PlayerPrefs.SetInt("first_time_dinos", 1);
 	print("Initializations for the DinoWorld levels, weapons, monsters, shopitems");
-	persistentObject.MaxUpgradeLevel = 7;
+	persistentObject.MaxUpgradeLevel = PersistentObject._maxUpgradeLevel;
 	persistentObject.CanUseSuperweapon = true;
 	
     }

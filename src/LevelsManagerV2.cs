@@ -229,9 +229,9 @@ public class LevelsManagerV2 : MonoBehaviour
 
 		// Every 25th level (Level_24, Level_49) shows "monster_back_1" or "monster_back_2" and
 		// hides its number.
-		if((currentLevel + 1) % 25 == 0)
+		if((currentLevel + 1) % PersistentObject._levelPackSize == 0)
 		{
-			MyTools.FindChildObject(button, "BackImage").GetComponent<Image>().sprite = LevelSprites[System.Array.IndexOf(LevelSpritesNames, "monster_back_" + ((currentLevel + 1) / 25))];
+			MyTools.FindChildObject(button, "BackImage").GetComponent<Image>().sprite = LevelSprites[System.Array.IndexOf(LevelSpritesNames, "monster_back_" + ((currentLevel + 1) / PersistentObject._levelPackSize))];
 			MyTools.FindChildObject(button, "Number").GetComponent<Image>().enabled = false;
 		}
 	}
@@ -257,7 +257,7 @@ public class LevelsManagerV2 : MonoBehaviour
 		int maxNrStars = 0;
 		// This counts a fixed 50 levels, so the total reads "x/150" and Levels needs at least 50
 		// entries.
-		for (int i = 0; i < 50; i++)
+		for (int i = 0; i < PersistentObject._levelCount; i++)
 		{
 			result += DataStorage.Instance.persistentObject.Levels[i].StarsCount;
 			maxNrStars +=3;
