@@ -237,7 +237,7 @@ public class ShopManager : MonoBehaviour
 
         for (int i = 0; i < PersistentObject._shopItemCount; i++)
         {
-            var item0 = (GameObject)Instantiate(_baseItem);
+            var item0 = Instantiate(_baseItem);
             int itemId = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.ShopItems[i].ID;
             string itemName = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.ShopItems[i].ItemName;
             string itemAmount = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.ShopItems[i].StringAmount;
