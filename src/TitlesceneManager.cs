@@ -19,7 +19,7 @@ public class TitlesceneManager : MonoBehaviour
 	/// <summary>
 	/// Static, so the login runs at most once per app run, not once per title scene visit.
 	/// </summary>
-	public static bool Yolo = false;
+	public static bool HasConnectedToServices = false;
 	void Start() {
 		if(!AudioController.IsPlaying("Menu_Music"))
 		{
@@ -60,11 +60,11 @@ public class TitlesceneManager : MonoBehaviour
 	{
 				
 
-		if(!Yolo)
+		if(!HasConnectedToServices)
 		{
 			CustomUnitySingletonPersistent<MyGameCenter>.Instance.Login ();
 		}
-		Yolo = true;
+		HasConnectedToServices = true;
 
 	}
 	void playCurrentMusic()

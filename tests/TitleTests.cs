@@ -11,7 +11,7 @@ public class TitleTests : TitleTest
     [Fact]
     public void TitleMenuPlaysMusicAnimatesLogsInOnceAndOpensEachScreen()
     {
-        TitlesceneManager.Yolo = false;
+        TitlesceneManager.HasConnectedToServices = false;
         Application.platform = RuntimePlatform.Android;
         TitlesceneManager title = StartGame();
         Vector3 monster = GameObject.Find("Monster").transform.position;
@@ -99,7 +99,7 @@ public class TitleTests : TitleTest
     [Fact]
     public void LeaderboardAndAchievementsLogInToGooglePlayWhichKeepsScores()
     {
-        TitlesceneManager.Yolo = true;
+        TitlesceneManager.HasConnectedToServices = true;
         Application.platform = RuntimePlatform.Android;
         TitlesceneManager title = StartGame();
         EngineLoop.Run(1f);
@@ -123,7 +123,7 @@ public class TitleTests : TitleTest
     [Fact]
     public void OnIOSAScoreReachesGameCenterOnlyOnceSignedIn()
     {
-        TitlesceneManager.Yolo = true;
+        TitlesceneManager.HasConnectedToServices = true;
         Application.platform = RuntimePlatform.IPhonePlayer;
         TitlesceneManager title = StartGame();
         MyGameCenter center = MyGameCenter.Instance;
