@@ -229,9 +229,9 @@ public class LevelsManagerV2 : MonoBehaviour
 
 		// Every 25th level (Level_24, Level_49) shows "monster_back_1" or "monster_back_2" and
 		// hides its number.
-		if((currentLevel + 1) % 25 == 0)
+		if((currentLevel + 1) % PersistentObject._levelPackSize == 0)
 		{
-			MyTools.FindChildObject(button, "BackImage").GetComponent<Image>().sprite = LevelSprites[System.Array.IndexOf(LevelSpritesNames, "monster_back_" + ((currentLevel + 1) / 25))];
+			MyTools.FindChildObject(button, "BackImage").GetComponent<Image>().sprite = LevelSprites[System.Array.IndexOf(LevelSpritesNames, "monster_back_" + ((currentLevel + 1) / PersistentObject._levelPackSize))];
 			MyTools.FindChildObject(button, "Number").GetComponent<Image>().enabled = false;
 		}
 	}
@@ -242,12 +242,12 @@ public class LevelsManagerV2 : MonoBehaviour
 		// black. When unlocked, all turn opaque white.
 		for(int i =0; i < go.transform.childCount; i++)
 		{
-			Color temp = new Color(0,0,0,0.5f);
-			Color tempPiatra = new Color(1f,1f,1f,1f);
+			Color lockedPiatraColor = new Color(0,0,0,0.5f);
+			Color unlockedColor = new Color(1f,1f,1f,1f);
 			if(go.transform.GetChild (i).gameObject.name == "piatra")
-				go.transform.GetChild (i).GetComponent<Image>().color = locked ? temp : tempPiatra;
+				go.transform.GetChild (i).GetComponent<Image>().color = locked ? lockedPiatraColor : unlockedColor;
 			else
-				go.transform.GetChild (i).GetComponent<Image>().color = locked ? Color.black : tempPiatra;
+				go.transform.GetChild (i).GetComponent<Image>().color = locked ? Color.black : unlockedColor;
 		}
 	}
 
@@ -257,7 +257,7 @@ public class LevelsManagerV2 : MonoBehaviour
 		int maxNrStars = 0;
 		// This counts a fixed 50 levels, so the total reads "x/150" and Levels needs at least 50
 		// entries.
-		for (int i = 0; i < 50; i++)
+		for (int i = 0; i < PersistentObject._levelCount; i++)
 		{
 			result += DataStorage.Instance.persistentObject.Levels[i].StarsCount;
 			maxNrStars +=3;
