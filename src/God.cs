@@ -393,23 +393,23 @@ public class God : MonoBehaviour {
 
 	}
 
-	private IEnumerator RainFire(float[] xArray, float yArray)
+	private IEnumerator RainFire(float[] xArray, float yPos)
 	{
 		for (int i = 0; i < xArray.Length; i++)
 		{
 			int randIdx = Random.Range(0, xArray.Length);
-			ArmaggeddonBulletScript abullet = (ArmaggeddonBulletScript)Instantiate(ABullet, new Vector3(xArray[randIdx], yArray, 0), Quaternion.identity);
+			ArmaggeddonBulletScript abullet = (ArmaggeddonBulletScript)Instantiate(ABullet, new Vector3(xArray[randIdx], yPos, 0), Quaternion.identity);
 			abullet.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(300, 60));
 			yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));
 		}
 	}
 
-	private IEnumerator RainFireLast(float[] xArray, float yArray)
+	private IEnumerator RainFireLast(float[] xArray, float yPos)
 	{
 		for (int i = 0; i < xArray.Length; i++)
 		{
 			int randIdx = Random.Range(0, xArray.Length);
-			ArmaggeddonBulletScript abullet = (ArmaggeddonBulletScript)Instantiate(ABullet, new Vector3(xArray[randIdx], yArray, 0), Quaternion.identity);
+			ArmaggeddonBulletScript abullet = (ArmaggeddonBulletScript)Instantiate(ABullet, new Vector3(xArray[randIdx], yPos, 0), Quaternion.identity);
 			abullet.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(300, 60));
 			yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));
 		}
