@@ -157,10 +157,10 @@ public class God : MonoBehaviour {
 
 		// Power-ups and mines are given the explosion pool here. This relies on ObjPoolExplosions
 		// already being filled above.
-		var explosions = ObjPoolPowerUps.GetReferencesToElements();
-		for (int i = 0; i < explosions.Count; i++)
+		var powerUps = ObjPoolPowerUps.GetReferencesToElements();
+		for (int i = 0; i < powerUps.Count; i++)
 		{
-			explosions[i].GetComponent<PowerUpScript>().ObjectPoolExplosions = ObjPoolExplosions;
+			powerUps[i].GetComponent<PowerUpScript>().ObjectPoolExplosions = ObjPoolExplosions;
 		}
 
 		for (int i = 0; i < Mines.Length; i++)
