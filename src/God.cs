@@ -140,9 +140,9 @@ public class God : MonoBehaviour {
 		{
 			AlienAmmoObjectPool.InsertPool(bullet, 20);
 		}
-		foreach (Explosion bullet in Explosions)
+		foreach (Explosion explosion in Explosions)
 		{
-			AlienAmmoObjectPool.InsertPool(bullet, 10);
+			AlienAmmoObjectPool.InsertPool(explosion, 10);
 		}
 
 		for (int i = 0; i < Exploziones.Length; i++)
