@@ -447,16 +447,16 @@ public class God : MonoBehaviour {
 		}
 	}
 
-	private void SpawnMines( int i,Vector3 pos)
+	private void SpawnMines( int count,Vector3 pos)
 	{
-		for (int j = 0; j < i; j++)
+		for (int j = 0; j < count; j++)
 		{
 			GameObject go = ObjPoolMines.GetPooledObject(typeof(MineScript));
 			go.transform.position = pos;
 			go.SetActive(true);
 			// The horizontal component spreads the mines around the centre using integer division.
 			// With 3 mines the x values are -1, 0 and 1.
-			Vector2 rv = new Vector2(- (i / 2)  + j , 1);
+			Vector2 rv = new Vector2(- (count / 2)  + j , 1);
 			rv.Normalize();
 
 			// Each direction is normalized before scaling, so every mine gets the same force
