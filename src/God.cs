@@ -903,7 +903,7 @@ public class God : MonoBehaviour {
 			OnCritTutorialStart();
 		}
 
-		ss = Instantiate(SpaceShipTutorial,SpaceShipSpawn.position,Quaternion.identity) as GameObject;
+		_spaceShip = Instantiate(SpaceShipTutorial,SpaceShipSpawn.position,Quaternion.identity) as GameObject;
 		// Removing the handler first prevents a double subscription if this tutorial is started
 		// again before the ship lands.
 		SpaceshipTutorial.OnLand -= SpawnCritTutorial2;
@@ -915,7 +915,7 @@ public class God : MonoBehaviour {
 	private void SpawnCritTutorial2()
 	{
 		SpaceshipTutorial.OnLand -= SpawnCritTutorial2;
-		Vector3 spawnpos = ss.transform.position + new Vector3(-1.5f, -0.2f, 0f);
+		Vector3 spawnpos = _spaceShip.transform.position + new Vector3(-1.5f, -0.2f, 0f);
 		_tutorialHand = Instantiate(Tutorial, spawnpos, Quaternion.identity) as GameObject;
 		if (OnCritTutorialShowHand != null)
 		{
@@ -991,7 +991,7 @@ public class God : MonoBehaviour {
 	}
 
 	#endregion
-	private GameObject ss, _stt, _att;
+	private GameObject _spaceShip, _stt, _att;
 
 	public void BeginArmaggeddonTutorial()
 	{
