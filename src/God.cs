@@ -526,10 +526,10 @@ public class God : MonoBehaviour {
 		}
 		else
 		{
-			float tempOffset = baseZOffset / NrOfLanes;
+			float laneSpacing = baseZOffset / NrOfLanes;
 			// This random lane is always replaced below. The reset loop guarantees at least one
 			// free slot, so the second loop always assigns i.
-			int tempRandLane = Random.Range(0 - NrOfLanes, 0 + NrOfLanes);
+			int lane = Random.Range(0 - NrOfLanes, 0 + NrOfLanes);
 
 			// If all seven slots are taken, every slot is freed, so ground spawns cycle through
 			// slots 0 to 6 in order.
@@ -548,14 +548,14 @@ public class God : MonoBehaviour {
 				if (_landLanes[i])
 					continue;
 
-				tempRandLane = i;
+				lane = i;
 				_landLanes[i] = true;
 				break;
 			}
 
 			// The slot index is scaled by SpawnRange / 3. With SpawnRange 2, slot 3 sits about 2
 			// units above the spawn point and slot 6 about 4 units above.
-			zOffset = tempRandLane * tempOffset;
+			zOffset = lane * laneSpacing;
 		}
 
 		var spawnPosition = alien.IsFlying ? AerialSpawnPosition.position : PurpleSpawnPosition.position;
