@@ -487,8 +487,7 @@ public class God : MonoBehaviour {
 	public void SpawnBoss()
 	{
 		_isBossSpawned = true;
-		var boss = (OverDorkEnemy)Instantiate(Boss, PurpleSpawnPosition.position + new Vector3(5f, 0, 0), Quaternion.identity);
-		Boss = boss;
+		Boss = (OverDorkEnemy)Instantiate(Boss, PurpleSpawnPosition.position + new Vector3(5f, 0, 0), Quaternion.identity);
 	}
 
 	public void SpawnPowerUp(int type)
