@@ -1296,14 +1296,14 @@ public class LevelBuilder : MonoBehaviour
             for(int i = 0; i < nrEnemies; ++i){
                 
 
-                int monsterCount;
+                int monsterIndex;
                 float tmp;
                 if (!primaryMunster.HasValue)
                     {
                         // With int arguments Random.Range excludes the maximum, hence the + 1. For
                         // example, maxUnlockedEnemy 5 yields 0..5 with equal odds.
                         tmp = Mathf.Round(Random.Range(0, maxUnlockedEnemy + 1));
-                        monsterCount = (int)tmp;
+                        monsterIndex = (int)tmp;
                     } else
                     {
                         // Mathf.Round returns a float, so the float overload runs and both ends
@@ -1313,13 +1313,13 @@ public class LevelBuilder : MonoBehaviour
                         // its own share of the non-negative range. Draws just below zero round to
                         // -0, which is not < 0, so they give index 0.
                         tmp = Mathf.Round(Random.Range(-Mathf.Round(maxUnlockedEnemy * spawnTimeErr), maxUnlockedEnemy));
-                        monsterCount = (tmp < 0) ? (int) (primaryMunster) : (int) (tmp);
+                        monsterIndex = (tmp < 0) ? (int) (primaryMunster) : (int) (tmp);
                     }
 
                 // The armored chance is diffLevel as a whole percent, with the fraction truncated
                 // by the int cast. For example, 0.65 gives about a 65% chance per enemy.
                 bool armored = MyTools.GetChance((int) (diffLevel * 100));
-                Debug.Log("[R] Spawning munster " + monsterCount);
+                Debug.Log("[R] Spawning munster " + monsterIndex);
 
                 // Every enemy draws its own gap, with jitter of ±20% of the base. For example, a
                 // base of 2.4 gives a gap of 1.92..2.88 seconds, multiplied by the enemy's
@@ -1327,7 +1327,7 @@ public class LevelBuilder : MonoBehaviour
                 // can overlap.
                 float spawnErr = enemyCountErr * spawnTimeBase;
                 float spawnTimeAdjustment = spawnTimeBase + Random.Range(-spawnErr, spawnErr);
-                AddMonsterToWave(wave, Monsters[monsterCount], spawnTimeAdjustment * i, armored);
+                AddMonsterToWave(wave, Monsters[monsterIndex], spawnTimeAdjustment * i, armored);
             }
 
             // Only the first wave waits 2 seconds after event 0. Later waves fire as soon as the
@@ -1409,25 +1409,25 @@ public class LevelBuilder : MonoBehaviour
             {
 
 
-                int monsterCount;
+                int monsterIndex;
                 float tmp;
                 if (!primaryMunster.HasValue)
                 {
                     tmp = Mathf.Round(Random.Range(0, maxUnlockedEnemy + 1));
-                    monsterCount = (int)tmp;
+                    monsterIndex = (int)tmp;
                 }
                 else
                 {
                     tmp = Mathf.Round(Random.Range(-Mathf.Round(maxUnlockedEnemy * spawnTimeErr), maxUnlockedEnemy));
-                    monsterCount = (tmp < 0) ? (int)(primaryMunster) : (int)(tmp);
+                    monsterIndex = (tmp < 0) ? (int)(primaryMunster) : (int)(tmp);
                 }
 
                 bool armored = MyTools.GetChance((int)(diffLevel * 100));
-                Debug.Log("[R] Spawning munster " + monsterCount);
+                Debug.Log("[R] Spawning munster " + monsterIndex);
 
                 float spawnErr = enemyCountErr * spawnTimeBase;
                 float spawnTimeAdjustment = spawnTimeBase + Random.Range(-spawnErr, spawnErr);
-                AddMonsterToWave(wave, Monsters[monsterCount], spawnTimeAdjustment * i, armored);
+                AddMonsterToWave(wave, Monsters[monsterIndex], spawnTimeAdjustment * i, armored);
             }
 
             if (iWave == 1)
