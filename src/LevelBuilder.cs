@@ -1297,13 +1297,13 @@ public class LevelBuilder : MonoBehaviour
                 
 
                 int monsterIndex;
-                float tmp;
+                float roll;
                 if (!primaryMunster.HasValue)
                     {
                         // With int arguments Random.Range excludes the maximum, hence the + 1. For
                         // example, maxUnlockedEnemy 5 yields 0..5 with equal odds.
-                        tmp = Mathf.Round(Random.Range(0, maxUnlockedEnemy + 1));
-                        monsterIndex = (int)tmp;
+                        roll = Mathf.Round(Random.Range(0, maxUnlockedEnemy + 1));
+                        monsterIndex = (int)roll;
                     } else
                     {
                         // Mathf.Round returns a float, so the float overload runs and both ends
@@ -1312,8 +1312,8 @@ public class LevelBuilder : MonoBehaviour
                         // index directly. This gives the primary about half of the picks on top of
                         // its own share of the non-negative range. Draws just below zero round to
                         // -0, which is not < 0, so they give index 0.
-                        tmp = Mathf.Round(Random.Range(-Mathf.Round(maxUnlockedEnemy * spawnTimeErr), maxUnlockedEnemy));
-                        monsterIndex = (tmp < 0) ? (int) (primaryMunster) : (int) (tmp);
+                        roll = Mathf.Round(Random.Range(-Mathf.Round(maxUnlockedEnemy * spawnTimeErr), maxUnlockedEnemy));
+                        monsterIndex = (roll < 0) ? (int) (primaryMunster) : (int) (roll);
                     }
 
                 // The armored chance is diffLevel as a whole percent, with the fraction truncated
@@ -1410,16 +1410,16 @@ public class LevelBuilder : MonoBehaviour
 
 
                 int monsterIndex;
-                float tmp;
+                float roll;
                 if (!primaryMunster.HasValue)
                 {
-                    tmp = Mathf.Round(Random.Range(0, maxUnlockedEnemy + 1));
-                    monsterIndex = (int)tmp;
+                    roll = Mathf.Round(Random.Range(0, maxUnlockedEnemy + 1));
+                    monsterIndex = (int)roll;
                 }
                 else
                 {
-                    tmp = Mathf.Round(Random.Range(-Mathf.Round(maxUnlockedEnemy * spawnTimeErr), maxUnlockedEnemy));
-                    monsterIndex = (tmp < 0) ? (int)(primaryMunster) : (int)(tmp);
+                    roll = Mathf.Round(Random.Range(-Mathf.Round(maxUnlockedEnemy * spawnTimeErr), maxUnlockedEnemy));
+                    monsterIndex = (roll < 0) ? (int)(primaryMunster) : (int)(roll);
                 }
 
                 bool armored = MyTools.GetChance((int)(diffLevel * 100));
