@@ -261,7 +261,7 @@ public class LevelEventDirector
     {
         for (int eventIdx = 0; eventIdx < LevelEventsList.Count; eventIdx++)
         {
-            if (LevelEventsList[eventIdx].Trigger.PreviousEventIndex != id)
+            if (LevelEventsList[eventIdx].Trigger.PreviousEventId != id)
                 continue;
             
             _countDownFilter[eventIdx] = true;

@@ -1,5 +1,5 @@
 /// <summary>
-/// Start rule for an event: wait TimeOffset seconds after the event with ID PreviousEventIndex
+/// Start rule for an event: wait TimeOffset seconds after the event with ID PreviousEventId
 /// finishes.
 /// </summary>
 public class LevelEventTriggerCondition
@@ -9,12 +9,12 @@ public class LevelEventTriggerCondition
     /// </summary>
     public float TimeOffset;
     public float Delay;
-    public int PreviousEventIndex;
+    public int PreviousEventId;
 
 
-    public LevelEventTriggerCondition(int previousEventIndex, float timeOffset)
+    public LevelEventTriggerCondition(int previousEventId, float timeOffset)
     {
-        PreviousEventIndex = previousEventIndex;
+        PreviousEventId = previousEventId;
         TimeOffset = timeOffset;
         Delay = timeOffset;
     }
