@@ -129,8 +129,8 @@ public class OverDorkBrain : MonoBehaviour
 
     // Threshold is a percentage of max health: 40 with 3000 health means hiding after more than
     // 1200 damage in this stage.
-    float damagePercentage = _maxHealth * (_damageThreshold / 100);
-    if (_damageTaken > damagePercentage)
+    float damageLimit = _maxHealth * (_damageThreshold / 100);
+    if (_damageTaken > damageLimit)
     {
       SensorTriggered(OverDorkSensorModule.TIME_TO_HIDE);
     }
