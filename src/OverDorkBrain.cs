@@ -290,10 +290,10 @@ public class OverDorkBrain : MonoBehaviour
   /// Entering a stage makes the boss invincible and clears rage, stage damage and ray charge, so
   /// each stage starts fresh.
   /// </summary>
-  public void ChangeBossMode(int i)
+  public void ChangeBossMode(int mode)
   {
     IsInvincible = true;
-    BossStage = i;
+    BossStage = mode;
     BeZen();
     _damageTaken = 0;
     ResetDeathRay();
