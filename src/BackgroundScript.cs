@@ -12,7 +12,7 @@ public class BackgroundScript : MonoBehaviour
     public static bool IsNight = false;
     
     private Animator _ani;
-    private bool _isCritTutorial;
+    private bool _isDark;
 
     public ParticleSystem FireFlies;
 
@@ -42,7 +42,7 @@ public class BackgroundScript : MonoBehaviour
     void OnEnable()
     {
         // Every enable starts in the undarkened crit mode, whatever the Animator was showing.
-        _isCritTutorial = false;
+        _isDark = false;
         Weapon.OnCrit += CritRegistered;
 
         // Several tutorial starts darken and several tutorial ends brighten; they share one flag,
@@ -155,7 +155,7 @@ public class BackgroundScript : MonoBehaviour
     /// </summary>
     public void CritRegistered()
     {
-        if (!_isCritTutorial)
+        if (!_isDark)
         {
             _ani.Play("BackShakeAniamtion");
         }
@@ -168,25 +168,25 @@ public class BackgroundScript : MonoBehaviour
 
     public void DarkenBack()
     {
-        _isCritTutorial = true;
+        _isDark = true;
         _ani.Play("DarkenScreen");
     }
 
     public void BrightenBack()
     {
-        _isCritTutorial = false;
+        _isDark = false;
         _ani.Play("BrightenScreen");
     }
 
     public void BombTutorialStart()
     {
-        _isCritTutorial = true;
+        _isDark = true;
         _ani.Play("DarkenScreen");
     }
 
     public void ShootTutorialStart(Vector3 vec)
     {
-        _isCritTutorial = true;
+        _isDark = true;
         _ani.Play("DarkenScreen");
     }
 
