@@ -87,9 +87,9 @@ public class MessagesManager : MonoBehaviour
         g.GetComponent<Button>().interactable = false;
         _notifButtonsCreated--;
         StartCoroutine(DestroyButton(g));
-        var pe = Instantiate(_monsterInfo);
-        pe.GetComponent<RectTransform>().SetParent(GameObject.Find("Canvas").GetComponent<RectTransform>(), false);
-        pe.GetComponent<MonsterInfoScript>().ActivatePanel(int.Parse(g.name.Split('_')[1]));
+        var panel = Instantiate(_monsterInfo);
+        panel.GetComponent<RectTransform>().SetParent(GameObject.Find("Canvas").GetComponent<RectTransform>(), false);
+        panel.GetComponent<MonsterInfoScript>().ActivatePanel(int.Parse(g.name.Split('_')[1]));
 
         // Starts above any list index so no button shifts until the clicked one is found; only the
         // buttons after it move left.
