@@ -9,15 +9,15 @@ public class TutorialBoom : MonoBehaviour
 
     public Sprite[] BoomEffects;
 
-    private float _someDumbCounter;
+    private float _lifeTimer;
 
 	/// <summary>
 	/// The explosion object removes itself after 0.8 seconds of scaled time.
 	/// </summary>
 	void Update()
 	{
-		_someDumbCounter += Time.deltaTime;
-        if (_someDumbCounter > 0.8f)
+		_lifeTimer += Time.deltaTime;
+        if (_lifeTimer > 0.8f)
 			Destroy(gameObject);
 	}
 
