@@ -140,9 +140,9 @@ public class God : MonoBehaviour {
 		{
 			AlienAmmoObjectPool.InsertPool(bullet, 20);
 		}
-		foreach (Explosion bullet in Explosions)
+		foreach (Explosion explosion in Explosions)
 		{
-			AlienAmmoObjectPool.InsertPool(bullet, 10);
+			AlienAmmoObjectPool.InsertPool(explosion, 10);
 		}
 
 		for (int i = 0; i < Exploziones.Length; i++)
@@ -157,10 +157,10 @@ public class God : MonoBehaviour {
 
 		// Power-ups and mines are given the explosion pool here. This relies on ObjPoolExplosions
 		// already being filled above.
-		var explosions = ObjPoolPowerUps.GetReferencesToElements();
-		for (int i = 0; i < explosions.Count; i++)
+		var powerUps = ObjPoolPowerUps.GetReferencesToElements();
+		for (int i = 0; i < powerUps.Count; i++)
 		{
-			explosions[i].GetComponent<PowerUpScript>().ObjectPoolExplosions = ObjPoolExplosions;
+			powerUps[i].GetComponent<PowerUpScript>().ObjectPoolExplosions = ObjPoolExplosions;
 		}
 
 		for (int i = 0; i < Mines.Length; i++)
@@ -393,23 +393,23 @@ public class God : MonoBehaviour {
 
 	}
 
-	private IEnumerator RainFire(float[] xArray, float yArray)
+	private IEnumerator RainFire(float[] xArray, float yPos)
 	{
 		for (int i = 0; i < xArray.Length; i++)
 		{
 			int randIdx = Random.Range(0, xArray.Length);
-			ArmaggeddonBulletScript abullet = (ArmaggeddonBulletScript)Instantiate(ABullet, new Vector3(xArray[randIdx], yArray, 0), Quaternion.identity);
+			ArmaggeddonBulletScript abullet = (ArmaggeddonBulletScript)Instantiate(ABullet, new Vector3(xArray[randIdx], yPos, 0), Quaternion.identity);
 			abullet.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(300, 60));
 			yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));
 		}
 	}
 
-	private IEnumerator RainFireLast(float[] xArray, float yArray)
+	private IEnumerator RainFireLast(float[] xArray, float yPos)
 	{
 		for (int i = 0; i < xArray.Length; i++)
 		{
 			int randIdx = Random.Range(0, xArray.Length);
-			ArmaggeddonBulletScript abullet = (ArmaggeddonBulletScript)Instantiate(ABullet, new Vector3(xArray[randIdx], yArray, 0), Quaternion.identity);
+			ArmaggeddonBulletScript abullet = (ArmaggeddonBulletScript)Instantiate(ABullet, new Vector3(xArray[randIdx], yPos, 0), Quaternion.identity);
 			abullet.gameObject.GetComponent<Rigidbody2D>().AddForce(new Vector2(300, 60));
 			yield return new WaitForSeconds(Random.Range(0.1f, 0.3f));
 		}
@@ -447,16 +447,16 @@ public class God : MonoBehaviour {
 		}
 	}
 
-	private void SpawnMines( int i,Vector3 pos)
+	private void SpawnMines( int count,Vector3 pos)
 	{
-		for (int j = 0; j < i; j++)
+		for (int j = 0; j < count; j++)
 		{
 			GameObject go = ObjPoolMines.GetPooledObject(typeof(MineScript));
 			go.transform.position = pos;
 			go.SetActive(true);
 			// The horizontal component spreads the mines around the centre using integer division.
 			// With 3 mines the x values are -1, 0 and 1.
-			Vector2 rv = new Vector2(- (i / 2)  + j , 1);
+			Vector2 rv = new Vector2(- (count / 2)  + j , 1);
 			rv.Normalize();
 
 			// Each direction is normalized before scaling, so every mine gets the same force
@@ -487,8 +487,7 @@ public class God : MonoBehaviour {
 	public void SpawnBoss()
 	{
 		_isBossSpawned = true;
-		var boss = (OverDorkEnemy)Instantiate(Boss, PurpleSpawnPosition.position + new Vector3(5f, 0, 0), Quaternion.identity);
-		Boss = boss;
+		Boss = (OverDorkEnemy)Instantiate(Boss, PurpleSpawnPosition.position + new Vector3(5f, 0, 0), Quaternion.identity);
 	}
 
 	public void SpawnPowerUp(int type)
@@ -526,10 +525,10 @@ public class God : MonoBehaviour {
 		}
 		else
 		{
-			float tempOffset = baseZOffset / NrOfLanes;
+			float laneSpacing = baseZOffset / NrOfLanes;
 			// This random lane is always replaced below. The reset loop guarantees at least one
 			// free slot, so the second loop always assigns i.
-			int tempRandLane = Random.Range(0 - NrOfLanes, 0 + NrOfLanes);
+			int lane = Random.Range(0 - NrOfLanes, 0 + NrOfLanes);
 
 			// If all seven slots are taken, every slot is freed, so ground spawns cycle through
 			// slots 0 to 6 in order.
@@ -548,14 +547,14 @@ public class God : MonoBehaviour {
 				if (_landLanes[i])
 					continue;
 
-				tempRandLane = i;
+				lane = i;
 				_landLanes[i] = true;
 				break;
 			}
 
 			// The slot index is scaled by SpawnRange / 3. With SpawnRange 2, slot 3 sits about 2
 			// units above the spawn point and slot 6 about 4 units above.
-			zOffset = tempRandLane * tempOffset;
+			zOffset = lane * laneSpacing;
 		}
 
 		var spawnPosition = alien.IsFlying ? AerialSpawnPosition.position : PurpleSpawnPosition.position;
@@ -903,7 +902,7 @@ public class God : MonoBehaviour {
 			OnCritTutorialStart();
 		}
 
-		ss = Instantiate(SpaceShipTutorial,SpaceShipSpawn.position,Quaternion.identity) as GameObject;
+		_spaceShip = Instantiate(SpaceShipTutorial,SpaceShipSpawn.position,Quaternion.identity) as GameObject;
 		// Removing the handler first prevents a double subscription if this tutorial is started
 		// again before the ship lands.
 		SpaceshipTutorial.OnLand -= SpawnCritTutorial2;
@@ -915,7 +914,7 @@ public class God : MonoBehaviour {
 	private void SpawnCritTutorial2()
 	{
 		SpaceshipTutorial.OnLand -= SpawnCritTutorial2;
-		Vector3 spawnpos = ss.transform.position + new Vector3(-1.5f, -0.2f, 0f);
+		Vector3 spawnpos = _spaceShip.transform.position + new Vector3(-1.5f, -0.2f, 0f);
 		_tutorialHand = Instantiate(Tutorial, spawnpos, Quaternion.identity) as GameObject;
 		if (OnCritTutorialShowHand != null)
 		{
@@ -991,7 +990,7 @@ public class God : MonoBehaviour {
 	}
 
 	#endregion
-	private GameObject ss, _stt, _att;
+	private GameObject _spaceShip, _stt, _att;
 
 	public void BeginArmaggeddonTutorial()
 	{
