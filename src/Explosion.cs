@@ -9,15 +9,15 @@ public class Explosion : MonoBehaviour
 	protected float LifeTimeCounter;
 	public float Radius = 10;	
 	public int Damage;
-	private int _whatevs;
+	private int _enableCount;
 
 	protected virtual void OnEnable()
 	{
 		// The first enable, at scene load, skips the timer reset; OnDisable sets it for later
 		// enables.
-		if (_whatevs == 0)
+		if (_enableCount == 0)
 		{
-			_whatevs++;
+			_enableCount++;
 			return;
 		}
 		LifeTimeCounter = LifeTime;

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class Minesplosion : Explosion 
 {
 	private Collider2D[] _explosionVictims;
-	private int _whatevsLol;
+	private int _enableCount;
 
 
 	protected override void Start () 
@@ -19,9 +19,9 @@ public class Minesplosion : Explosion
 	protected override void OnEnable()
 	{
 		// Skips the sound on the first enable at load, so only real detonations are heard.
-		if (_whatevsLol == 0)
+		if (_enableCount == 0)
 		{
-			_whatevsLol++;
+			_enableCount++;
 		}
 		else
 		{

@@ -7,7 +7,7 @@ using UnityEngine.UI;
 public class Painsplosion : Explosion 
 {
 	private Collider2D[] _explosionVictims;
-	private int _whatevsLol;
+	private int _enableCount;
 	public SpriteRenderer BoomText;
 	public Sprite[] BoomEffects;
 	
@@ -20,9 +20,9 @@ public class Painsplosion : Explosion
 	protected override void OnEnable()
 	{
 		// First enable at load stays silent; later enables are real blasts.
-		if (_whatevsLol == 0)
+		if (_enableCount == 0)
 		{
-			_whatevsLol++;
+			_enableCount++;
 		}
 		else
 		{
