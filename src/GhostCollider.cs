@@ -12,13 +12,13 @@ public class GhostCollider : MonoBehaviour {
     [HideInInspector]
     public int Damage = 20;
     private List<GameObject> ImmuneMonsters;
-    private int _tempDamage;
+    private int _currentDamage;
     public float DiminishingFactor;
     public float MinDamagePercentage;
 
     private void OnEnable()
     {
-        _tempDamage = Damage;   
+        _currentDamage = Damage;   
     }
 
     private void OnDisable()
@@ -53,12 +53,12 @@ public class GhostCollider : MonoBehaviour {
             }
             ImmuneMonsters.Add(coll.gameObject);
             // Weak spots receive a different message from the one sent to plain enemies.
-            coll.gameObject.SendMessage("ApplyDamageToShit", _tempDamage);
+            coll.gameObject.SendMessage("ApplyDamageToShit", _currentDamage);
             // Each hit lowers the damage by Damage*DiminishingFactor, but it never goes below
             // Damage*MinDamagePercentage. For example, with Damage 100, factor 0.3 and minimum
             // 0.2, the hits deal 100, 70, 40, 20, 20.
-            _tempDamage -= (int)(Damage * DiminishingFactor);
-            _tempDamage = Mathf.Max((int)(Damage * MinDamagePercentage), _tempDamage);
+            _currentDamage -= (int)(Damage * DiminishingFactor);
+            _currentDamage = Mathf.Max((int)(Damage * MinDamagePercentage), _currentDamage);
             GameObject hit = ObjPool.GetPooledObject(typeof(BoomerangHit));
             hit.transform.position = transform.position;
             hit.SetActive(true);
@@ -72,9 +72,9 @@ public class GhostCollider : MonoBehaviour {
                 return;
             }
             ImmuneMonsters.Add(coll.gameObject);
-            coll.gameObject.SendMessage("ApplyDamage", _tempDamage);
-            _tempDamage -= (int)(Damage * DiminishingFactor);
-            _tempDamage = Mathf.Max((int)(Damage * MinDamagePercentage), _tempDamage);
+            coll.gameObject.SendMessage("ApplyDamage", _currentDamage);
+            _currentDamage -= (int)(Damage * DiminishingFactor);
+            _currentDamage = Mathf.Max((int)(Damage * MinDamagePercentage), _currentDamage);
             GameObject hit = ObjPool.GetPooledObject(typeof(BoomerangHit));
             hit.transform.position = transform.position;
             hit.SetActive(true);
