@@ -7,7 +7,7 @@ using UnityEngine;
 public class Boomerang : Bullet {
 
     private Vector2 _speedChange;
-    private float _tempMagnitude;
+    private float _launchMagnitude;
     private bool _isReturning;
     private bool _firstTimeEnable;
 
@@ -35,7 +35,7 @@ public class Boomerang : Bullet {
 
         base.OnEnable();
         _speedChange = Force;
-        _tempMagnitude =  Force.magnitude;
+        _launchMagnitude =  Force.magnitude;
         _speedChange.Normalize();
         // The pull is the launch direction reversed, so the boomerang slows down and then comes
         // back.
@@ -74,7 +74,7 @@ public class Boomerang : Bullet {
         base.Update();
         // The pull grows with the current speed and with the launch speed. Scaling by deltaTime*52
         // keeps it roughly the same at any frame rate.
-        GetComponent<Rigidbody2D>().AddForce(_speedChange * Time.deltaTime * 52f * ((GetComponent<Rigidbody2D>().velocity.magnitude / 1000f + (_tempMagnitude * Time.deltaTime * 52f / 50f))));
+        GetComponent<Rigidbody2D>().AddForce(_speedChange * Time.deltaTime * 52f * ((GetComponent<Rigidbody2D>().velocity.magnitude / 1000f + (_launchMagnitude * Time.deltaTime * 52f / 50f))));
         
         if (_isReturning)
         {
@@ -111,7 +111,7 @@ public class Boomerang : Bullet {
         Force = new Vector2(force.x, force.y);
         Torque = torque;
         _speedChange = Force;
-        _tempMagnitude = Force.magnitude;
+        _launchMagnitude = Force.magnitude;
         _speedChange.Normalize();
         _speedChange = new Vector2(_speedChange.x * -1f, _speedChange.y * -1f);
     }
