@@ -55,7 +55,7 @@ public class SaveCavemanScript : MonoBehaviour
     #endregion
     //==========================================================
 
-    GameObject g;
+    GameObject _saveMePanel;
 
     void Start()
     {
@@ -108,7 +108,7 @@ public class SaveCavemanScript : MonoBehaviour
                     }
                     
 
-                    MyTools.FindChildObject(g, "Timer_bar").GetComponent<Image>().fillAmount = _currentValue;
+                    MyTools.FindChildObject(_saveMePanel, "Timer_bar").GetComponent<Image>().fillAmount = _currentValue;
 
                     // Ending within 0.05 of the target means the timer stops at about 4.3 s rather
                     // than the full 4.5 s.
@@ -120,7 +120,7 @@ public class SaveCavemanScript : MonoBehaviour
                         timer = 0;
                         DestroyCurrentPanel();
 
-                        MyTools.FindChildObject(g, "SaveMeButton").GetComponent<Button>().interactable = false;
+                        MyTools.FindChildObject(_saveMePanel, "SaveMeButton").GetComponent<Button>().interactable = false;
 
                         if (OnSaveTimerOver != null)
                         {
@@ -146,13 +146,13 @@ public class SaveCavemanScript : MonoBehaviour
         _targetValue = 0;
         _delay = .75f;
         _lerpTimer = true;
-        // Each death creates a new panel, and g is replaced by the new instance.
-        g = Instantiate(SaveMePrefab);
-        g.GetComponent<RectTransform>().SetParent(GameObject.Find("Canvas").GetComponent<RectTransform>(), false);
-        MyTools.ChangeState(g.GetComponent<Animator>(), "CurrentState", 1);
+        // Each death creates a new panel, and _saveMePanel is replaced by the new instance.
+        _saveMePanel = Instantiate(SaveMePrefab);
+        _saveMePanel.GetComponent<RectTransform>().SetParent(GameObject.Find("Canvas").GetComponent<RectTransform>(), false);
+        MyTools.ChangeState(_saveMePanel.GetComponent<Animator>(), "CurrentState", 1);
         gameObject.GetComponent<MainGameGUIManager>().BlackStuff.SetBool("Darkness", true);
 
-        // Choosing the buttons needs g, so this has to run after the panel is created.
+        // Choosing the buttons needs _saveMePanel, so this has to run after the panel is created.
         ChangeMainButtonState();
     }
 
@@ -163,7 +163,7 @@ public class SaveCavemanScript : MonoBehaviour
 
     public void SaveCaveman()
     {
-        MyTools.FindChildObject(g, "SaveMeButton").GetComponent<Button>().interactable = false;
+        MyTools.FindChildObject(_saveMePanel, "SaveMeButton").GetComponent<Button>().interactable = false;
 
         // Setting this flag stops the timer in Update so it cannot also fire OnSaveTimerOver.
         _saveActivated = true;
@@ -184,7 +184,7 @@ public class SaveCavemanScript : MonoBehaviour
     }
     void BuySaves()
     {
-        MyTools.FindChildObject(g, "SaveMeButton").GetComponent<Button>().interactable = false;
+        MyTools.FindChildObject(_saveMePanel, "SaveMeButton").GetComponent<Button>().interactable = false;
 
         // When coins are short, the out-of-money panel opens only if it exists in the scene; the
         // revive panel closes either way.
@@ -218,7 +218,7 @@ public class SaveCavemanScript : MonoBehaviour
     }
     void DestroyCurrentPanel()
     {
-        MyTools.ChangeState(g.GetComponent<Animator>(), "CurrentState", 2);
+        MyTools.ChangeState(_saveMePanel.GetComponent<Animator>(), "CurrentState", 2);
         // The panel is destroyed after 2 s so its closing animation can play, and all timer state
         // is then reset.
         Invoke("ActuallyDestroy", 2f);
@@ -230,7 +230,7 @@ public class SaveCavemanScript : MonoBehaviour
         // the death as the countdown would.
         if (_lerpTimer && !_saveActivated)
             StopTimer();
-        Destroy(g);
+        Destroy(_saveMePanel);
         _saveActivated = false;
         
 
@@ -248,16 +248,16 @@ public class SaveCavemanScript : MonoBehaviour
 
     void ChangeMainButtonState()
     {
-        _saveMeButton = MyTools.FindChildObject(g, "Save_Button");
-        _buyButton = MyTools.FindChildObject(g, "Buy_Button");
-        _watchAdButton = MyTools.FindChildObject(g, "SaveAdButton");
-        _saveJoeButton = MyTools.FindChildObject(g, "SaveMeButton");
-        _buyLivesButton = MyTools.FindChildObject(g, "SaveBuyButton");
+        _saveMeButton = MyTools.FindChildObject(_saveMePanel, "Save_Button");
+        _buyButton = MyTools.FindChildObject(_saveMePanel, "Buy_Button");
+        _watchAdButton = MyTools.FindChildObject(_saveMePanel, "SaveAdButton");
+        _saveJoeButton = MyTools.FindChildObject(_saveMePanel, "SaveMeButton");
+        _buyLivesButton = MyTools.FindChildObject(_saveMePanel, "SaveBuyButton");
 
 
-        _buyButtonPrice = MyTools.FindChildObject(g, "BuyButton_Amount").GetComponent<Text>();
-        _currentSaveCostText = MyTools.FindChildObject(g, "SaveButton_Amount").GetComponent<Text>();
-        _currentHp = MyTools.FindChildObject(g, "CurrentSavesText").GetComponent<Text>();
+        _buyButtonPrice = MyTools.FindChildObject(_saveMePanel, "BuyButton_Amount").GetComponent<Text>();
+        _currentSaveCostText = MyTools.FindChildObject(_saveMePanel, "SaveButton_Amount").GetComponent<Text>();
+        _currentHp = MyTools.FindChildObject(_saveMePanel, "CurrentSavesText").GetComponent<Text>();
 
         _currentHp.text = DataStorage.Instance.persistentObject.Health.ToString();
         print("Current Hp TEXT " + _currentHp.text);
@@ -268,7 +268,7 @@ public class SaveCavemanScript : MonoBehaviour
             print("Save Button");
             _currentSaveCostText.text = _currentSaveCost.ToString();
             _buyButton.SetActive(false);
-            MyTools.FindChildObject(g, "SaveMeButton").GetComponent<Button>().onClick.AddListener(() => SaveCaveman());
+            MyTools.FindChildObject(_saveMePanel, "SaveMeButton").GetComponent<Button>().onClick.AddListener(() => SaveCaveman());
         }
         else
         {
@@ -277,7 +277,7 @@ public class SaveCavemanScript : MonoBehaviour
                 print("BUY Button OR watch Ad button");
                 _buyButtonPrice.text = CoinCostForSaves.ToString();
                 _saveMeButton.SetActive(false);
-                MyTools.FindChildObject(g, "SaveMeButton").GetComponent<Button>().onClick.AddListener(() => BuySaves());
+                MyTools.FindChildObject(_saveMePanel, "SaveMeButton").GetComponent<Button>().onClick.AddListener(() => BuySaves());
             }
             else
             {
