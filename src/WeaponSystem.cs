@@ -108,67 +108,67 @@ public class WeaponSystem : MonoBehaviour
         }
         print("temp List has " + tempList.Count + " elements.");
 		SelectedWEaponsList = new List<Weapon>();
-		int ce = 0;
-		// On levels 2, 4, 8, 14 and 27 the first slot is the ce-th unlocked weapon, capped at the
-		// last index. For example, level 8 with 3 unlocked weapons gives ce = 2. On any other
+		int firstIndex = 0;
+		// On levels 2, 4, 8, 14 and 27 the first slot is the unlocked weapon at firstIndex, capped at the
+		// last index. For example, level 8 with 3 unlocked weapons gives firstIndex = 2. On any other
 		// level the first slot is random.
 		switch (CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.CurrentLevel)
 		{
 		    case 2:
 		        if (tempList.Count - 1 <= 1)
 		        {
-		            ce = tempList.Count - 1;
+		            firstIndex = tempList.Count - 1;
 		        }
 		        else
 		        {
-		            ce = 1;
+		            firstIndex = 1;
 		        }
 		        break;
             case 4:
                 if (tempList.Count - 1 <= 2)
                 {
-                    ce = tempList.Count - 1;
+                    firstIndex = tempList.Count - 1;
                 }
                 else
                 {
-                    ce = 2;
+                    firstIndex = 2;
                 }
                 break;
             case 8:
                 if (tempList.Count - 1 <= 3)
                 {
-                    ce = tempList.Count - 1;
+                    firstIndex = tempList.Count - 1;
                 }
                 else
                 {
-                    ce = 3;
+                    firstIndex = 3;
                 }
                 break;
             case 14:
                 if (tempList.Count - 1 <= 4)
                 {
-                    ce = tempList.Count - 1;
+                    firstIndex = tempList.Count - 1;
                 }
                 else
                 {
-                    ce = 4;
+                    firstIndex = 4;
                 }
                 break;
             case 27:
                 if (tempList.Count - 1 <= 5)
                 {
-                    ce = tempList.Count - 1;
+                    firstIndex = tempList.Count - 1;
                 }
                 else
                 {
-                    ce = 5;
+                    firstIndex = 5;
                 }
                 break;
             default:
-                ce = UnityEngine.Random.Range(0, tempList.Count);
+                firstIndex = UnityEngine.Random.Range(0, tempList.Count);
 		        break;
         }
-		print("ce plm: " + ce + "ceplmLength: " + tempList.Count);
+		print("ce plm: " + firstIndex + "ceplmLength: " + tempList.Count);
 		// Debug override: all three slots get the weapon assigned in the inspector.
 		if (ForceThisWeapon)
 		{
@@ -179,7 +179,7 @@ public class WeaponSystem : MonoBehaviour
         }
         else
         {
-            SelectedWEaponsList.Add(tempList[ce]);
+            SelectedWEaponsList.Add(tempList[firstIndex]);
             // The other two slots are drawn at random with repeats allowed, so they may match the
             // first slot.
             for (int i = 0; i < 2; i++)
