@@ -369,13 +369,13 @@ public class WeaponSystem : MonoBehaviour
         CurrentWeapon.BulletDamageMultiplier = damageCoefficient;
     }
 
-    private IEnumerator BurstFire(float power, float burstDelay, int maxBurstBullets, int minBurstBullets, bool bep)
+    private IEnumerator BurstFire(float power, float burstDelay, int maxBurstBullets, int minBurstBullets, bool dependsOnPower)
     {
         Weapon BurstWeapon = CurrentWeapon;
-        // With bep, for example max 5, min 1, power 0.5: floor(4 * 0.5 + 1) = 3 bullets. The loop
+        // With dependsOnPower, for example max 5, min 1, power 0.5: floor(4 * 0.5 + 1) = 3 bullets. The loop
         // fires count - 1 extra shots because the first shot was already fired. Here that is 2
         // extra.
-        int burstBullets = bep ? Mathf.FloorToInt(((maxBurstBullets - minBurstBullets) * power) + minBurstBullets) : maxBurstBullets;
+        int burstBullets = dependsOnPower ? Mathf.FloorToInt(((maxBurstBullets - minBurstBullets) * power) + minBurstBullets) : maxBurstBullets;
         while (burstBullets > 1)
         {
             burstBullets--;
