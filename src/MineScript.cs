@@ -29,12 +29,12 @@ public class MineScript : Bullet {
     }
     void Explode()
     {
-        GameObject t = ObjPool.GetPooledObject(typeof(Minesplosion));
-        t.GetComponent<Minesplosion>().Damage = FinalDamage;
-        t.transform.position = this.transform.position;
+        GameObject boom = ObjPool.GetPooledObject(typeof(Minesplosion));
+        boom.GetComponent<Minesplosion>().Damage = FinalDamage;
+        boom.transform.position = this.transform.position;
         // Damage and position are set before activation, so the explosion's enable logic already
         // sees them.
-        t.SetActive(true);
+        boom.SetActive(true);
         DestroyBullet();
     }
     protected override void CalculateDamage()
