@@ -157,9 +157,9 @@ public class Bullet : MonoBehaviour {
     protected virtual void DestroyBullet()
     {
         // Bullets are pooled, so they are deactivated rather than destroyed.
-        GameObject bulletoff = ObjPool.GetPooledObject(typeof(SimplePoof));
-        bulletoff.transform.position = transform.position;
-        bulletoff.SetActive(true);
+        GameObject poof = ObjPool.GetPooledObject(typeof(SimplePoof));
+        poof.transform.position = transform.position;
+        poof.SetActive(true);
 
         gameObject.SetActive(false);
     }

@@ -130,9 +130,9 @@ public class PlasmaBall : Bullet {
     protected override void DestroyBullet()
     {
         if (!gameObject.activeSelf) return;
-        GameObject bulletoff = ObjPool.GetPooledObject(typeof(SpikyPoof));
-        bulletoff.transform.position = transform.position;
-        bulletoff.SetActive(true);
+        GameObject poof = ObjPool.GetPooledObject(typeof(SpikyPoof));
+        poof.transform.position = transform.position;
+        poof.SetActive(true);
         gameObject.SetActive(false);
     }
 }
