@@ -61,10 +61,10 @@ public class Cluster : Bullet {
         {
             System.Type type = MiniCluster.GetType();
             // MiniCluster only supplies the type that is requested from the pool.
-            GameObject blueprints = ObjectPool.GetPooledObject(type);
-            blueprints.transform.position = transform.position;
-            blueprints.SetActive(true);
-            blueprints.GetComponent<Rigidbody2D>().AddForce(SpitOutDirections(i)*ClusterForce);
+            GameObject piece = ObjectPool.GetPooledObject(type);
+            piece.transform.position = transform.position;
+            piece.SetActive(true);
+            piece.GetComponent<Rigidbody2D>().AddForce(SpitOutDirections(i)*ClusterForce);
             
         }
     }

@@ -49,13 +49,13 @@ public class ClusterBomb : Bullet {
         for (int i = 0; i <= ClusterAmount; i++)
         {
             System.Type type = IsSuperAwesome ? SuperAwesomeCluster.GetType() : MiniCluster.GetType();
-            GameObject blueprints = ObjectPool.GetPooledObject(type);
-            blueprints.transform.position = transform.position;
-            blueprints.SetActive(true); 
+            GameObject piece = ObjectPool.GetPooledObject(type);
+            piece.transform.position = transform.position;
+            piece.SetActive(true); 
             // Setting ObjectPool also calls CreateSubBullets on the child. Each child needs the
             // pool for its own effects.
-            blueprints.GetComponent<Bullet>().ObjectPool = ObjectPool;
-            blueprints.GetComponent<Rigidbody2D>().AddForce(SpitOutDirections(i) * ClusterForce);
+            piece.GetComponent<Bullet>().ObjectPool = ObjectPool;
+            piece.GetComponent<Rigidbody2D>().AddForce(SpitOutDirections(i) * ClusterForce);
 
         }
     }
