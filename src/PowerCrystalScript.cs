@@ -206,14 +206,14 @@ public class PowerCrystalScript : MonoBehaviour
 
     TutorialSteroids powerUp = Instantiate(TutorialSteroidsPowerUp, transform.position, Quaternion.identity) as TutorialSteroids;
     // Normalized (0.5, 1) is about (0.447, 0.894), a fixed up-and-right throw.
-    Vector2 randomDir = new Vector2(0.5f, 1f);
-    randomDir.Normalize();
+    Vector2 throwDir = new Vector2(0.5f, 1f);
+    throwDir.Normalize();
     // The int overload excludes the max, so the force is 1500 to 1799.
     int force = Random.Range(1500, 1800);
-    randomDir *= force;
+    throwDir *= force;
     if (powerUp != null)
     {
-      powerUp.GetComponent<Rigidbody2D>().AddForce(randomDir);
+      powerUp.GetComponent<Rigidbody2D>().AddForce(throwDir);
     }
   }
 
@@ -255,11 +255,11 @@ public class PowerCrystalScript : MonoBehaviour
     GameObject powerUp = PowerUpPool.GetPooledObject(typeOfThis);
     powerUp.transform.position = transform.position;
     powerUp.SetActive(true);
-    Vector2 randomDir = new Vector2(0.5f, 1f);
-    randomDir.Normalize();
+    Vector2 throwDir = new Vector2(0.5f, 1f);
+    throwDir.Normalize();
     int force = Random.Range(1500, 1800);
-    randomDir *= force;
-    powerUp.GetComponent<Rigidbody2D>().AddForce(randomDir);
+    throwDir *= force;
+    powerUp.GetComponent<Rigidbody2D>().AddForce(throwDir);
   }
 
   public void CrystalWobble ()
