@@ -225,34 +225,34 @@ public class PowerCrystalScript : MonoBehaviour
   {
     CrystalWobble();
 
-    System.Type typeOfThis = typeof(PowerUpHealth);
+    System.Type powerUpType = typeof(PowerUpHealth);
     switch (type)
     {
       case 0:
-        typeOfThis = typeof(PowerUpBomb);
+        powerUpType = typeof(PowerUpBomb);
         break;
       case 1:
-        typeOfThis = typeof(PowerUpHealth);
+        powerUpType = typeof(PowerUpHealth);
         break;
       case 2:
-        typeOfThis = typeof(PowerUpSteroids);
+        powerUpType = typeof(PowerUpSteroids);
         break;
       case 3:
-        typeOfThis = typeof(PowerUpMines);
+        powerUpType = typeof(PowerUpMines);
         break;
       case 4:
-        typeOfThis = typeof(PowerUpCoins);
+        powerUpType = typeof(PowerUpCoins);
         break;
       case 5:
-        typeOfThis = typeof(PowerUpNickle);
+        powerUpType = typeof(PowerUpNickle);
         break;
       default:
-        typeOfThis = typeof(PowerUpNickle);
+        powerUpType = typeof(PowerUpNickle);
         break;
     }
     // The pooled object is placed before SetActive, so it does not appear for a frame at its old
     // position.
-    GameObject powerUp = PowerUpPool.GetPooledObject(typeOfThis);
+    GameObject powerUp = PowerUpPool.GetPooledObject(powerUpType);
     powerUp.transform.position = transform.position;
     powerUp.SetActive(true);
     Vector2 throwDir = new Vector2(0.5f, 1f);
