@@ -217,11 +217,11 @@ public class RockBullet : Bullet
 			break;
 		}
 
-		Vector2 temp = new Vector2(x, y);
+		Vector2 direction = new Vector2(x, y);
 
-		temp.Normalize();
+		direction.Normalize();
 
-		return temp;
+		return direction;
 	}
 
 	private void Pierce()
