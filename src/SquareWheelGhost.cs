@@ -153,8 +153,7 @@ public class SquareWheelGhost : Bullet
 		
 		float restx = halfx * 2 * (float)index + x;
 		
-		Vector2 temp = new Vector2(restx, .1f * (float)index);
-		return temp;
+		return new Vector2(restx, .1f * (float)index);
 	}
 
 	protected override void DestroyBullet()
