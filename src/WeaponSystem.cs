@@ -97,16 +97,16 @@ public class WeaponSystem : MonoBehaviour
     private void GetThreeRandomWeapons()
     {
         print("=== Randomizing");
-        List<Weapon> tempList = new List<Weapon>();
+        List<Weapon> unlockedWeapons = new List<Weapon>();
 		for (int i = 0; i < WeaponsList.Count; i++)
 		{
 		    if (CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[WeaponsList[i].WeaponProps.WeaponIdx].Locked)
             {
                 continue;
             }
-		    tempList.Add(WeaponsList[i]);
+		    unlockedWeapons.Add(WeaponsList[i]);
         }
-        print("temp List has " + tempList.Count + " elements.");
+        print("temp List has " + unlockedWeapons.Count + " elements.");
 		SelectedWEaponsList = new List<Weapon>();
 		int firstIndex = 0;
 		// On levels 2, 4, 8, 14 and 27 the first slot is the unlocked weapon at firstIndex, capped at the
@@ -115,9 +115,9 @@ public class WeaponSystem : MonoBehaviour
 		switch (CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.CurrentLevel)
 		{
 		    case 2:
-		        if (tempList.Count - 1 <= 1)
+		        if (unlockedWeapons.Count - 1 <= 1)
 		        {
-		            firstIndex = tempList.Count - 1;
+		            firstIndex = unlockedWeapons.Count - 1;
 		        }
 		        else
 		        {
@@ -125,9 +125,9 @@ public class WeaponSystem : MonoBehaviour
 		        }
 		        break;
             case 4:
-                if (tempList.Count - 1 <= 2)
+                if (unlockedWeapons.Count - 1 <= 2)
                 {
-                    firstIndex = tempList.Count - 1;
+                    firstIndex = unlockedWeapons.Count - 1;
                 }
                 else
                 {
@@ -135,9 +135,9 @@ public class WeaponSystem : MonoBehaviour
                 }
                 break;
             case 8:
-                if (tempList.Count - 1 <= 3)
+                if (unlockedWeapons.Count - 1 <= 3)
                 {
-                    firstIndex = tempList.Count - 1;
+                    firstIndex = unlockedWeapons.Count - 1;
                 }
                 else
                 {
@@ -145,9 +145,9 @@ public class WeaponSystem : MonoBehaviour
                 }
                 break;
             case 14:
-                if (tempList.Count - 1 <= 4)
+                if (unlockedWeapons.Count - 1 <= 4)
                 {
-                    firstIndex = tempList.Count - 1;
+                    firstIndex = unlockedWeapons.Count - 1;
                 }
                 else
                 {
@@ -155,9 +155,9 @@ public class WeaponSystem : MonoBehaviour
                 }
                 break;
             case 27:
-                if (tempList.Count - 1 <= 5)
+                if (unlockedWeapons.Count - 1 <= 5)
                 {
-                    firstIndex = tempList.Count - 1;
+                    firstIndex = unlockedWeapons.Count - 1;
                 }
                 else
                 {
@@ -165,10 +165,10 @@ public class WeaponSystem : MonoBehaviour
                 }
                 break;
             default:
-                firstIndex = UnityEngine.Random.Range(0, tempList.Count);
+                firstIndex = UnityEngine.Random.Range(0, unlockedWeapons.Count);
 		        break;
         }
-		print("ce plm: " + firstIndex + "ceplmLength: " + tempList.Count);
+		print("ce plm: " + firstIndex + "ceplmLength: " + unlockedWeapons.Count);
 		// Debug override: all three slots get the weapon assigned in the inspector.
 		if (ForceThisWeapon)
 		{
@@ -179,13 +179,13 @@ public class WeaponSystem : MonoBehaviour
         }
         else
         {
-            SelectedWEaponsList.Add(tempList[firstIndex]);
+            SelectedWEaponsList.Add(unlockedWeapons[firstIndex]);
             // The other two slots are drawn at random with repeats allowed, so they may match the
             // first slot.
             for (int i = 0; i < 2; i++)
             {
-                int random = UnityEngine.Random.Range(0, tempList.Count);
-                SelectedWEaponsList.Add(tempList[random]);
+                int random = UnityEngine.Random.Range(0, unlockedWeapons.Count);
+                SelectedWEaponsList.Add(unlockedWeapons[random]);
             }
         }
         print("SelectedWEaponsList List has " + SelectedWEaponsList.Count + " elements.");
