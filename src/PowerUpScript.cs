@@ -10,7 +10,7 @@ public class PowerUpScript : MonoBehaviour
     internal ObjectPooler ObjectPoolExplosions;
     Vector2 _floatForce;
     private float _yFloat;
-    private float _someNumber;
+    private float _floatPhase;
     private float _floatDelayCounter;
     private bool _isFloating;
     private MainGameGUIManager _manager;
@@ -25,7 +25,7 @@ public class PowerUpScript : MonoBehaviour
     {
         _floatForce = new Vector2(8f, 0f);
         _yFloat = 0f;
-        _someNumber = 0f;
+        _floatPhase = 0f;
         _floatDelayCounter = 0f;
         Level = CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Powerups.CurrentPowerupLevel;
         _isFloating = true;
@@ -126,8 +126,8 @@ public class PowerUpScript : MonoBehaviour
 
     protected void Float()
     {
-        _someNumber -= FloatSpeed * Time.deltaTime;
-        _yFloat = Mathf.Sin(_someNumber / 2);
+        _floatPhase -= FloatSpeed * Time.deltaTime;
+        _yFloat = Mathf.Sin(_floatPhase / 2);
         // The sine stays within ±1, so dividing by 0.035 gives a vertical force of up to about
         // ±28.6 beside a constant sideways 8. At a 0.02 s step the phase drops by 0.04.
         _floatForce = new Vector2(_floatForce.x, _yFloat / AmplitudeDamp);
