@@ -97,78 +97,78 @@ public class WeaponSystem : MonoBehaviour
     private void GetThreeRandomWeapons()
     {
         print("=== Randomizing");
-        List<Weapon> tempList = new List<Weapon>();
+        List<Weapon> unlockedWeapons = new List<Weapon>();
 		for (int i = 0; i < WeaponsList.Count; i++)
 		{
 		    if (CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.Weapons[WeaponsList[i].WeaponProps.WeaponIdx].Locked)
             {
                 continue;
             }
-		    tempList.Add(WeaponsList[i]);
+		    unlockedWeapons.Add(WeaponsList[i]);
         }
-        print("temp List has " + tempList.Count + " elements.");
+        print("temp List has " + unlockedWeapons.Count + " elements.");
 		SelectedWEaponsList = new List<Weapon>();
-		int ce = 0;
-		// On levels 2, 4, 8, 14 and 27 the first slot is the ce-th unlocked weapon, capped at the
-		// last index. For example, level 8 with 3 unlocked weapons gives ce = 2. On any other
+		int firstIndex = 0;
+		// On levels 2, 4, 8, 14 and 27 the first slot is the unlocked weapon at firstIndex, capped at the
+		// last index. For example, level 8 with 3 unlocked weapons gives firstIndex = 2. On any other
 		// level the first slot is random.
 		switch (CustomUnitySingletonPersistent<DataStorage>.Instance.persistentObject.CurrentLevel)
 		{
 		    case 2:
-		        if (tempList.Count - 1 <= 1)
+		        if (unlockedWeapons.Count - 1 <= 1)
 		        {
-		            ce = tempList.Count - 1;
+		            firstIndex = unlockedWeapons.Count - 1;
 		        }
 		        else
 		        {
-		            ce = 1;
+		            firstIndex = 1;
 		        }
 		        break;
             case 4:
-                if (tempList.Count - 1 <= 2)
+                if (unlockedWeapons.Count - 1 <= 2)
                 {
-                    ce = tempList.Count - 1;
+                    firstIndex = unlockedWeapons.Count - 1;
                 }
                 else
                 {
-                    ce = 2;
+                    firstIndex = 2;
                 }
                 break;
             case 8:
-                if (tempList.Count - 1 <= 3)
+                if (unlockedWeapons.Count - 1 <= 3)
                 {
-                    ce = tempList.Count - 1;
+                    firstIndex = unlockedWeapons.Count - 1;
                 }
                 else
                 {
-                    ce = 3;
+                    firstIndex = 3;
                 }
                 break;
             case 14:
-                if (tempList.Count - 1 <= 4)
+                if (unlockedWeapons.Count - 1 <= 4)
                 {
-                    ce = tempList.Count - 1;
+                    firstIndex = unlockedWeapons.Count - 1;
                 }
                 else
                 {
-                    ce = 4;
+                    firstIndex = 4;
                 }
                 break;
             case 27:
-                if (tempList.Count - 1 <= 5)
+                if (unlockedWeapons.Count - 1 <= 5)
                 {
-                    ce = tempList.Count - 1;
+                    firstIndex = unlockedWeapons.Count - 1;
                 }
                 else
                 {
-                    ce = 5;
+                    firstIndex = 5;
                 }
                 break;
             default:
-                ce = UnityEngine.Random.Range(0, tempList.Count);
+                firstIndex = UnityEngine.Random.Range(0, unlockedWeapons.Count);
 		        break;
         }
-		print("ce plm: " + ce + "ceplmLength: " + tempList.Count);
+		print("ce plm: " + firstIndex + "ceplmLength: " + unlockedWeapons.Count);
 		// Debug override: all three slots get the weapon assigned in the inspector.
 		if (ForceThisWeapon)
 		{
@@ -179,13 +179,13 @@ public class WeaponSystem : MonoBehaviour
         }
         else
         {
-            SelectedWEaponsList.Add(tempList[ce]);
+            SelectedWEaponsList.Add(unlockedWeapons[firstIndex]);
             // The other two slots are drawn at random with repeats allowed, so they may match the
             // first slot.
             for (int i = 0; i < 2; i++)
             {
-                int random = UnityEngine.Random.Range(0, tempList.Count);
-                SelectedWEaponsList.Add(tempList[random]);
+                int random = UnityEngine.Random.Range(0, unlockedWeapons.Count);
+                SelectedWEaponsList.Add(unlockedWeapons[random]);
             }
         }
         print("SelectedWEaponsList List has " + SelectedWEaponsList.Count + " elements.");
@@ -369,13 +369,13 @@ public class WeaponSystem : MonoBehaviour
         CurrentWeapon.BulletDamageMultiplier = damageCoefficient;
     }
 
-    private IEnumerator BurstFire(float power, float burstDelay, int maxBurstBullets, int minBurstBullets, bool bep)
+    private IEnumerator BurstFire(float power, float burstDelay, int maxBurstBullets, int minBurstBullets, bool dependsOnPower)
     {
         Weapon BurstWeapon = CurrentWeapon;
-        // With bep, for example max 5, min 1, power 0.5: floor(4 * 0.5 + 1) = 3 bullets. The loop
+        // With dependsOnPower, for example max 5, min 1, power 0.5: floor(4 * 0.5 + 1) = 3 bullets. The loop
         // fires count - 1 extra shots because the first shot was already fired. Here that is 2
         // extra.
-        int burstBullets = bep ? Mathf.FloorToInt(((maxBurstBullets - minBurstBullets) * power) + minBurstBullets) : maxBurstBullets;
+        int burstBullets = dependsOnPower ? Mathf.FloorToInt(((maxBurstBullets - minBurstBullets) * power) + minBurstBullets) : maxBurstBullets;
         while (burstBullets > 1)
         {
             burstBullets--;
